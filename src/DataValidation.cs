@@ -1,5 +1,3 @@
-using ICRSystem.Framework.Script.Models;
-
 namespace ICRSystem
 {
     /// <summary>
