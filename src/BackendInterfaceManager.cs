@@ -5,10 +5,13 @@ using HandyToolkit;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 
 namespace ICRSystem
 {
@@ -159,6 +162,135 @@ namespace ICRSystem
 
                 return new LoadingResult(success, response.ToString().TrimEnd());
             }, "正在同步平台信息,请等待..");
+        }
+
+        /// <summary>
+        /// Imports an xlsx code package: the file name is the package number, kept as both OrderSN
+        /// and OrderNo of its WorkOrder, since the package grid hands the shown number on as the key.
+        /// </summary>
+        public static async Task<LoadingResult> SynchronousCode(string path)
+        {
+            return await LoadingForm.ShowDialog(() =>
+            {
+                try
+                {
+                    var package = Path.GetFileNameWithoutExtension(path);
+                    if (Program.Manager.Instance.Select<WorkOrder>().Where(a => a.OrderSN == package).Any())
+                    { return new LoadingResult(false, $"码包导入失败，码包{package}已经导入"); }
+
+                    var rows = XlsxCodePackageReader.ReadBagCodeRows(path);
+                    var codes = new List<DataPackage>();
+                    var seen = new HashSet<string>();
+                    foreach (var row in rows)
+                    {
+                        // A row without a code, or repeating a code above it, is counted as failed.
+                        if (string.IsNullOrWhiteSpace(row[1]) || !seen.Add(row[1])) { continue; }
+                        codes.Add(new DataPackage() { Package = package, Code = row[0], Barcode = row[1], Data = row[4], Printed = false });
+                    }
+                    if (codes.Count == 0) { return new LoadingResult(false, "码包导入失败，文件中没有条码数据"); }
+
+                    var now = DateTime.Now;
+                    var order = new WorkOrder()
+                    {
+                        OrderSN = package,
+                        OrderNo = package,
+                        BatchNo = Program.Parameter.Package,
+                        ProductCode = codes[0].Data,
+                        CreationDate = now,
+                        ProduceDate = now,
+                        ProduceType = 0,
+                        PlanNumber = codes.Count,
+                        OrderState = 0,
+                        HandleCount = 0,
+                        LineCode = Program.Parameter.LineCode
+                    };
+                    var record = new PackageImportRecord()
+                    {
+                        ImportBatchNo = now.ToString("yyyyMMddHHmmssfff"),
+                        FileName = Path.GetFileName(path),
+                        FilePath = path,
+                        Packages = package,
+                        PackageCount = 1,
+                        TotalCount = rows.Count,
+                        SuccessCount = codes.Count,
+                        FailedCount = rows.Count - codes.Count,
+                        ImportStatus = codes.Count == rows.Count ? "成功" : "部分成功",
+                        OperatorName = Environment.UserName,
+                        ImportTime = now,
+                        CompletedTime = DateTime.Now,
+                        Message = $"码包{package}导入完成，成功{codes.Count}条，失败{rows.Count - codes.Count}条"
+                    };
+                    Program.Manager.Instance.Transaction(() =>
+                    {
+                        Program.Manager.Insert(order);
+                        Program.Manager.Insert(codes);
+                        Program.Manager.Instance.Insert(record).ExecuteAffrows();
+                    });
+                    return new LoadingResult(true, record.Message);
+                }
+                catch (Exception ex)
+                {
+                    return new LoadingResult(false, "码包导入失败，" + ex.Message);
+                }
+            }, "正在导入码包文件,请等待..");
+        }
+
+        /// <summary>
+        /// Writes the package's codes to an xlsx file: 序号, 码, GTIN as imported, then the print state.
+        /// </summary>
+        public static async Task<LoadingResult> ExportData(string file, string key)
+        {
+            return await LoadingForm.ShowDialog(() =>
+            {
+                try
+                {
+                    var codes = Program.Manager.Instance.Select<DataPackage>().Where(a => a.Package == key).ToList();
+                    if (codes.Count == 0) { return new LoadingResult(false, $"码包数据导出失败，码包{key}没有条码数据"); }
+
+                    var rows = new List<string[]>() { new[] { "序号", "码", "GTIN", "打印状态" } };
+                    rows.AddRange(codes.Select(a => new[] { a.Code, a.Barcode, a.Data, a.Printed ? "已打印" : "未打印" }));
+                    WriteXlsx(file, rows);
+                    return new LoadingResult(true, $"码包{key}数据导出完成，共{codes.Count}条");
+                }
+                catch (Exception ex)
+                {
+                    return new LoadingResult(false, "码包数据导出失败，" + ex.Message);
+                }
+            }, "正在导出码包数据,请等待..");
+        }
+
+        /// <summary>
+        /// A one-sheet workbook of inline-string cells, the layout XlsxCodePackageReader reads.
+        /// </summary>
+        private static void WriteXlsx(string file, List<string[]> rows)
+        {
+            XNamespace ns = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
+            const string rels = "http://schemas.openxmlformats.org/package/2006/relationships";
+            const string type = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/";
+            const string content = "application/vnd.openxmlformats-officedocument.spreadsheetml.";
+            var sheet = new XElement(ns + "worksheet", new XElement(ns + "sheetData", rows.Select((row, r) => new XElement(ns + "row",
+                new XAttribute("r", r + 1), row.Select((value, c) => new XElement(ns + "c", new XAttribute("r", $"{(char)('A' + c)}{r + 1}"),
+                    new XAttribute("t", "inlineStr"), new XElement(ns + "is", new XElement(ns + "t", value ?? string.Empty))))))));
+            var parts = new Dictionary<string, string>()
+            {
+                ["[Content_Types].xml"] = "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\">" +
+                    "<Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/>" +
+                    "<Default Extension=\"xml\" ContentType=\"application/xml\"/>" +
+                    $"<Override PartName=\"/xl/workbook.xml\" ContentType=\"{content}sheet.main+xml\"/>" +
+                    $"<Override PartName=\"/xl/worksheets/sheet1.xml\" ContentType=\"{content}worksheet+xml\"/></Types>",
+                ["_rels/.rels"] = $"<Relationships xmlns=\"{rels}\"><Relationship Id=\"rId1\" Type=\"{type}officeDocument\" Target=\"xl/workbook.xml\"/></Relationships>",
+                ["xl/workbook.xml"] = $"<workbook xmlns=\"{ns}\" xmlns:r=\"{type.TrimEnd('/')}\"><sheets><sheet name=\"Sheet1\" sheetId=\"1\" r:id=\"rId1\"/></sheets></workbook>",
+                ["xl/_rels/workbook.xml.rels"] = $"<Relationships xmlns=\"{rels}\"><Relationship Id=\"rId1\" Type=\"{type}worksheet\" Target=\"worksheets/sheet1.xml\"/></Relationships>",
+                ["xl/worksheets/sheet1.xml"] = sheet.ToString(SaveOptions.DisableFormatting)
+            };
+            using (var archive = new ZipArchive(File.Create(file), ZipArchiveMode.Create))
+            {
+                foreach (var part in parts)
+                {
+                    using (var writer = new StreamWriter(archive.CreateEntry(part.Key).Open(), new UTF8Encoding(false)))
+                    { writer.Write(part.Value); }
+                }
+            }
         }
 
         /// <summary>
@@ -345,7 +477,7 @@ namespace ICRSystem
                     var result = HandyToolkit.RequestMethods.HttpRequestGetMethod(url, 100000, "application/json");
                     DebugHelper.WriteLine(result);
 
-                    var response = JsonConvert.DeserializeObject<ResultResponse>(result);
+                    var response = JsonConvert.DeserializeObject<UploadResponse>(result);
                     if (response == null) { info = "获取物料信息失败，平台返回为空。"; return false; }
                     if (response.status_code != 200) { info = response.message; return false; }
                     if (response.data == null) { info = "获取物料信息失败，平台未返回物料数据。"; return false; }

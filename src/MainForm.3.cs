@@ -330,7 +330,7 @@ namespace ICRSystem
                 if (File.Exists(filePath))
                 {
                     // 进行码包的比对
-                    LoadingResult loadingResult = await InterfaceManager.SynchronousCode(filePath);
+                    LoadingResult loadingResult = await BackendInterfaceManager.SynchronousCode(filePath);
 
                     // Whether the import succeeded or failed, the same message text is both logged
                     // and shown, so the log matches what the operator saw.
@@ -358,15 +358,15 @@ namespace ICRSystem
             }
         }
 
-        private void DButtonSyncData_Click(object sender, EventArgs e)
+        private async void DButtonSyncData_Click(object sender, EventArgs e)
         {
-            // The wait cursor is set only around a synchronous call, so the UI thread is blocked
-            // and unresponsive until synchronisation and the order refresh finish.
+            // The wait cursor is set around the synchronisation and the order refresh that follows
+            // it.
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
             // Any result from the synchronisation is not examined here; the order list is
             // refreshed regardless.
-            InterfaceManager.SynchronousData();
+            await BackendInterfaceManager.SynchronousData();
 
             DButtonQueryOrder_Click(sender, e);
 

@@ -150,7 +150,7 @@ namespace ICRSystem
                             {
                                 // Awaiting the export keeps the form responsive while the Excel
                                 // file is written. e.Data is passed as the package key.
-                                var result = await InterfaceManager.ExportData(fileDialog.FileName, e.Data.ToString());
+                                var result = await BackendInterfaceManager.ExportData(fileDialog.FileName, e.Data.ToString());
                                 if (result.Result)
                                 {
                                     // Every export result is both logged and shown to the

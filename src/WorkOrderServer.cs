@@ -153,10 +153,8 @@ namespace ICRSystem
             }
             else
             {
-                // This branch also reads result, so a null result throws here and the caller logs
-                // it without sending any reply.
-                allStr.Append("0&" + result.Message + "&");
-                allStr.Append(result.Data.Value);
+                allStr.Append("0&" + result?.Message + "&");
+                allStr.Append(result?.Data?.Value);
             }
             return allStr.ToString();
         }

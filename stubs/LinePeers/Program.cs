@@ -10,6 +10,8 @@ namespace LinePeers
         /// <summary>Each peer by name, started from its address argument ("host:port" or a URL).</summary>
         public static readonly Dictionary<string, Func<string, IDisposable>> Peers = new Dictionary<string, Func<string, IDisposable>>(StringComparer.OrdinalIgnoreCase)
         {
+            { "platform", address => new PlatformPeer(address) },
+            { "datahost", address => new DataHostPeer(address) },
         };
 
         /// <summary>Arguments: name=address ..., e.g. scanner=127.0.0.1:9004. Runs until stopped.</summary>
