@@ -2,6 +2,7 @@ using HandyProcess;
 using HandyProcess.DockingSaltIndustry;
 using HandyProcess.Models;
 using HandyToolkit;
+using ICRSystem.Models;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,7 @@ namespace LinePeers
     /// <summary>Serves the first line of datahost.txt (14 comma fields), read anew for every request.</summary>
     public sealed class DataHostPeer : IDisposable
     {
-        private static readonly string DataFile = Path.Combine(Path.GetDirectoryName(typeof(DataHostPeer).Assembly.Location), "datahost.txt");
+        private static readonly string DataFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "datahost.txt");
         private readonly WorkOrderServer server;
 
         /// <summary>address: "host:port"; the server takes the port.</summary>

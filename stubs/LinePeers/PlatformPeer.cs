@@ -25,7 +25,7 @@ namespace LinePeers
         /// <summary>key: the interface key the program must sign with; the file's "key" when null.</summary>
         public PlatformPeer(string prefix, string key = null)
         {
-            data = JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(PlatformPeer).Assembly.Location), "platform.json")));
+            data = JObject.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "platform.json")));
             this.key = key ?? (string)data["key"];
             listener.Prefixes.Add(prefix.EndsWith("/") ? prefix : prefix + "/");
             listener.Start();

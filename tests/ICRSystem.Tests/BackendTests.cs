@@ -1,0 +1,120 @@
+using HandyProcess;
+using HandyProcess.Models;
+using ICRSystem.Models;
+using LinePeers;
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ICRSystem.Tests
+{
+    [Collection("Program")]
+    public class BackendTests
+    {
+        public BackendTests()
+        {
+            Program.Manager = new DBManager(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".db"));
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        [Fact]
+        public void ImportStoresThePackageOnceAndExportWritesItsCodes()
+        {
+            string path = XlsxCodePackageReaderTests.WriteXlsx("GTIN",
+                new[] { "1", "CODE1", "B1", "2025-03-01", "06901234567892" },
+                new[] { "2", "CODE2", "B1", "2025-03-01", "06901234567892" },
+                new[] { "3", "", "B1", "2025-03-01", "06901234567892" });
+            string package = Path.GetFileNameWithoutExtension(path);
+
+            Assert.True(BackendInterfaceManager.SynchronousCode(path).Result.Result);
+            Assert.False(BackendInterfaceManager.SynchronousCode(path).Result.Result);
+
+            var db = Program.Manager.Instance;
+            Assert.Equal(1, db.Select<WorkOrder>().Where(a => a.OrderSN == package && a.OrderNo == package).Count());
+            var codes = db.Select<DataPackage>().Where(a => a.Package == package).ToList();
+            Assert.Equal(new[] { "1|CODE1|06901234567892|False", "2|CODE2|06901234567892|False" },
+                codes.Select(a => $"{a.Code}|{a.Barcode}|{a.Data}|{a.Printed}").OrderBy(a => a));
+            var record = db.Select<PackageImportRecord>().Where(a => a.Packages == package).ToOne();
+            Assert.Equal((3, 2, 1, "部分成功"), (record.TotalCount, record.SuccessCount, record.FailedCount, record.ImportStatus));
+
+            string export = Path.GetTempFileName();
+            Assert.True(BackendInterfaceManager.ExportData(export, package).Result.Result);
+            using (var zip = ZipFile.OpenRead(export))
+            using (var reader = new StreamReader(zip.GetEntry("xl/worksheets/sheet1.xml").Open()))
+            {
+                string sheet = reader.ReadToEnd();
+                Assert.Contains(">CODE1<", sheet);
+                Assert.Contains(">CODE2<", sheet);
+            }
+        }
+
+        [Fact]
+        public void SynchronousDataStoresTheProductsAndTeamsThePlatformServes()
+        {
+            string url = $"http://127.0.0.1:{FreePort()}";
+            using (new PlatformPeer(url, "k1"))
+            {
+                Program.Settings.InterfaceUrl = url;
+                Program.Settings.InterfaceKey = "k1";
+                Program.Parameter.FactoryId = 1;
+                Assert.True(BackendInterfaceManager.SynchronousData().Result.Result);
+            }
+            Assert.Equal(new[] { "YL1000 50:1", "YL350 50:1", "YL500 40:1" },
+                Program.Manager.Select<ProductModel>().Select(a => a.Id + " " + a.RelationPackages).OrderBy(a => a));
+            Assert.Equal("乙班", DataManager.Instance.SelectWorkTeam("BZ02").Name);
+        }
+
+        [Fact]
+        public void SynchronousDataWithAWrongSecretOrADownHostFailsAndStoresNothing()
+        {
+            string url = $"http://127.0.0.1:{FreePort()}";
+            Program.Settings.InterfaceUrl = url;
+            Program.Parameter.FactoryId = 1;
+            using (new PlatformPeer(url, "k1"))
+            {
+                Program.Settings.InterfaceKey = "wrong";
+                Assert.False(BackendInterfaceManager.SynchronousData().Result.Result);
+            }
+            Program.Settings.InterfaceKey = "k1";
+            Assert.False(BackendInterfaceManager.SynchronousData().Result.Result);
+            Assert.Empty(Program.Manager.Select<ProductModel>());
+            Assert.Empty(Program.Manager.Select<WorkTeamModel>());
+        }
+
+        [Fact]
+        public void ABatchSyncedTwiceFromTheDataHostBecomesOneWorkOrder()
+        {
+            int port = FreePort();
+            Program.Parameter.DataHostAddress = "127.0.0.1";
+            Program.Parameter.DataSynchrPort = port;
+            using (new DataHostPeer("127.0.0.1:" + port))
+            using (var form = new OrderSynchrForm())
+            using (var closer = new Timer { Interval = 100 })
+            {
+                // The message box each sync shows is closed by a timer ticking in its modal loop.
+                closer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(a => a != form).ToList().ForEach(a => a.Close());
+                closer.Start();
+                var sync = typeof(OrderSynchrForm).GetMethod("dButtonSynchr_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+                sync.Invoke(form, new object[] { null, EventArgs.Empty });
+                sync.Invoke(form, new object[] { null, EventArgs.Empty });
+            }
+            var order = Assert.Single(Program.Manager.Select<WorkOrder>());
+            string[] batch = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "datahost.txt"))[0].Split(',');
+            Assert.Equal((batch[0], batch[1], batch[2]), (order.OrderNo, order.BatchNo, order.ProductCode));
+        }
+    }
+}
