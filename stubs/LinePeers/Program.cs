@@ -12,6 +12,8 @@ namespace LinePeers
         {
             { "scanner", address => new ScannerPeer(address).ReadFrom(Console.In) },
             { "coder", address => new CoderPeer(address) },
+            { "platform", address => new PlatformPeer(address) },
+            { "datahost", address => new DataHostPeer(address) },
         };
 
         /// <summary>Arguments: name=address ..., e.g. scanner=127.0.0.1:9004. Runs until stopped.</summary>
