@@ -28,9 +28,9 @@ namespace ICRSystem
                 //准备请求数据
                 var request = new DownloadOrderRequest()
                 {
-                    factoryId = Program.Parameter.FactoryId, // 厂区id
-                    workshopId = Program.Parameter.ShopId,// 车间id
-                    productionLineId = Program.Parameter.LineId, // 产线id
+                    factoryId = Program.Parameter.FactoryCode, // 厂区id
+                    workshopId = Program.Parameter.ShopCode,// 车间id
+                    productionLineId = Program.Parameter.LineCode, // 产线id
                 };
                 //请求工单
                 if (!DockingSaltIndustry.DownloadOrder(Program.Settings.InterfaceUrl, Program.Settings.InterfaceKey,
@@ -125,7 +125,7 @@ namespace ICRSystem
 
 
                 if (DockingSaltIndustry.GetFactoryInfo(Program.Settings.InterfaceUrl, Program.Settings.InterfaceKey,
-                        Program.Parameter.FactoryId.ToString(), out var fl, out var finfo))
+                        Program.Parameter.FactoryCode.ToString(), out var fl, out var finfo))
                 {
                     var wgdata = new List<WorkTeamModel>();
                     if (fl?.workgroup != null)

@@ -108,6 +108,12 @@ namespace ICRSystem
         [Category("Devices"), Description("喷码机的站地址。")]
         public int Station { get; set; } = 1;
 
+        [Category("Devices"), Description("工单同步主机地址。")]
+        public string DataHostAddress { get; set; } = "127.0.0.1";
+
+        [Category("Devices"), Description("工单同步主机端口。")]
+        public int DataSynchrPort { get; set; } = 9001;
+
         [Category("Devices"), Description("保存设置后是否重启软件。")]
         public bool ReStartEnable { get; set; }
 
@@ -124,7 +130,7 @@ namespace ICRSystem
             new PrinterVariable
             {
                 Name = "Barcode",
-                Type = PrinterDataType.Object_String,
+                Type = PrinterDataType.Barcode,
                 Enable = true,
                 Format = "",
                 Description = "条码内容"
@@ -132,7 +138,7 @@ namespace ICRSystem
             new PrinterVariable
             {
                 Name = "Code",
-                Type = PrinterDataType.Serial_Number,
+                Type = PrinterDataType.Code,
                 Enable = true,
                 Format = "",
                 Description = "验证码"

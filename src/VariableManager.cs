@@ -1,5 +1,4 @@
 using HandyProcess;
-using HandyProcess.Database;
 using ICRSystem.Models;
 using System.Collections.Generic;
 using System.Linq;
