@@ -77,7 +77,8 @@ namespace ICRSystem
             // Clamps the 64-bit count so the int cast cannot overflow.
             d.CurrentBoxCount = count > int.MaxValue ? int.MaxValue : (int)count;
             // 该垛已满或已结束则不续扫，下一箱应另起新垛
-            d.HasExistingStack = true; d.ForceNewStack = count >= d.Capacity || IsClosed(order.OrderSN, latest.Lv3Code);
+            d.HasExistingStack = true;
+            d.ForceNewStack = count >= d.Capacity || IsClosed(order.OrderSN, latest.Lv3Code);
             return d;
         }
 
