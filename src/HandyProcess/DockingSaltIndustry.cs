@@ -75,9 +75,9 @@ namespace HandyProcess.DockingSaltIndustry
 
     public class DownloadOrderRequest
     {
-        public int factoryId { get; set; }
-        public int workshopId { get; set; }
-        public int productionLineId { get; set; }
+        public string factoryId { get; set; }
+        public string workshopId { get; set; }
+        public string productionLineId { get; set; }
     }
 
     public class OrderData
