@@ -1,0 +1,19 @@
+using System.ComponentModel;
+
+namespace ICRSystem.Enums
+{
+    /// <summary>
+    /// Order matters: the replace type combo box lists these in this order.
+    /// </summary>
+    public enum EUpdateDataType
+    {
+        [Description("替换一级二级关联的一级码")]
+        UpdateLv1CodeFormLv1Lv2Table,
+        [Description("替换一级二级关联的二级码")]
+        UpdateLv2CodeFormLv1Lv2Table,
+        [Description("替换二级三级关联的二级码")]
+        UpdateLv2CodeFormLv2Lv3Table,
+        [Description("替换二级三级关联的三级码")]
+        UpdateLv3CodeFormLv2Lv3Table
+    }
+}

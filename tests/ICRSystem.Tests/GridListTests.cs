@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using DSkin.Controls;
+using DSkin.DirectUI;
+using Xunit;
+
+namespace ICRSystem.Tests
+{
+    public class GridListTests
+    {
+        private class ClickableGrid : DSkinGridList
+        {
+            public void ClickCell(int column, int row, int x, int y)
+            {
+                OnCellMouseClick(new DataGridViewCellMouseEventArgs(column, row, x, y, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)));
+            }
+        }
+
+        /// <summary>The package list as MainForm.4.cs builds it: anonymous rows bound by DataPropertyName.</summary>
+        [Fact]
+        public void PackageRowExportButtonSendsThePackageNumber()
+        {
+            var grid = new ClickableGrid();
+            grid.Columns.Add(new DSkinGridListColumn { Name = "码包编号", DataPropertyName = "OrderNo", Width = 300 });
+            grid.Columns.Add(new DSkinGridListColumn { Name = "条码数量", DataPropertyName = "TotalQuantity", Width = 200 });
+            grid.Columns.Add(new DSkinGridListColumn { Name = "操作", DataPropertyName = "Operation", Width = 100, CellTemplate = typeof(GridListDeleteExport) });
+            grid.DataSource = new List<object> { new { OrderNo = "P001", TotalQuantity = 500L }, new { OrderNo = "P002", TotalQuantity = 20L } };
+            AcceptTaskEventArgs task = null;
+            grid.AcceptTask += (sender, e) => task = e;
+
+            grid.ClickCell(2, 1, 70, 20);
+
+            Assert.Equal(500L, grid.Rows[0].Cells[1].Value);
+            Assert.Equal("Export", task.TaskName);
+            Assert.Equal("P002", task.Data);
+        }
+    }
+}
