@@ -2,6 +2,7 @@
 // DataSource through the columns' DataPropertyName, and whose cells can hold DirectUI templates.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
@@ -65,6 +66,7 @@ namespace DSkin.Controls
                 {
                     return;
                 }
+                var rows = new List<DataGridViewRow>();
                 foreach (object item in items)
                 {
                     PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(item);
@@ -84,7 +86,11 @@ namespace DSkin.Controls
                             ? null : properties.Find(column.DataPropertyName, false);
                         ((DataGridViewRow)row).Cells[column.Index].Value = property?.GetValue(item);
                     }
-                    Rows.Add(row);
+                    rows.Add(row);
+                }
+                if (rows.Count > 0)
+                {
+                    Rows.AddRange(rows.ToArray());
                 }
             }
         }
