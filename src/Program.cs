@@ -34,7 +34,7 @@ namespace ICRSystem
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Start();
-            // Main window: Application.Run(new MainForm());
+            Application.Run(new MainForm());
         }
 
         /// <summary>Loads the settings, opens the database and brings its tables up to date.</summary>

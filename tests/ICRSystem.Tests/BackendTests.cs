@@ -19,7 +19,8 @@ namespace ICRSystem.Tests
     {
         public BackendTests()
         {
-            Program.Manager = new DBManager(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".db"));
+            Program.PersonalFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Program.Start();
         }
 
         private static int FreePort()
@@ -70,7 +71,7 @@ namespace ICRSystem.Tests
             {
                 Program.Settings.InterfaceUrl = url;
                 Program.Settings.InterfaceKey = "k1";
-                Program.Parameter.FactoryId = 1;
+                Program.Parameter.FactoryCode = "1";
                 Assert.True(BackendInterfaceManager.SynchronousData().Result.Result);
             }
             Assert.Equal(new[] { "YL1000 50:1", "YL350 50:1", "YL500 40:1" },
@@ -83,7 +84,7 @@ namespace ICRSystem.Tests
         {
             string url = $"http://127.0.0.1:{FreePort()}";
             Program.Settings.InterfaceUrl = url;
-            Program.Parameter.FactoryId = 1;
+            Program.Parameter.FactoryCode = "1";
             using (new PlatformPeer(url, "k1"))
             {
                 Program.Settings.InterfaceKey = "wrong";

@@ -3,6 +3,8 @@ using System.IO.Compression;
 using System.Text;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ICRSystem.Tests
 {
     public class XlsxCodePackageReaderTests
