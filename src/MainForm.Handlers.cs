@@ -62,7 +62,7 @@ namespace ICRSystem
                 }
             }
             OrderManager.checkedForm.Order = OrderManager.OrderInfo;
-            if (string.IsNullOrEmpty(OrderManager.OrderInfo.OrderSN) || OrderManager.checkedForm.ShowDialog(this) != DialogResult.OK)
+            if (OrderManager.checkedForm.ShowDialog(this) != DialogResult.OK || string.IsNullOrEmpty(OrderManager.OrderInfo.OrderSN))
             {
                 return;
             }

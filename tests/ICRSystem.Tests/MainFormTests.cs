@@ -184,5 +184,24 @@ namespace ICRSystem.Tests
                 Assert.False(Get<BindingProcess>("bindingProcess").WorkingState);
             }
         }
+
+        [Fact]
+        public void SettingsViewSavesThroughSettingManagerAndSkinChoiceSetsTheColour()
+        {
+            closer.Stop();
+            Invoke("TsmiTraySettings_Click");
+            Form view = Application.OpenForms.Cast<Form>().Single(a => a.Text == "软件设置");
+            ((ApplicationConfig)view.Controls.OfType<PropertyGrid>().Single().SelectedObject).InterfaceUrl = "http://127.0.0.1:9999";
+            view.Controls.OfType<Button>().Single().PerformClick();
+            string file = Path.Combine(Program.PersonalFolder, "ApplicationConfig.json");
+            Wait(() => File.ReadAllText(file).Contains("9999"));
+            Program.Settings.InterfaceUrl = "";
+            SettingManager.LoadApplicationConfig();
+            Assert.Equal("http://127.0.0.1:9999", Program.Settings.InterfaceUrl);
+
+            DuiBaseControl colour = Get<DSkinListBox>("dListBoxColorOptions").Items[1];
+            Invoke("DListBoxColorOptions_ItemClick", null, new ItemClickEventArgs(colour));
+            Assert.Equal(colour.BackColor, form.BackColor);
+        }
     }
 }
