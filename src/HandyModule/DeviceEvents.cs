@@ -34,15 +34,12 @@ namespace HandyModule
         public T Data { get; }
     }
 
-    public class MessagedEventArgs : EventArgs
+    /// <summary>The toolkit's message arguments, under the device library's namespace.</summary>
+    public class MessagedEventArgs : HandyToolkit.MessagedEventArgs
     {
         public MessagedEventArgs(string message, Exception exception = null)
+            : base(message, exception)
         {
-            Message = message;
-            Exception = exception;
         }
-
-        public string Message { get; }
-        public Exception Exception { get; }
     }
 }
