@@ -30,7 +30,7 @@ namespace ICRSystem
                 {
                     if (form.ShowDialog(this) == DialogResult.OK)
                     {
-                        propertyGrid.SelectedObject = OrderManager.OrderInfo;
+                        Order = OrderManager.OrderInfo;
                     }
                 }
             };
@@ -51,11 +51,16 @@ namespace ICRSystem
             Text = "工单确认";
         }
 
-        /// <summary>The order shown; set it (e.g. to OrderManager.OrderInfo) before ShowDialog.</summary>
+        /// <summary>The order shown; set it (e.g. to OrderManager.OrderInfo) before ShowDialog. The grid
+        /// is cleared first, so the same object set again shows its current values.</summary>
         public object Order
         {
             get => propertyGrid.SelectedObject;
-            set => propertyGrid.SelectedObject = value;
+            set
+            {
+                propertyGrid.SelectedObject = null;
+                propertyGrid.SelectedObject = value;
+            }
         }
     }
 }

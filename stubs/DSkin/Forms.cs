@@ -49,6 +49,8 @@ namespace DSkin.Forms
         public int HaloSize { get; set; }
         public bool IsLayeredWindowForm { get; set; }
         public bool ShowShadow { get; set; }
+        /// <summary>Kept as a plain setting, so forms keep their designed sizes whatever the fallback font.</summary>
+        public new AutoScaleMode AutoScaleMode { get; set; }
         public SystemButton CloseBox { get; } = new SystemButton();
         public SystemButton MaxBox { get; } = new SystemButton();
         public SystemButton MinBox { get; } = new SystemButton();
