@@ -63,9 +63,9 @@ namespace ICRSystem
                         if (result.Value != counter) //计数发生变化
                         {
                             DebugHelper.WriteLine($"[读取 {addressCounter} 成功]：{result.Value}\t\t耗时：{result.TimeConsuming}ms");
-                            OnReceivedEvent?.Invoke(this, new ReceivedEventArgs<DeviceSignal>(DeviceSignal.IKDCounter));
                             counter = result.Value;
                             complete = false;
+                            OnReceivedEvent?.Invoke(this, new ReceivedEventArgs<DeviceSignal>(DeviceSignal.IKDCounter));
                         }
                     }
                     else

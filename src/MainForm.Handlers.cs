@@ -194,7 +194,7 @@ namespace ICRSystem
                 MessageBoxTips.Show(info, "消 息", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            DataPackage data = Program.Manager.Select<DataPackage>(a => a.Barcode == lv2Code).FirstOrDefault() ?? new DataPackage { Barcode = lv2Code };
+            DataPackage data = Program.Manager.Select<DataPackage>(a => a.Barcode == lv2Code).FirstOrDefault() ?? new DataPackage { Barcode = lv2Code, Code = string.Empty, Data = string.Empty };
             bindingProcess.PrintLevelCodeData(VariableManager.GetPrintDatas(Program.Parameter.LaserVariables, data));
             string message = $"{lv2Code}{type.GetDescription()}已发送;";
             RecordManager.LogInformation(message);
@@ -289,13 +289,30 @@ namespace ICRSystem
         {
             var form = new Form { Size = new Size(900, 600), StartPosition = FormStartPosition.CenterParent, Text = "信息管理" };
             var tabs = new TabControl { Dock = DockStyle.Fill };
-            foreach (var page in new[] { ("产品信息", (object)Program.Manager.Select<ProductModel>()), ("班组信息", Program.Manager.Select<WorkTeamModel>()) })
+            var products = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true };
+            var teams = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true };
+            foreach (var page in new[] { ("产品信息", products), ("班组信息", teams) })
             {
                 var tab = new TabPage(page.Item1);
-                tab.Controls.Add(new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, DataSource = page.Item2 });
+                tab.Controls.Add(page.Item2);
                 tabs.TabPages.Add(tab);
             }
+            void Reload()
+            {
+                products.DataSource = Program.Manager.Select<ProductModel>();
+                teams.DataSource = Program.Manager.Select<WorkTeamModel>();
+            }
+            // 同步 fetches products and teams from the platform, shows the outcome and lists them again.
+            var sync = new Button { Text = "同步", Dock = DockStyle.Bottom, Height = 36 };
+            sync.Click += async (s, a) =>
+            {
+                LoadingResult result = await BackendInterfaceManager.SynchronousData();
+                MessageBoxTips.Show(result.Message, "消 息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                Reload();
+            };
+            Reload();
             form.Controls.Add(tabs);
+            form.Controls.Add(sync);
             form.Show(this);
         }
 

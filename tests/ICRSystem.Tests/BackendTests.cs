@@ -23,7 +23,7 @@ namespace ICRSystem.Tests
             Program.Start();
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -61,22 +61,6 @@ namespace ICRSystem.Tests
                 Assert.Contains(">CODE1<", sheet);
                 Assert.Contains(">CODE2<", sheet);
             }
-        }
-
-        [Fact]
-        public void SynchronousDataStoresTheProductsAndTeamsThePlatformServes()
-        {
-            string url = $"http://127.0.0.1:{FreePort()}";
-            using (new PlatformPeer(url, "k1"))
-            {
-                Program.Settings.InterfaceUrl = url;
-                Program.Settings.InterfaceKey = "k1";
-                Program.Parameter.FactoryCode = "1";
-                Assert.True(BackendInterfaceManager.SynchronousData().Result.Result);
-            }
-            Assert.Equal(new[] { "YL1000 50:1", "YL350 50:1", "YL500 40:1" },
-                Program.Manager.Select<ProductModel>().Select(a => a.Id + " " + a.RelationPackages).OrderBy(a => a));
-            Assert.Equal("乙班", DataManager.Instance.SelectWorkTeam("BZ02").Name);
         }
 
         [Fact]

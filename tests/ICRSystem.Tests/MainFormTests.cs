@@ -63,10 +63,10 @@ namespace ICRSystem.Tests
             Invoke(handler);
         }
 
-        private static void Wait(Func<bool> done)
+        private static void Wait(Func<bool> done, int milliseconds = 5000)
         {
             var watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 5000)
+            while (!done() && watch.ElapsedMilliseconds < milliseconds)
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
@@ -151,9 +151,9 @@ namespace ICRSystem.Tests
                     new PrinterVariable { Name = "800", Type = PrinterDataType.Code, Enable = true }
                 };
                 parameter.Lv2CodeLength = 8;
+                string[] codes = Enumerable.Range(1, 10).Select(a => $"P{a:D7}").ToArray();
                 string path = XlsxCodePackageReaderTests.WriteXlsx("GTIN",
-                    new[] { "1", "P0000001", "B1", "2025-03-01", "06901234567892" },
-                    new[] { "2", "P0000002", "B1", "2025-03-01", "06901234567892" });
+                    codes.Select((a, i) => new[] { $"{i + 1}", a, "B1", "2025-03-01", "06901234567892" }).ToArray());
                 string package = Path.GetFileNameWithoutExtension(path);
                 Assert.True(BackendInterfaceManager.SynchronousCode(path).Result.Result);
                 OrderManager.OrderInfo = new WorkOrderModel { OrderSN = package, OrderNo = package, Lv1GradePackageNumbers = 1 };
@@ -168,21 +168,57 @@ namespace ICRSystem.Tests
                 Wait(() => grid.Rows.Count == 3);
                 Assert.Equal("NG,OK,OK", string.Join(",", grid.Rows.Cast<DataGridViewRow>().Select(a => a.Cells["Result"].Value)));
 
-                // The first print goes out at start; each print done sends the next code of the package.
-                Wait(() => coder.Field(700) == "P0000002");
-                Assert.True(Program.Manager.Select<DataPackage>(a => a.Barcode == "P0000001").Single().Printed);
-                Assert.Equal("P0000002|2", coder.Field(700) + "|" + coder.Field(800));
+                // The first print goes out at start; each print done sends the next code of the package,
+                // until the whole package is printed.
+                var sent = new List<string>();
+                Wait(() =>
+                {
+                    if (sent.LastOrDefault() != coder.Field(700)) sent.Add(coder.Field(700));
+                    return coder.Counter == codes.Length;
+                }, 20000);
+                Assert.Equal(codes, sent);
+                Assert.Equal("10", coder.Field(800));
+                Assert.True(Program.Manager.Select<DataPackage>(a => a.Package == package).All(a => a.Printed));
 
                 Invoke("DButtonCheck_Click");
                 Get<Control>("dTextBoxReprint").Text = "P0000001";
                 Invoke("DButtonReprint_Click");
                 Wait(() => coder.Field(700) == "P0000001");
                 Assert.Equal("P0000001", coder.Field(700));
+                // A bag code whose box has no package row: the box code goes out with empty fields.
+                Program.Manager.Insert(new List<SC_Lv1Lv2Table> { new SC_Lv1Lv2Table { OrderSN = package, Lv1Code = "L9", Lv2Code = "BOX00009" } });
+                Get<Control>("dTextBoxReprint").Text = "L9";
+                Invoke("DButtonReprint_Click");
+                Wait(() => coder.Field(700) == "BOX00009");
+                Assert.Equal("BOX00009|", coder.Field(700) + "|" + coder.Field(800));
+                Assert.True(form.Visible);
 
                 Invoke("DButtonSwitch_Click");
                 Assert.Equal("运行系统", Get<Control>("dButtonSwitch").Text);
                 Assert.False(Get<BindingProcess>("bindingProcess").WorkingState);
             }
+        }
+
+        [Fact]
+        public void MasterDataViewSyncsProductsAndTeamsFromThePlatformAndListsThem()
+        {
+            string url = $"http://127.0.0.1:{BackendTests.FreePort()}";
+            using (new PlatformPeer(url, "k1"))
+            {
+                Program.Settings.InterfaceUrl = url;
+                Program.Settings.InterfaceKey = "k1";
+                Program.Parameter.FactoryCode = "1";
+                Invoke("TsmiMoreMasterData_Click");
+                Form view = Application.OpenForms.Cast<Form>().Single(a => a.Text == "信息管理");
+                var grids = view.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>()
+                    .Select(a => a.Controls.OfType<DataGridView>().Single()).ToArray();
+                view.Controls.OfType<Button>().Single().PerformClick();
+                Wait(() => grids[1].Rows.Count > 0);
+                Assert.Equal("YL500,YL350,YL1000|BZ01,BZ02", Column(grids[0], 0) + "|" + Column(grids[1], 0));
+            }
+            Assert.Equal(new[] { "YL1000 50:1", "YL350 50:1", "YL500 40:1" },
+                Program.Manager.Select<ProductModel>().Select(a => a.Id + " " + a.RelationPackages).OrderBy(a => a));
+            Assert.Equal("乙班", DataManager.Instance.SelectWorkTeam("BZ02").Name);
         }
 
         [Fact]
