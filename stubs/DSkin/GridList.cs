@@ -100,13 +100,24 @@ namespace DSkin.Controls
             AcceptTask?.Invoke(this, e);
         }
 
+        /// <summary>A template cell's click waits here until the grid's own mouse-click handling has finished.</summary>
+        private Action templateClick;
+
         protected override void OnCellMouseClick(DataGridViewCellMouseEventArgs e)
         {
             base.OnCellMouseClick(e);
             if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && Rows[e.RowIndex].Cells[e.ColumnIndex] is DSkinGridListTemplateCell cell)
             {
-                cell.Click(e);
+                templateClick = () => cell.Click(e);
             }
+        }
+
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            base.OnMouseClick(e);
+            Action click = templateClick;
+            templateClick = null;
+            click?.Invoke();
         }
     }
 

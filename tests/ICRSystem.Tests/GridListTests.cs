@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 using DSkin.Controls;
 using DSkin.DirectUI;
@@ -10,9 +11,11 @@ namespace ICRSystem.Tests
     {
         private class ClickableGrid : DSkinGridList
         {
+            /// <summary>Clicks at (x, y) inside the cell through the grid's own mouse-click handling.</summary>
             public void ClickCell(int column, int row, int x, int y)
             {
-                OnCellMouseClick(new DataGridViewCellMouseEventArgs(column, row, x, y, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)));
+                Rectangle cell = GetCellDisplayRectangle(column, row, false);
+                OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, cell.X + x, cell.Y + y, 0));
             }
         }
 
@@ -20,7 +23,7 @@ namespace ICRSystem.Tests
         [Fact]
         public void PackageRowExportButtonSendsThePackageNumber()
         {
-            var grid = new ClickableGrid();
+            var grid = new ClickableGrid { Size = new Size(700, 200) };
             grid.Columns.Add(new DSkinGridListColumn { Name = "码包编号", DataPropertyName = "OrderNo", Width = 300 });
             grid.Columns.Add(new DSkinGridListColumn { Name = "条码数量", DataPropertyName = "TotalQuantity", Width = 200 });
             grid.Columns.Add(new DSkinGridListColumn { Name = "操作", DataPropertyName = "Operation", Width = 100, CellTemplate = typeof(GridListDeleteExport) });
