@@ -192,7 +192,7 @@ namespace ICRSystem.Tests
                 Program.Manager.Insert(new List<SC_Lv1Lv2Table> { new SC_Lv1Lv2Table { OrderSN = package, Lv1Code = "L9", Lv2Code = "BOX00009" } });
                 Get<Control>("dTextBoxReprint").Text = "L9";
                 Invoke("DButtonReprint_Click");
-                Wait(() => coder.Field(700) == "BOX00009");
+                Wait(() => coder.Field(700) + "|" + coder.Field(800) == "BOX00009|");
                 Assert.Equal("BOX00009|", coder.Field(700) + "|" + coder.Field(800));
                 Assert.True(form.Visible);
 
