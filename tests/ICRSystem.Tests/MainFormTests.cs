@@ -101,9 +101,7 @@ namespace ICRSystem.Tests
             Assert.Equal($"{package}|2|1", $"{Column(grid, 0)}|{Column(grid, 2)}|{Column(grid, 3)}");
 
             // 删除 on the last row, clicked through the grid's own mouse-click handling and answered Yes.
-            System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(grid.Columns.Count - 1, grid.Rows.Count - 1, false);
-            typeof(Control).GetMethod("OnMouseClick", Private).Invoke(grid,
-                new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 20, cell.Y + 20, 0) });
+            GridListTests.ClickCell(grid, grid.Columns.Count - 1, grid.Rows.Count - 1, 20, 20);
             Assert.Empty(Program.Manager.Select<WorkOrder>(a => a.OrderSN == package));
             Assert.Empty(Program.Manager.Select<DataPackage>(a => a.Package == package));
             Assert.Equal(0, grid.Rows.Count);
