@@ -100,7 +100,7 @@ namespace ICRSystem.Translate
         {
             // Returns the name without folder or extension, e.g. "C:\\c\\000001_x._tmp" gives
             // "000001_x".
-            int begin = fpath.LastIndexOf("\\") + 1;//要截取的字符串结束
+            int begin = fpath.LastIndexOf(Path.DirectorySeparatorChar) + 1;//要截取的字符串结束
             FileInfo fi = new FileInfo(fpath);
             return fpath.Substring(begin, fpath.LastIndexOf(fi.Extension) - begin);
         }
@@ -192,6 +192,8 @@ namespace ICRSystem.Translate
                 }
                 // A new subfolder restarts the file numbering at 000000.
                 _MaxLinesNum = 0;
+                Finished_A_File();
+                _currentCodeFile = null;
             }
 
             if (_currentCodeFile == null)
@@ -236,6 +238,7 @@ namespace ICRSystem.Translate
         public void StopCache()
         {
             _currentCodeFile = null;
+            _currentCodeFileLines = 0;
         }
         private void Write_A_Line(info _info, bool CreateFile)
         {

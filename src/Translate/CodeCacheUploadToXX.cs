@@ -165,7 +165,8 @@ namespace ICRSystem.Translate
 							Err("发送05没有06.");
 							IsOk=false;
 						}
-						step=1;
+						else
+							step=1;
 					}
 					else if(buf==null)  //重新连接..
 					{
@@ -269,6 +270,8 @@ namespace ICRSystem.Translate
 
 				}
 				sr.Close();
+				if(this._uploadDataList.Count==0)
+					Delete_A_File();
 				return;
 			}
 
@@ -311,6 +314,7 @@ namespace ICRSystem.Translate
 					return;
 				}
 
+				int ErrC=0;
 				while(true)
 				{
 					if(ErrUpload)
@@ -318,7 +322,6 @@ namespace ICRSystem.Translate
 						break;
 					}
 
-					int ErrC=0;
 					if(Upload_A_File_Step==0)
 					{
 						ErrC++;

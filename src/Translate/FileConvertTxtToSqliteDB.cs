@@ -75,6 +75,8 @@ namespace ICRSystem.Translate
 
 				}
 				sr.Close();
+				if(this._ConvertDataList.Count==0)
+					Delete_A_File();
 				return;
 			}
 

@@ -154,18 +154,18 @@ namespace ICRSystem.Translate
 
 			while(true)
 			{
-				int m = this.RS232_BUFFER.IndexOf('\r');
-
-				if(m>0)
+				lock(RS232_BUFFER)
 				{
-					byte[] data=new byte[m];
-					for(int i=0;i<m;i++)
-						data[i]=(byte)this.RS232_BUFFER[i];
-					lock(RS232_BUFFER)
+					int m = this.RS232_BUFFER.IndexOf('\r');
+
+					if(m>=0)
 					{
-						RS232_BUFFER.Clear();
+						byte[] data=new byte[m];
+						for(int i=0;i<m;i++)
+							data[i]=(byte)this.RS232_BUFFER[i];
+						RS232_BUFFER.RemoveRange(0,m+1);
+						return data;
 					}
-					return data;
 				}
 
 				long k = DateTime.Now.Ticks -t;
