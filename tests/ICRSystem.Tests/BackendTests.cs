@@ -1,5 +1,6 @@
 using HandyProcess;
 using HandyProcess.Models;
+using HandyProcess.Transport;
 using ICRSystem.Models;
 using LinePeers;
 using System;
@@ -9,6 +10,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -81,12 +83,22 @@ namespace ICRSystem.Tests
         }
 
         [Fact]
-        public void ABatchSyncedTwiceFromTheDataHostBecomesOneWorkOrder()
+        public void ABatchSyncedTwiceFromTheDataHostBecomesOneWholeWorkOrderAndACutReplyNone()
         {
-            int port = FreePort();
+            int port = FreePort(), longPort = FreePort();
             Program.Parameter.DataHostAddress = "127.0.0.1";
             Program.Parameter.DataSynchrPort = port;
+            // A batch whose reply is longer than one read of the client.
+            string remark = string.Concat(Enumerable.Repeat("装车前复核批号与生产日期；", 20));
+            var longHost = new WorkOrderServer(longPort);
+            longHost.DataEvent += (out ProcessingResult result) => result = new ProcessingResult
+            {
+                Success = true,
+                Data = new ProcessingData { Value = "PO2,B2,YL500,精制食用盐500g,40:1,2025-03-01,2027-03-01,1000,C01,GC01,CJ01,CX01,BZ01," + remark }
+            };
+            longHost.Active();
             using (new DataHostPeer("127.0.0.1:" + port))
+            using (var cutHost = new ScannerPeer("127.0.0.1:0"))
             using (var form = new OrderSynchrForm())
             using (var closer = new Timer { Interval = 100 })
             {
@@ -96,10 +108,20 @@ namespace ICRSystem.Tests
                 var sync = typeof(OrderSynchrForm).GetMethod("dButtonSynchr_Click", BindingFlags.NonPublic | BindingFlags.Instance);
                 sync.Invoke(form, new object[] { null, EventArgs.Empty });
                 sync.Invoke(form, new object[] { null, EventArgs.Empty });
+                Program.Parameter.DataSynchrPort = longPort;
+                sync.Invoke(form, new object[] { null, EventArgs.Empty });
+                // A host whose reply is cut short after an odd number of hex digits.
+                Program.Parameter.DataSynchrPort = cutHost.Port;
+                Task.Run(() => cutHost.Send("5300790"));
+                sync.Invoke(form, new object[] { null, EventArgs.Empty });
             }
-            var order = Assert.Single(Program.Manager.Select<WorkOrder>());
+            longHost.DeActive();
+            var orders = Program.Manager.Select<WorkOrder>().ToList();
+            Assert.Equal(2, orders.Count);
+            var order = orders.Single(a => a.OrderNo != "PO2");
             string[] batch = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "datahost.txt"))[0].Split(',');
             Assert.Equal((batch[0], batch[1], batch[2]), (order.OrderNo, order.BatchNo, order.ProductCode));
+            Assert.Equal(remark, orders.Single(a => a.OrderNo == "PO2").OtherAttribute);
         }
     }
 }

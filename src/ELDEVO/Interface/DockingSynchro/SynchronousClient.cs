@@ -9,10 +9,11 @@ namespace ELDEVO.Interface.DockingSynchro
     public class SynchronousClient
     {
         /// <summary>
-        /// One socket shared by every call; Open replaces it, so a lock taken on the old instance
-        /// does not exclude callers using the new one.
+        /// One socket shared by every call; Open and Close replace or close it only under _locker,
+        /// the lock each command and its reply are taken under.
         /// </summary>
         private static Socket _client = new Socket(AddressFamily.InterNetwork,SocketType.Stream,ProtocolType.Tcp);
+        private static readonly object _locker = new object();
         private const int TIMEOUT = 5000;
         private const string SynchroBatchDataCMD = "SynchroBatchData";
         private const string TransmissionBoxCMD = "TransmissionBoxData";
@@ -26,23 +27,29 @@ namespace ELDEVO.Interface.DockingSynchro
         /// </summary>
         public static bool Open(string ipAddr,int Port)
         {
-            try
+            lock (_locker)
             {
-                _client = new Socket(AddressFamily.InterNetwork,SocketType.Stream,ProtocolType.Tcp);
-                IPEndPoint point = new IPEndPoint(IPAddress.Parse(ipAddr), Port);
-                _client.Connect(point);
-                return _client.Connected;
-            }catch(Exception ex)
-            {
-                errDes = ex.Message;
-                return false;
+                try
+                {
+                    _client = new Socket(AddressFamily.InterNetwork,SocketType.Stream,ProtocolType.Tcp);
+                    IPEndPoint point = new IPEndPoint(IPAddress.Parse(ipAddr), Port);
+                    _client.Connect(point);
+                    return _client.Connected;
+                }catch(Exception ex)
+                {
+                    errDes = ex.Message;
+                    return false;
+                }
             }
             
         }
 
         public static void Close()
         {
-            _client.Close();
+            lock (_locker)
+            {
+                _client.Close();
+            }
         }
         /// <summary>
         /// 发送数据
@@ -62,6 +69,7 @@ namespace ELDEVO.Interface.DockingSynchro
             }
             catch (Exception e)
             {
+                errDes = e.Message;
                 return false;
             }
         }
@@ -70,7 +78,7 @@ namespace ELDEVO.Interface.DockingSynchro
         /// </summary>
         public static string GetReply()
         {
-            string msg;
+            string msg = "";
             long start, end;
             try
             {
@@ -88,9 +96,14 @@ namespace ELDEVO.Interface.DockingSynchro
                         int countRece = _client.Receive(receData, receData.Length, SocketFlags.Partial);
                         if (countRece > 0)
                         { //收到数据，将换行符替换为空给出。
-                            // One read of up to 1024 bytes is taken as the whole reply; a longer
-                            // or split reply is truncated to what has arrived.
-                            msg = ASCIIEncoding.ASCII.GetString(receData, 0, countRece).Replace(CRLF,"");
+                            // A reply longer than one read or split in transit is gathered until
+                            // its closing CRLF; one still open at the deadline counts as none.
+                            msg += ASCIIEncoding.ASCII.GetString(receData, 0, countRece);
+                            if (!msg.EndsWith(CRLF))
+                            {
+                                continue;
+                            }
+                            msg = msg.Replace(CRLF,"");
                         }
                         else
                         {
@@ -102,9 +115,8 @@ namespace ELDEVO.Interface.DockingSynchro
                     {
                         DateTime endTime = DateTime.Now;
                         end = endTime.Ticks;
-                        // Ticks are 100 ns, so 5000 * 2000 ticks is one second of waiting for the
-                        // first byte, not the 5 second receive timeout.
-                        if (end - start > TIMEOUT * 2000)
+                        // Ticks are 100 ns, so the whole reply is waited for up to TIMEOUT ms.
+                        if (end - start > TIMEOUT * TimeSpan.TicksPerMillisecond)
                         {//超出了最大超时时间给出
                             msg = "";
                             break;
@@ -128,9 +140,13 @@ namespace ELDEVO.Interface.DockingSynchro
             batchString = "";
             // Send and reply run under one lock so two threads cannot interleave commands and read
             // each other's reply.
-            lock (_client)
+            lock (_locker)
             {
-                SendData($"SynchroBatchData&1");
+                if (!SendData($"SynchroBatchData&1"))
+                {
+                    info = "发送数据失败," + errDes;
+                    return false;
+                }
                 // Replies arrive as hex text of UTF-16 bytes; an empty reply decodes to an empty
                 // string and falls into the error branch.
                 replyStr = GetStringByUnicode(GetReply());
@@ -174,11 +190,15 @@ namespace ELDEVO.Interface.DockingSynchro
         {
             string replyStr = "";
             info = "";
-            lock (_client)
+            lock (_locker)
             {
                 // The payload is appended raw, so an '&' or CRLF inside data changes how the
                 // server splits the command.
-                SendData($"TransmissionBoxData&"+data);
+                if (!SendData($"TransmissionBoxData&"+data))
+                {
+                    info = "发送数据失败," + errDes;
+                    return false;
+                }
                 replyStr = GetStringByUnicode(GetReply());
             }
 
@@ -228,11 +248,19 @@ namespace ELDEVO.Interface.DockingSynchro
             byte[] dataBytes = new byte[data.Length / 2];
             int index = 0;
             int bytesIndex = 0;
-            while (index < data.Length)
+            try
             {
-                dataBytes[bytesIndex] = (byte)int.Parse(data.Substring(index, 2), System.Globalization.NumberStyles.HexNumber);
-                index = index + 2;
-                bytesIndex = bytesIndex + 1;
+                while (index < data.Length)
+                {
+                    dataBytes[bytesIndex] = (byte)int.Parse(data.Substring(index, 2), System.Globalization.NumberStyles.HexNumber);
+                    index = index + 2;
+                    bytesIndex = bytesIndex + 1;
+                }
+            }
+            catch (Exception e) when (e is ArgumentOutOfRangeException || e is FormatException)
+            {
+                //不是完整的十六进制文本，按空回复处理。
+                return "";
             }
             string resultStr = Encoding.Unicode.GetString(dataBytes, 0, dataBytes.Length);
             return resultStr;
