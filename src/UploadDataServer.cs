@@ -75,10 +75,6 @@ namespace ICRSystem
             try
             {
                 ReceiveFlag = true;
-                this.simpleServer.SendText("OK" + CRLF);
-                // The acknowledgement goes out before the batch is parsed or handed on, so the
-                // sender gets OK even when nothing in it is valid or the handler fails; the NG
-                // constant is never sent.
                 string[] datas = Encoding.UTF8.GetString(e.Data).Split('^');
                 List<SC_Lv1Lv2Table> list = new List<SC_Lv1Lv2Table>();
                 List<string> cmds = new List<string>();
@@ -118,14 +114,15 @@ namespace ICRSystem
                     Thread.Sleep(1);
                 }
                 ProcessingResult result = null;
-                // The result from the handler is never read, so the reply to the equipment does
-                // not depend on it; with no subscriber the batch is discarded.
+                // The sender gets OK only when the handler reports the batch taken; a failing
+                // handler, or none, is answered NG so the sender keeps the batch.
                 this.DataEvent?.Invoke(list.ToArray(), out result);
+                this.simpleServer.SendText((result != null && result.Success ? DataOK : DataNG) + CRLF);
             }
             catch (Exception ex)
             {
-                // Any failure is only logged; the sender already has its OK by this point and is
-                // not told.
+                // Any failure is logged and answered NG.
+                this.simpleServer.SendText(DataNG + CRLF);
                 HandyToolkit.DebugHelper.WriteException("Position " + System.Reflection.MethodBase.GetCurrentMethod().ReflectedType.FullName + "." + new System.Diagnostics.StackTrace().GetFrame(0).GetMethod().Name + "  " + ex.ToString(), ex.GetType().ToString());
             }
             finally

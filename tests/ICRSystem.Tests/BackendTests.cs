@@ -10,6 +10,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
@@ -122,6 +123,29 @@ namespace ICRSystem.Tests
             string[] batch = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "datahost.txt"))[0].Split(',');
             Assert.Equal((batch[0], batch[1], batch[2]), (order.OrderNo, order.BatchNo, order.ProductCode));
             Assert.Equal(remark, orders.Single(a => a.OrderNo == "PO2").OtherAttribute);
+        }
+
+        [Fact]
+        public void AnUploadedBatchIsAnsweredOKOnlyWhenItsHandlerTakesIt()
+        {
+            int port = FreePort();
+            var server = new UploadDataServer(port);
+            server.DataEvent += (SC_Lv1Lv2Table[] rows, out ProcessingResult result) => result = new ProcessingResult { Success = rows.Length > 0 };
+            server.Active();
+            using (var client = new TcpClient("127.0.0.1", port) { ReceiveTimeout = 5000 })
+            using (var reader = new StreamReader(client.GetStream()))
+            {
+                Func<string, string> send = batch =>
+                {
+                    byte[] data = Encoding.UTF8.GetBytes(batch);
+                    client.GetStream().Write(data, 0, data.Length);
+                    return reader.ReadLine();
+                };
+                Assert.Equal("OK", send("SN1|1|BAG1|BOX1||5|2025-03-01 08:00:00|7|8"));
+                // No whole record, so the handler takes nothing.
+                Assert.Equal("NG", send("SN1|BAG2|BOX1"));
+            }
+            server.DeActive();
         }
     }
 }
