@@ -62,15 +62,15 @@ namespace ICRSystem
         }
 
         /// <summary>
-        /// Sends code and udi as query parameters with an empty body; values are not URL-encoded,
-        /// so characters like '&amp;' or the GS1 separator alter the query.
+        /// Sends code and udi as URL-encoded query parameters with an empty body, so characters
+        /// like '&amp;' or the GS1 separator reach the service as data.
         /// </summary>
         public static bool BindUdi(string url, string code, string udi, string token, out string info)
         {
             bool result = false;
             try
             {
-                string surl = url + "?" + $"secuCode={code}&udi={udi}";
+                string surl = url + "?" + $"secuCode={Uri.EscapeDataString(code)}&udi={Uri.EscapeDataString(udi)}";
                 DebugHelper.WriteLine(surl);
                 // 设置请求头
                 var headers = new Dictionary<string, string>
