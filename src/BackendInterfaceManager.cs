@@ -167,7 +167,7 @@ namespace ICRSystem
 
         /// <summary>
         /// Imports an xlsx code package: the file name is the package number, kept as both OrderSN
-        /// and OrderNo of its WorkOrder, since the package grid hands the shown number on as the key.
+        /// and OrderNo of its WorkOrder, so the package grid shows the number it hands on as the key.
         /// </summary>
         public static async Task<LoadingResult> SynchronousCode(string path)
         {

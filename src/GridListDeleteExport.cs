@@ -6,8 +6,8 @@ using DSkin.DirectUI;
 namespace ICRSystem
 {
     /// <summary>
-    /// The package grid's operation cell: its buttons send the tasks Delete and Export with the row's
-    /// first cell.
+    /// The package grid's operation cell: its buttons send the tasks Delete and Export with the cell's
+    /// own value.
     /// </summary>
     public class GridListDeleteExport : DSkinGridListCellTemplate
     {
@@ -49,11 +49,11 @@ namespace ICRSystem
         }
 
         /// <summary>
-        /// The first column of the package grid holds the package number (码包编号).
+        /// The operation column of the package grid holds the package key (the work order's OrderSN).
         /// </summary>
         private object GetPackage()
         {
-            return this.DSkinGridListCell.DSkinGridListRow.Cells[0].Value;
+            return this.DSkinGridListCell.Value;
         }
     }
 }

@@ -96,7 +96,8 @@ namespace ICRSystem
                         item.BatchNo,
                         TotalQuantity = totalQuantity,
                         PrintedQuantity = printedQuantity,
-                        item.CreationDate
+                        item.CreationDate,
+                        Operation = item.OrderSN
                     });
                 }
                 dGridListWorkOrder.DataSource = rows;

@@ -20,13 +20,13 @@ namespace ICRSystem.Tests
 
         /// <summary>The package list as MainForm.4.cs builds it: anonymous rows bound by DataPropertyName.</summary>
         [Fact]
-        public void PackageRowExportButtonSendsThePackageNumber()
+        public void PackageRowExportButtonSendsThePackageKey()
         {
             var grid = new DSkinGridList { Size = new Size(700, 200) };
             grid.Columns.Add(new DSkinGridListColumn { Name = "码包编号", DataPropertyName = "OrderNo", Width = 300 });
             grid.Columns.Add(new DSkinGridListColumn { Name = "条码数量", DataPropertyName = "TotalQuantity", Width = 200 });
             grid.Columns.Add(new DSkinGridListColumn { Name = "操作", DataPropertyName = "Operation", Width = 100, CellTemplate = typeof(GridListDeleteExport) });
-            grid.DataSource = new List<object> { new { OrderNo = "P001", TotalQuantity = 500L }, new { OrderNo = "P002", TotalQuantity = 20L } };
+            grid.DataSource = new List<object> { new { OrderNo = "P001", TotalQuantity = 500L, Operation = "K001" }, new { OrderNo = "P002", TotalQuantity = 20L, Operation = "K002" } };
             AcceptTaskEventArgs task = null;
             grid.AcceptTask += (sender, e) => task = e;
 
@@ -34,7 +34,7 @@ namespace ICRSystem.Tests
 
             Assert.Equal(500L, grid.Rows[0].Cells[1].Value);
             Assert.Equal("Export", task.TaskName);
-            Assert.Equal("P002", task.Data);
+            Assert.Equal("K002", task.Data);
         }
     }
 }

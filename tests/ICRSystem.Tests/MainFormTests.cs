@@ -87,8 +87,10 @@ namespace ICRSystem.Tests
         }
 
         [Fact]
-        public void ManageTabListsAnImportedPackageWithItsCountsAndItsDeleteRemovesIt()
+        public void ManageTabListsPackagesWithTheirCountsAndEachRowsDeleteRemovesIt()
         {
+            // A synced work order keys its rows by a serial that differs from the number shown.
+            Program.Manager.Insert(new WorkOrder { OrderSN = "81C65415", OrderNo = "PO20250301", BatchNo = "B250301" });
             string path = XlsxCodePackageReaderTests.WriteXlsx("GTIN",
                 new[] { "1", "P0000001", "B1", "2025-03-01", "06901234567892" },
                 new[] { "2", "P0000002", "B1", "2025-03-01", "06901234567892" });
@@ -98,11 +100,12 @@ namespace ICRSystem.Tests
 
             Click("DButtonQueryOrder_Click", "dComboBoxSelectWork", 0);
             var grid = Get<DSkinGridList>("dGridListWorkOrder");
-            Assert.Equal($"{package}|2|1", $"{Column(grid, 0)}|{Column(grid, 2)}|{Column(grid, 3)}");
+            Assert.Equal($"PO20250301,{package}|0,2|0,1", $"{Column(grid, 0)}|{Column(grid, 2)}|{Column(grid, 3)}");
 
-            // 删除 on the last row, clicked through the grid's own mouse-click handling and answered Yes.
-            GridListTests.ClickCell(grid, grid.Columns.Count - 1, grid.Rows.Count - 1, 20, 20);
-            Assert.Empty(Program.Manager.Select<WorkOrder>(a => a.OrderSN == package));
+            // 删除 on each row, the last first, clicked through the grid's own mouse-click handling and answered Yes.
+            GridListTests.ClickCell(grid, grid.Columns.Count - 1, 1, 20, 20);
+            GridListTests.ClickCell(grid, grid.Columns.Count - 1, 0, 20, 20);
+            Assert.Empty(Program.Manager.Select<WorkOrder>());
             Assert.Empty(Program.Manager.Select<DataPackage>(a => a.Package == package));
             Assert.Equal(0, grid.Rows.Count);
         }
