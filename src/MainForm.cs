@@ -362,6 +362,7 @@ namespace ICRSystem
                         RecordManager.LogInformation($"内容:{content}{type.GetDescription()}成功;");
                         listRecord.AddSubItems($"内容:{content}{type.GetDescription()}成功;");
                         checkRepeat1.DeleteCode(arrCode);
+                        checkRepeat2.DeleteCode(new string[] { content });
                         MessageBoxTips.Show("删除成功！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, -1);
                     }
                     else
