@@ -49,6 +49,11 @@ namespace ICRSystem
             // The OrderSN box is disabled, so its text only comes from a sync in this dialog; Save
             // resolves the work order by that serial, not by the order or batch boxes.
             WorkOrder order = Program.Manager.Instance.Select<WorkOrder>().Where(a => a.OrderSN == dTextBoxOrderSN.Text).ToOne();
+            if (order == null)
+            {
+                MessageBoxTips.Show("同步的工单未保存，请重新同步！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
             ProductModel product= DataManager.Instance.SelectProduct(order.ProductCode);
             if (product==null)
             {

@@ -81,7 +81,7 @@ namespace ICRSystem.Tests
         }
 
         [Fact]
-        public void ABatchSyncedTwiceFromTheDataHostBecomesOneWorkOrder()
+        public void ABatchSyncedTwiceFromTheDataHostBecomesOneWorkOrderThatSaveNeedsStored()
         {
             int port = FreePort();
             Program.Parameter.DataHostAddress = "127.0.0.1";
@@ -96,10 +96,15 @@ namespace ICRSystem.Tests
                 var sync = typeof(OrderSynchrForm).GetMethod("dButtonSynchr_Click", BindingFlags.NonPublic | BindingFlags.Instance);
                 sync.Invoke(form, new object[] { null, EventArgs.Empty });
                 sync.Invoke(form, new object[] { null, EventArgs.Empty });
+                var order = Assert.Single(Program.Manager.Select<WorkOrder>());
+                string[] batch = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "datahost.txt"))[0].Split(',');
+                Assert.Equal((batch[0], batch[1], batch[2]), (order.OrderNo, order.BatchNo, order.ProductCode));
+
+                // Save with the filled serial of an order that is not stored keeps the dialog open.
+                Program.Manager.Delete<WorkOrder>(a => a.OrderSN == order.OrderSN);
+                typeof(OrderSynchrForm).GetMethod("DButtonSave_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.Equal(DialogResult.None, form.DialogResult);
             }
-            var order = Assert.Single(Program.Manager.Select<WorkOrder>());
-            string[] batch = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "datahost.txt"))[0].Split(',');
-            Assert.Equal((batch[0], batch[1], batch[2]), (order.OrderNo, order.BatchNo, order.ProductCode));
         }
     }
 }
