@@ -94,10 +94,11 @@ namespace ICRSystem
         private void dComboBox_TextUpdate(object sender, EventArgs e)
         {
             ComboBox cmb = sender as ComboBox;
-            if (cmb.Text != null && cmb.Text != "")
+            if (cmb.Text != null)
             {
-                // Match is by substring, so typing "12" lists every order number containing "12".
-                // When nothing matches, the previous list is left unchanged.
+                // Match is by substring, so typing "12" lists every order number containing "12",
+                // and clearing the text lists every order again. When nothing matches, the previous
+                // list is left unchanged.
                 string[] tmpTable = Program.Manager.Select<HandyProcess.Models.WorkOrder>(a => a.OrderNo.Contains(string.Format("{0}", cmb.Text))).Select(a => a.OrderNo).ToArray();
                 if (tmpTable != null && tmpTable.Length > 0)
                 {
