@@ -316,7 +316,7 @@ namespace ICRSystem
         /// </summary>
         private async void DButtonInsert_Click(object sender, EventArgs e)
         {
-            OpenFileDialog ofdQPath = new OpenFileDialog()
+            using OpenFileDialog ofdQPath = new OpenFileDialog()
             {
                 Filter = "码包文件 (*.xlsx)|*.xlsx",
                 Multiselect = false

@@ -143,7 +143,7 @@ namespace ICRSystem
                         if (MessageBoxTips.Show("请确认是否导出码包编号为:" + e.Data + "的采集数据？", "提示",
                             MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                         {
-                            SaveFileDialog fileDialog = new SaveFileDialog()
+                            using SaveFileDialog fileDialog = new SaveFileDialog()
                             {
                                 Filter = "数据文件 (*.xlsx)|*.xlsx"
                             };
