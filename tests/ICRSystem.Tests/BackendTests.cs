@@ -84,7 +84,7 @@ namespace ICRSystem.Tests
         }
 
         [Fact]
-        public void ABatchSyncedTwiceFromTheDataHostBecomesOneWholeWorkOrderAndACutReplyNone()
+        public void ABatchSyncedFromTheDataHostBecomesOneWholeWorkOrderThatSaveNeedsStored()
         {
             int port = FreePort(), longPort = FreePort();
             Program.Parameter.DataHostAddress = "127.0.0.1";
@@ -109,6 +109,15 @@ namespace ICRSystem.Tests
                 var sync = typeof(OrderSynchrForm).GetMethod("dButtonSynchr_Click", BindingFlags.NonPublic | BindingFlags.Instance);
                 sync.Invoke(form, new object[] { null, EventArgs.Empty });
                 sync.Invoke(form, new object[] { null, EventArgs.Empty });
+                var order = Assert.Single(Program.Manager.Select<WorkOrder>());
+                string[] batch = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "datahost.txt"))[0].Split(',');
+                Assert.Equal((batch[0], batch[1], batch[2]), (order.OrderNo, order.BatchNo, order.ProductCode));
+
+                // Save with the filled serial of an order that is not stored keeps the dialog open.
+                Program.Manager.Delete<WorkOrder>(a => a.OrderSN == order.OrderSN);
+                typeof(OrderSynchrForm).GetMethod("DButtonSave_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.Equal(DialogResult.None, form.DialogResult);
+
                 Program.Parameter.DataSynchrPort = longPort;
                 sync.Invoke(form, new object[] { null, EventArgs.Empty });
                 // A host whose reply is cut short after an odd number of hex digits.
@@ -117,12 +126,7 @@ namespace ICRSystem.Tests
                 sync.Invoke(form, new object[] { null, EventArgs.Empty });
             }
             longHost.DeActive();
-            var orders = Program.Manager.Select<WorkOrder>().ToList();
-            Assert.Equal(2, orders.Count);
-            var order = orders.Single(a => a.OrderNo != "PO2");
-            string[] batch = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "datahost.txt"))[0].Split(',');
-            Assert.Equal((batch[0], batch[1], batch[2]), (order.OrderNo, order.BatchNo, order.ProductCode));
-            Assert.Equal(remark, orders.Single(a => a.OrderNo == "PO2").OtherAttribute);
+            Assert.Equal(remark, Assert.Single(Program.Manager.Select<WorkOrder>()).OtherAttribute);
         }
 
         [Fact]
