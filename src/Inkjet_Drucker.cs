@@ -36,7 +36,7 @@ namespace ICRSystem
         public event EventHandler<MessagedEventArgs> OnMessagedEvent;
 
         public bool JobEnable { get; set; }
-        public bool Connected => client.Connected;
+        public bool Connected => client?.Connected == true;
         public bool Running => running;
 
         /// <param name="jobEnable">假如打印机反馈连续观察计数失败, 重新拔插网线可以恢复, 也可以通过单线程循环读取计数</param>
@@ -98,6 +98,7 @@ namespace ICRSystem
             type = ConnectType.COM;
             try
             {
+                client?.Close();
                 // Builds the port name from the number, so 3 becomes "COM3"; the stop bits and
                 // parity are fixed at one and none.
                 client = new ModbusRtuClient("COM" + n_ComPort, n_BaudRate, n_Bits, StopBits.One, Parity.None);
@@ -114,6 +115,7 @@ namespace ICRSystem
             type = ConnectType.TCP;
             try
             {
+                client?.Close();
                 client = new ModbusTcpClient(addr, port);
                 return client.Open().IsSucceed;
             }
@@ -178,8 +180,6 @@ namespace ICRSystem
         /// </summary>
         public bool StopJob()
         {
-            if (!Connected) { return false; }
-
             if (JobEnable)
             {
                 exitThread = true;
@@ -187,6 +187,7 @@ namespace ICRSystem
             }
             
             running = false;
+            if (!Connected) { return false; }
             return true;
         }
         /// <summary>

@@ -19,6 +19,7 @@ namespace ICRSystem.Tests
                 var done = new ManualResetEventSlim();
                 inkjet.OnReceivedEvent += (s, e) => { if (e.Data == DeviceSignal.Done) done.Set(); };
 
+                Assert.False(inkjet.StartJob(1));
                 Assert.True(inkjet.OpenConnect("127.0.0.1", coder.Port));
                 Assert.True(inkjet.StartJob(1));
                 Assert.True(inkjet.StartPrint());
