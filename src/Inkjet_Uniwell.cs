@@ -57,9 +57,9 @@ namespace ICRSystem
         #region 属性
 
         /// <summary>
-        /// Throws if read before any OpenConnect call, since client is only created there.
+        /// False before any OpenConnect call, since client is only created there.
         /// </summary>
-        public bool Connected => client.Connected;
+        public bool Connected => client?.Connected == true;
 
         public byte Station { set => station = value; }
 
@@ -87,12 +87,12 @@ namespace ICRSystem
                         if (res2.Value > counter)
                         {
                             DebugHelper.WriteLine($"[读取 {addressCounter} 成功]：{res2.Value}\t\t耗时：{res2.TimeConsuming}ms");
-                            OnReceivedEvent?.Invoke(this, new ReceivedEventArgs<DeviceSignal>(DeviceSignal.OK));
 
                             // Storing the new value and clearing the flag together means any
                             // further increments before the next send produce no extra signal.
                             counter = res2.Value;
                             complete = false;
+                            OnReceivedEvent?.Invoke(this, new ReceivedEventArgs<DeviceSignal>(DeviceSignal.OK));
                         }
                     }
                     else
@@ -130,6 +130,7 @@ namespace ICRSystem
 
             try
             {
+                client?.Close();
                 // Fixed framing of 8 data bits, one stop bit and no parity; only port number, baud
                 // rate and data bits are adjustable.
                 client = new ModbusRtuClient(
@@ -154,6 +155,7 @@ namespace ICRSystem
             type = ConnectType.Tcp;
             try
             {
+                client?.Close();
                 client = new ModbusTcpClient(addr, port);
 
                 return client.Open().IsSucceed;
@@ -228,10 +230,6 @@ namespace ICRSystem
         /// </summary>
         public bool StopJob()
         {
-            // When disconnected this returns false without signalling the thread, so a started
-            // worker keeps running.
-            if (!Connected) return false;
-
             if (JobEnable)
             {
                 // Join waits for the current pass, which can include a Modbus read, to finish.
@@ -239,6 +237,8 @@ namespace ICRSystem
                 thread?.Join();
             }
             running = false;
+            // When disconnected the worker is still stopped, and this returns false.
+            if (!Connected) return false;
             return true;
         }
 
