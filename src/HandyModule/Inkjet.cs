@@ -303,6 +303,7 @@ namespace HandyModule
                     info = $"Disconnected: error code {se.NativeErrorCode}!";
                 }
                 this.OnMessagedEvent?.Invoke(this, new MessagedEventArgs(info, se));
+                ((Socket)ar.AsyncState).Close();
             }
         }
 
@@ -366,9 +367,10 @@ namespace HandyModule
         /// </summary>
         private void RequestHandle(byte[] bytes)
         {
-            if (requestResult != null)
+            var request = requestResult;
+            if (request != null)
             {
-                requestResult.Complete(true, bytes, Encoding.Default.GetString(bytes));
+                request.Complete(true, bytes, Encoding.Default.GetString(bytes));
                 requestReset.Set();
             }
         }
@@ -440,10 +442,10 @@ namespace HandyModule
                 };
                 client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Debug, true);
                 var remote = new IPEndPoint(IPAddress.Parse(addr), port);
-                client.BeginConnect(remote, new AsyncCallback(AcceptCallback), client);
-                // The reset runs after BeginConnect. A callback that finishes before the reset
-                // would have its Set cleared, and the wait would then run for the full timeout.
+                // The reset runs before BeginConnect, so a callback that finishes at once still
+                // ends the wait.
                 requestReset.Reset();
+                client.BeginConnect(remote, new AsyncCallback(AcceptCallback), client);
                 requestReset.WaitOne(ExecuteTimeout);
                 return client.Connected;
             }
@@ -505,12 +507,10 @@ namespace HandyModule
         }
 
         /// <summary>
-        /// Returns false without stopping anything when the link is already down.
+        /// Stops the receive even when the link is already down, and then returns false.
         /// </summary>
         public bool StopJob()
         {
-            if (!this.Connected) return false;
-
             if (serial != null)
             {
                 serial.DataReceived -= SerialDataReceived;
@@ -521,6 +521,7 @@ namespace HandyModule
                 thread?.Join();
             }
             running = false;
+            if (!this.Connected) return false;
             return true;
         }
 
@@ -624,6 +625,7 @@ namespace HandyModule
             }
             // Installed before writing so that RequestHandle can accept the reply.
             requestResult = new DeviceResult(symbol, sendByte);
+            requestReset.Reset();
             bool result;
             
             //执行命令
@@ -648,7 +650,6 @@ namespace HandyModule
             if (ackState)
             {
                 //等下返回
-                requestReset.Reset();
                 requestReset.WaitOne(ExecuteTimeout);
 
                 readByte = requestResult.ReadByte;
