@@ -1,800 +1,880 @@
-using System.Windows.Forms;
-using DSkin.Controls;
-using System.Drawing;
-using HandyModule;
-
 namespace ICRSystem
 {
-    public partial class MainForm : HandyProcess.BaseForm
+    partial class MainForm
     {
-        #region Windows 窗体设计器生成的代码
+        /// <summary>
+        /// 必需的设计器变量。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
 
         /// <summary>
         /// 设计器支持所需的方法 - 不要修改
         /// 使用代码编辑器修改此方法的内容。
         /// </summary>
-        private void InitializeComponentPart2()
+        private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
-            this.dButtonCheck.Location = new System.Drawing.Point(458, 175);
-            this.dButtonCheck.Name = "dButtonCheck";
-            this.dButtonCheck.NormalImage = null;
-            this.dButtonCheck.PressColor = System.Drawing.Color.Empty;
-            this.dButtonCheck.PressedImage = null;
-            this.dButtonCheck.Radius = 15;
-            this.dButtonCheck.ShowButtonBorder = true;
-            this.dButtonCheck.Size = new System.Drawing.Size(160, 80);
-            this.dButtonCheck.TabIndex = 28;
-            this.dButtonCheck.Text = "复位报警";
-            this.dButtonCheck.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.dButtonCheck.TextInnerPadding = new System.Windows.Forms.Padding(25, 0, 0, 0);
-            this.dButtonCheck.TextPadding = 0;
-            this.dButtonCheck.Click += new System.EventHandler(this.DButtonCheck_Click);
-
-            this.dButtonSwitch.AdaptImage = true;
-            this.dButtonSwitch.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.dButtonSwitch.BaseColor = System.Drawing.Color.FromArgb(0, 159, 105);
-            this.dButtonSwitch.ButtonBorderColor = System.Drawing.Color.FromArgb(0, 159, 105);
-            this.dButtonSwitch.ButtonBorderWidth = 1;
-            this.dButtonSwitch.DialogResult = System.Windows.Forms.DialogResult.None;
-            this.dButtonSwitch.Font = new System.Drawing.Font("微软雅黑", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.dButtonSwitch.ForeColor = System.Drawing.Color.White;
-            this.dButtonSwitch.HoverColor = System.Drawing.Color.Empty;
-            this.dButtonSwitch.HoverImage = null;
-            this.dButtonSwitch.Image = global::ICRSystem.Properties.Resources.MainForm_StartIcon;
-            this.dButtonSwitch.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.dButtonSwitch.ImageOffset = new System.Drawing.Point(20, 0);
-            this.dButtonSwitch.ImageSize = new System.Drawing.Size(20, 20);
-            this.dButtonSwitch.Location = new System.Drawing.Point(458, 70);
-            this.dButtonSwitch.Name = "dButtonSwitch";
-            this.dButtonSwitch.NormalImage = null;
-            this.dButtonSwitch.PressColor = System.Drawing.Color.Empty;
-            this.dButtonSwitch.PressedImage = null;
-            this.dButtonSwitch.Radius = 15;
-            this.dButtonSwitch.ShowButtonBorder = true;
-            this.dButtonSwitch.Size = new System.Drawing.Size(160, 80);
-            this.dButtonSwitch.TabIndex = 27;
-            this.dButtonSwitch.Tag = "1";
-            this.dButtonSwitch.Text = "运行系统";
-            this.dButtonSwitch.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.dButtonSwitch.TextInnerPadding = new System.Windows.Forms.Padding(25, 0, 0, 0);
-            this.dButtonSwitch.TextPadding = 0;
-            this.dButtonSwitch.Click += new System.EventHandler(this.DButtonSwitch_Click);
-
-            this.dListBoxTask.BackColor = System.Drawing.Color.Transparent;
-            this.dListBoxTask.Borders.RightColor = System.Drawing.Color.Gray;
-            this.dListBoxTask.Dock = System.Windows.Forms.DockStyle.Left;
-            this.dListBoxTask.Location = new System.Drawing.Point(1, 41);
-            this.dListBoxTask.Name = "dListBoxTask";
-            this.dListBoxTask.ScrollBarWidth = 12;
-            this.dListBoxTask.SelectedItemBackColor = System.Drawing.Color.Empty;
-            this.dListBoxTask.SelectedItemForeColor = System.Drawing.Color.Empty;
-            this.dListBoxTask.Size = new System.Drawing.Size(438, 243);
-            this.dListBoxTask.TabIndex = 26;
-            this.dListBoxTask.Text = "dSkinListBox1";
-            this.dListBoxTask.Value = 0D;
-
-            // 
-            // dSkinLabel1
-            //
-            this.dSkinLabel1.AutoSize = false;
-            this.dSkinLabel1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
-            this.dSkinLabel1.Dock = System.Windows.Forms.DockStyle.Top;
-            this.dSkinLabel1.Font = new System.Drawing.Font("微软雅黑", 14F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-            this.dSkinLabel1.Location = new System.Drawing.Point(1, 1);
-            this.dSkinLabel1.Name = "dSkinLabel1";
-            this.dSkinLabel1.Size = new System.Drawing.Size(636, 40);
-            this.dSkinLabel1.TabIndex = 25;
-            this.dSkinLabel1.Text = "工单信息";
-            this.dSkinLabel1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.dSkinLabel1.TextInnerPadding = new System.Windows.Forms.Padding(10, 0, 0, 0);
-
-            // 
-            // dTabPageCensus
-            //
-            this.dTabPageCensus.BackColor = System.Drawing.Color.Transparent;
-            this.dTabPageCensus.Controls.Add(this.dPanelCensus);
-            this.dTabPageCensus.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dTabPageCensus.Location = new System.Drawing.Point(0, 1);
-            this.dTabPageCensus.Name = "dTabPageCensus";
-            this.dTabPageCensus.Size = new System.Drawing.Size(1284, 736);
-            this.dTabPageCensus.TabIndex = 1;
-            this.dTabPageCensus.TabItemImage = null;
-            this.dTabPageCensus.Text = "统计";
-
-            // 
-            // dPanelCensus
-            //
-            this.dPanelCensus.BackColor = System.Drawing.Color.Transparent;
-            this.dPanelCensus.Borders.AllColor = System.Drawing.Color.Black;
-            this.dPanelCensus.Borders.BottomColor = System.Drawing.Color.Black;
-            this.dPanelCensus.Borders.LeftColor = System.Drawing.Color.Black;
-            this.dPanelCensus.Borders.RightColor = System.Drawing.Color.Black;
-            this.dPanelCensus.Borders.TopColor = System.Drawing.Color.Black;
-            this.dPanelCensus.Controls.Add(this.dTabControlCensus);
-            this.dPanelCensus.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dPanelCensus.Location = new System.Drawing.Point(0, 0);
-            this.dPanelCensus.Name = "dPanelCensus";
-            this.dPanelCensus.RightBottom = ((System.Drawing.Image)(resources.GetObject("dPanelCensus.RightBottom")));
-            this.dPanelCensus.Size = new System.Drawing.Size(1284, 736);
-            this.dPanelCensus.TabIndex = 1;
-
-            // 
-            // dTabControlCensus
-            // 
-            this.dTabControlCensus.BitmapCache = false;
-            this.dTabControlCensus.Borders.AllColor = System.Drawing.Color.Gray;
-            this.dTabControlCensus.Borders.BottomColor = System.Drawing.Color.Gray;
-            this.dTabControlCensus.Borders.LeftColor = System.Drawing.Color.Gray;
-            this.dTabControlCensus.Borders.RightColor = System.Drawing.Color.Gray;
-            this.dTabControlCensus.Borders.TopColor = System.Drawing.Color.Gray;
-            this.dTabControlCensus.Controls.Add(this.dSkinTabPage2);
-            this.dTabControlCensus.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dTabControlCensus.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.dTabControlCensus.HoverBackColors = new System.Drawing.Color[] { System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(36)))), ((int)(((byte)(50)))), ((int)(((byte)(33))))) };
-            this.dTabControlCensus.ItemBackgroundImage = null;
-            this.dTabControlCensus.ItemBackgroundImageHover = null;
-            this.dTabControlCensus.ItemBackgroundImageSelected = null;
-            this.dTabControlCensus.ItemSize = new System.Drawing.Size(150, 40);
-            this.dTabControlCensus.Location = new System.Drawing.Point(0, 0);
-            this.dTabControlCensus.Name = "dTabControlCensus";
-            this.dTabControlCensus.NormalBackColors = new System.Drawing.Color[] { System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(128)))), ((int)(((byte)(128)))), ((int)(((byte)(128))))) };
-            this.dTabControlCensus.PageImagePosition = DSkin.Controls.ePageImagePosition.Left;
-            this.dTabControlCensus.SelectedBackColors = new System.Drawing.Color[] { System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(122)))), ((int)(((byte)(204))))) };
-            this.dTabControlCensus.SelectedBottomLineColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(158)))), ((int)(((byte)(255)))));
-            this.dTabControlCensus.SelectedBottomLineHeight = ((uint)(2u));
-            this.dTabControlCensus.Size = new System.Drawing.Size(1284, 736);
-            this.dTabControlCensus.SizeMode = System.Windows.Forms.TabSizeMode.Fixed;
-            this.dTabControlCensus.TabIndex = 3;
-            this.dTabControlCensus.UpdownBtnArrowNormalColor = System.Drawing.Color.Black;
-            this.dTabControlCensus.UpdownBtnArrowPressColor = System.Drawing.Color.Gray;
-            this.dTabControlCensus.UpdownBtnBackColor = System.Drawing.Color.White;
-            this.dTabControlCensus.UpdownBtnBorderColor = System.Drawing.Color.Black;
-
-            // 
-            // dSkinTabPage2
-            //
-            this.dSkinTabPage2.BackColor = System.Drawing.Color.Transparent;
-            this.dSkinTabPage2.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dSkinTabPage2.Location = new System.Drawing.Point(0, 40);
-            this.dSkinTabPage2.Name = "dSkinTabPage2";
-            this.dSkinTabPage2.Size = new System.Drawing.Size(1284, 696);
-            this.dSkinTabPage2.TabIndex = 2;
-            this.dSkinTabPage2.TabItemImage = null;
-            this.dSkinTabPage2.Text = "dSkinTabPage2";
-
-            // 
-            // dTabPageoperation
-            //
-            this.dTabPageoperation.BackColor = System.Drawing.Color.Transparent;
-            this.dTabPageoperation.Controls.Add(this.dPanelOperation);
-            this.dTabPageoperation.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dTabPageoperation.Location = new System.Drawing.Point(0, 1);
-            this.dTabPageoperation.Name = "dTabPageoperation";
-            this.dTabPageoperation.Size = new System.Drawing.Size(1284, 736);
-            this.dTabPageoperation.TabIndex = 4;
-            this.dTabPageoperation.TabItemImage = null;
-            this.dTabPageoperation.Text = "操作";
-
-            // 
-            // dPanelOperation
-            //
-            this.dPanelOperation.BackColor = System.Drawing.Color.Transparent;
-            this.dPanelOperation.Borders.AllColor = System.Drawing.Color.Black;
-            this.dPanelOperation.Borders.BottomColor = System.Drawing.Color.Black;
-            this.dPanelOperation.Borders.LeftColor = System.Drawing.Color.Black;
-            this.dPanelOperation.Borders.RightColor = System.Drawing.Color.Black;
-            this.dPanelOperation.Borders.TopColor = System.Drawing.Color.Black;
-            this.dPanelOperation.Controls.Add(this.dTabControlOperation);
-            this.dPanelOperation.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dPanelOperation.Location = new System.Drawing.Point(0, 0);
-            this.dPanelOperation.Name = "dPanelOperation";
-            this.dPanelOperation.RightBottom = ((System.Drawing.Image)(resources.GetObject("dPanelOperation.RightBottom")));
-            this.dPanelOperation.Size = new System.Drawing.Size(1284, 736);
-            this.dPanelOperation.TabIndex = 1;
-            this.dPanelOperation.Text = "dSkinPanel4";
-
-            // 
-            // dTabControlOperation
-            // 
-            this.dTabControlOperation.BitmapCache = false;
-            this.dTabControlOperation.Borders.AllColor = System.Drawing.Color.Gray;
-            this.dTabControlOperation.Borders.BottomColor = System.Drawing.Color.Gray;
-            this.dTabControlOperation.Borders.LeftColor = System.Drawing.Color.Gray;
-            this.dTabControlOperation.Borders.RightColor = System.Drawing.Color.Gray;
-            this.dTabControlOperation.Borders.TopColor = System.Drawing.Color.Gray;
-            this.dTabControlOperation.Controls.Add(this.dSkinTabPage4);
-            this.dTabControlOperation.Controls.Add(this.dSkinTabPage3);
-            this.dTabControlOperation.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dTabControlOperation.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.dTabControlOperation.HoverBackColors = new System.Drawing.Color[] { System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(36)))), ((int)(((byte)(50)))), ((int)(((byte)(33))))) };
-            this.dTabControlOperation.ItemBackgroundImage = null;
-            this.dTabControlOperation.ItemBackgroundImageHover = null;
-            this.dTabControlOperation.ItemBackgroundImageSelected = null;
-            this.dTabControlOperation.ItemSize = new System.Drawing.Size(150, 40);
-            this.dTabControlOperation.Location = new System.Drawing.Point(0, 0);
-            this.dTabControlOperation.Name = "dTabControlOperation";
-            this.dTabControlOperation.NormalBackColors = new System.Drawing.Color[] { System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(128)))), ((int)(((byte)(128)))), ((int)(((byte)(128))))) };
-            this.dTabControlOperation.PageImagePosition = DSkin.Controls.ePageImagePosition.Left;
-            this.dTabControlOperation.SelectedBackColors = new System.Drawing.Color[] { System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(122)))), ((int)(((byte)(204))))) };
-            this.dTabControlOperation.SelectedBottomLineColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(158)))), ((int)(((byte)(255)))));
-            this.dTabControlOperation.SelectedBottomLineHeight = ((uint)(2u));
-            this.dTabControlOperation.Size = new System.Drawing.Size(1284, 736);
-            this.dTabControlOperation.SizeMode = System.Windows.Forms.TabSizeMode.Fixed;
-            this.dTabControlOperation.TabIndex = 4;
-            this.dTabControlOperation.UpdownBtnArrowNormalColor = System.Drawing.Color.Black;
-            this.dTabControlOperation.UpdownBtnArrowPressColor = System.Drawing.Color.Gray;
-            this.dTabControlOperation.UpdownBtnBackColor = System.Drawing.Color.White;
-            this.dTabControlOperation.UpdownBtnBorderColor = System.Drawing.Color.Black;
-
-            // 
-            // dSkinTabPage4
-            // 
-            this.dSkinTabPage4.BackColor = System.Drawing.Color.Transparent;
-            this.dSkinTabPage4.Controls.Add(this.dSkinPanel12);
-            this.dSkinTabPage4.Controls.Add(this.dSkinPanel9);
-            this.dSkinTabPage4.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dSkinTabPage4.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.dSkinTabPage4.Location = new System.Drawing.Point(0, 40);
-            this.dSkinTabPage4.Name = "dSkinTabPage4";
-            this.dSkinTabPage4.Size = new System.Drawing.Size(1284, 696);
-            this.dSkinTabPage4.TabIndex = 1;
-            this.dSkinTabPage4.TabItemImage = null;
-            this.dSkinTabPage4.Text = "异常处理";
-            // 
-            // dSkinPanel12
-            // 
-            this.dSkinPanel12.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
-                | System.Windows.Forms.AnchorStyles.Right)));
-            this.dSkinPanel12.BackColor = System.Drawing.Color.Transparent;
-            this.dSkinPanel12.Borders.AllColor = System.Drawing.Color.Gray;
-            this.dSkinPanel12.Borders.BottomColor = System.Drawing.Color.Gray;
-            this.dSkinPanel12.Borders.LeftColor = System.Drawing.Color.Gray;
-            this.dSkinPanel12.Borders.RightColor = System.Drawing.Color.Gray;
-            this.dSkinPanel12.Borders.TopColor = System.Drawing.Color.Gray;
-            this.dSkinPanel12.Controls.Add(this.dListBoxRecord);
-            this.dSkinPanel12.Controls.Add(this.dSkinLabel8);
-            this.dSkinPanel12.DuiBackgroundRender.BorderColor = System.Drawing.Color.LightGray;
-            this.dSkinPanel12.DuiBackgroundRender.Radius = 4;
-            this.dSkinPanel12.DuiBackgroundRender.RenderBorders = true;
-            this.dSkinPanel12.Location = new System.Drawing.Point(643, 3);
-            this.dSkinPanel12.Name = "dSkinPanel12";
-            this.dSkinPanel12.Padding = new System.Windows.Forms.Padding(1);
-            this.dSkinPanel12.RightBottom = ((System.Drawing.Image)(resources.GetObject("dSkinPanel12.RightBottom")));
-            this.dSkinPanel12.Size = new System.Drawing.Size(638, 690);
-            this.dSkinPanel12.TabIndex = 27;
-            this.dSkinPanel12.Text = "dSkinPanel12";
-            // 
-            // dListBoxRecord
-            // 
-            this.dListBoxRecord.BackColor = System.Drawing.Color.Transparent;
-            this.dListBoxRecord.Borders.AllWidth = 0;
-            this.dListBoxRecord.Borders.BottomWidth = 0;
-            this.dListBoxRecord.Borders.LeftWidth = 0;
-            this.dListBoxRecord.Borders.RightWidth = 0;
-            this.dListBoxRecord.Borders.TopWidth = 0;
-            this.dListBoxRecord.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dListBoxRecord.Location = new System.Drawing.Point(1, 41);
-            this.dListBoxRecord.Name = "dListBoxRecord";
-            this.dListBoxRecord.ScrollBarWidth = 12;
-            this.dListBoxRecord.SelectedItemBackColor = System.Drawing.Color.Empty;
-            this.dListBoxRecord.SelectedItemForeColor = System.Drawing.Color.Empty;
-            this.dListBoxRecord.Size = new System.Drawing.Size(636, 648);
-            this.dListBoxRecord.TabIndex = 14;
-            this.dListBoxRecord.Text = "dSkinListBox1";
-            this.dListBoxRecord.Value = 0D;
-            // 
-            // dSkinLabel8
-            // 
-            this.dSkinLabel8.AutoSize = false;
-            this.dSkinLabel8.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
-            this.dSkinLabel8.Dock = System.Windows.Forms.DockStyle.Top;
-            this.dSkinLabel8.Font = new System.Drawing.Font("微软雅黑", 14F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-            this.dSkinLabel8.Location = new System.Drawing.Point(1, 1);
-            this.dSkinLabel8.Name = "dSkinLabel8";
-            this.dSkinLabel8.Size = new System.Drawing.Size(636, 40);
-            this.dSkinLabel8.TabIndex = 2;
-            this.dSkinLabel8.Text = "处理记录";
-            this.dSkinLabel8.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.dSkinLabel8.TextInnerPadding = new System.Windows.Forms.Padding(10, 0, 0, 0);
-            // 
-            // dSkinPanel9
-            // 
-            this.dSkinPanel9.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.dSkinPanel9.BackColor = System.Drawing.Color.Transparent;
-            this.dSkinPanel9.Borders.AllColor = System.Drawing.Color.Gray;
-            this.dSkinPanel9.Borders.BottomColor = System.Drawing.Color.Gray;
-            this.dSkinPanel9.Borders.LeftColor = System.Drawing.Color.Gray;
-            this.dSkinPanel9.Borders.RightColor = System.Drawing.Color.Gray;
-            this.dSkinPanel9.Borders.TopColor = System.Drawing.Color.Gray;
-            this.dSkinPanel9.Controls.Add(this.dSkinPanel13);
-            this.dSkinPanel9.Controls.Add(this.dSkinLabel7);
-            this.dSkinPanel9.Controls.Add(this.dSkinPanel11);
-            this.dSkinPanel9.Controls.Add(this.dSkinLabel6);
-            this.dSkinPanel9.Controls.Add(this.dSkinPanel10);
-            this.dSkinPanel9.Controls.Add(this.dSkinLabel5);
-            this.dSkinPanel9.DuiBackgroundRender.BorderColor = System.Drawing.Color.LightGray;
-            this.dSkinPanel9.DuiBackgroundRender.Radius = 4;
-            this.dSkinPanel9.DuiBackgroundRender.RenderBorders = true;
-            this.dSkinPanel9.Location = new System.Drawing.Point(3, 3);
-            this.dSkinPanel9.Name = "dSkinPanel9";
-            this.dSkinPanel9.Padding = new System.Windows.Forms.Padding(1);
-            this.dSkinPanel9.RightBottom = ((System.Drawing.Image)(resources.GetObject("dSkinPanel9.RightBottom")));
-            this.dSkinPanel9.Size = new System.Drawing.Size(638, 690);
-            this.dSkinPanel9.TabIndex = 26;
-            this.dSkinPanel9.Text = "dSkinPanel9";
-            // 
-            // dSkinPanel13
-            // 
-            this.dSkinPanel13.BackColor = System.Drawing.Color.Transparent;
-            this.dSkinPanel13.Controls.Add(this.dButtonDelete);
-            this.dSkinPanel13.Controls.Add(this.dTextBoxDeleteCode);
-            this.dSkinPanel13.Controls.Add(this.dLabelDeleteCode);
-            this.dSkinPanel13.Controls.Add(this.dComboBoxDeleteType);
-            this.dSkinPanel13.Controls.Add(this.dLabelDeleteType);
-            this.dSkinPanel13.Dock = System.Windows.Forms.DockStyle.Top;
-            this.dSkinPanel13.Location = new System.Drawing.Point(1, 421);
-            this.dSkinPanel13.Name = "dSkinPanel13";
-            this.dSkinPanel13.RightBottom = ((System.Drawing.Image)(resources.GetObject("dSkinPanel13.RightBottom")));
-            this.dSkinPanel13.Size = new System.Drawing.Size(636, 140);
-            this.dSkinPanel13.TabIndex = 21;
-            this.dSkinPanel13.Text = "dSkinPanel13";
-            // 
-            // dButtonDelete
-            // 
-            this.dButtonDelete.BaseColor = System.Drawing.Color.FromArgb(((int)(((byte)(254)))), ((int)(((byte)(86)))), ((int)(((byte)(35)))));
-            this.dButtonDelete.ButtonBorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(254)))), ((int)(((byte)(86)))), ((int)(((byte)(35)))));
-            this.dButtonDelete.ButtonBorderWidth = 1;
-            this.dButtonDelete.DialogResult = System.Windows.Forms.DialogResult.None;
-            this.dButtonDelete.ForeColor = System.Drawing.Color.White;
-            this.dButtonDelete.HoverColor = System.Drawing.Color.Empty;
-            this.dButtonDelete.HoverImage = null;
-            this.dButtonDelete.Location = new System.Drawing.Point(508, 80);
-            this.dButtonDelete.Name = "dButtonDelete";
-            this.dButtonDelete.NormalImage = null;
-            this.dButtonDelete.PressColor = System.Drawing.Color.Empty;
-            this.dButtonDelete.PressedImage = null;
-            this.dButtonDelete.Radius = 0;
-            this.dButtonDelete.ShowButtonBorder = true;
-            this.dButtonDelete.Size = new System.Drawing.Size(100, 33);
-            this.dButtonDelete.TabIndex = 22;
-            this.dButtonDelete.Text = "解除";
-            this.dButtonDelete.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.dButtonDelete.TextPadding = 0;
-            this.dButtonDelete.Click += new System.EventHandler(this.DButtonDelete_Click);
-            // 
-            // dTextBoxDeleteCode
-            // 
-            this.dTextBoxDeleteCode.BitmapCache = false;
-            this.dTextBoxDeleteCode.Font = new System.Drawing.Font("微软雅黑", 14.25F);
-            this.dTextBoxDeleteCode.Location = new System.Drawing.Point(92, 80);
-            this.dTextBoxDeleteCode.Name = "dTextBoxDeleteCode";
-            this.dTextBoxDeleteCode.Size = new System.Drawing.Size(400, 33);
-            this.dTextBoxDeleteCode.TabIndex = 7;
-            this.dTextBoxDeleteCode.TransparencyKey = System.Drawing.Color.Empty;
-            this.dTextBoxDeleteCode.WaterFont = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.dTextBoxDeleteCode.WaterText = "";
-            this.dTextBoxDeleteCode.WaterTextOffset = new System.Drawing.Point(0, 0);
-            this.dTextBoxDeleteCode.MouseClick += new System.Windows.Forms.MouseEventHandler(this.DTextBoxDeleteCode_MouseClick);
-            // 
-            // dLabelDeleteCode
-            // 
-            this.dLabelDeleteCode.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.dLabelDeleteCode.Location = new System.Drawing.Point(17, 84);
-            this.dLabelDeleteCode.Name = "dLabelDeleteCode";
-            this.dLabelDeleteCode.Size = new System.Drawing.Size(72, 24);
-            this.dLabelDeleteCode.TabIndex = 6;
-            this.dLabelDeleteCode.Text = "删除内容";
-            // 
-            // dComboBoxDeleteType
-            // 
-            this.dComboBoxDeleteType.AutoDrawSelecedItem = true;
-            this.dComboBoxDeleteType.ButtonBorderWidth = 1;
-            this.dComboBoxDeleteType.DialogResult = System.Windows.Forms.DialogResult.None;
-            this.dComboBoxDeleteType.DisplayMember = null;
-            this.dComboBoxDeleteType.Font = new System.Drawing.Font("微软雅黑", 14.25F);
-            this.dComboBoxDeleteType.HoverColor = System.Drawing.Color.Empty;
-            this.dComboBoxDeleteType.HoverImage = null;
-            this.dComboBoxDeleteType.InnerListBox.BackColor = System.Drawing.Color.Transparent;
-            this.dComboBoxDeleteType.InnerListBox.Borders.AllColor = System.Drawing.Color.Silver;
-            this.dComboBoxDeleteType.InnerListBox.Borders.BottomColor = System.Drawing.Color.Silver;
-            this.dComboBoxDeleteType.InnerListBox.Borders.LeftColor = System.Drawing.Color.Silver;
-            this.dComboBoxDeleteType.InnerListBox.Borders.RightColor = System.Drawing.Color.Silver;
-            this.dComboBoxDeleteType.InnerListBox.Borders.TopColor = System.Drawing.Color.Silver;
-            this.dComboBoxDeleteType.InnerListBox.Location = new System.Drawing.Point(0, 0);
-            this.dComboBoxDeleteType.InnerListBox.Name = "";
-            this.dComboBoxDeleteType.InnerListBox.ScrollBarWidth = 12;
-            this.dComboBoxDeleteType.InnerListBox.SelectedItemBackColor = System.Drawing.Color.Empty;
-            this.dComboBoxDeleteType.InnerListBox.SelectedItemForeColor = System.Drawing.Color.Empty;
-            this.dComboBoxDeleteType.InnerListBox.TabIndex = 0;
-            this.dComboBoxDeleteType.InnerListBox.Value = 0D;
-            this.dComboBoxDeleteType.IsDrawText = false;
-            this.dComboBoxDeleteType.ItemHoverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(153)))), ((int)(((byte)(255)))));
-            this.dComboBoxDeleteType.Location = new System.Drawing.Point(92, 25);
-            this.dComboBoxDeleteType.Name = "dComboBoxDeleteType";
-            this.dComboBoxDeleteType.NormalImage = null;
-            this.dComboBoxDeleteType.PaddingLeft = 2;
-            this.dComboBoxDeleteType.PressColor = System.Drawing.Color.Empty;
-            this.dComboBoxDeleteType.PressedImage = null;
-            this.dComboBoxDeleteType.Radius = 0;
-            this.dComboBoxDeleteType.SelectedIndex = -1;
-            this.dComboBoxDeleteType.ShowArrow = true;
-            this.dComboBoxDeleteType.ShowButtonBorder = true;
-            this.dComboBoxDeleteType.Size = new System.Drawing.Size(400, 30);
-            this.dComboBoxDeleteType.TabIndex = 5;
-            this.dComboBoxDeleteType.Text = "dSkinComboBox1";
-            this.dComboBoxDeleteType.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.dComboBoxDeleteType.TextPadding = 3;
-            this.dComboBoxDeleteType.ToolStripDropDown.BorderColor = System.Drawing.Color.DarkGray;
-            this.dComboBoxDeleteType.ToolStripDropDown.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
-            this.dComboBoxDeleteType.ToolStripDropDown.MinimumSize = new System.Drawing.Size(18, 18);
-            this.dComboBoxDeleteType.ToolStripDropDown.Name = "";
-            this.dComboBoxDeleteType.ToolStripDropDown.Padding = new System.Windows.Forms.Padding(0);
-            this.dComboBoxDeleteType.ToolStripDropDown.Resizable = false;
-            this.dComboBoxDeleteType.ToolStripDropDown.ResizeGridColor = System.Drawing.Color.FromArgb(((int)(((byte)(125)))), ((int)(((byte)(125)))), ((int)(((byte)(125)))));
-            this.dComboBoxDeleteType.ToolStripDropDown.ResizeGridSize = new System.Drawing.Size(16, 16);
-            this.dComboBoxDeleteType.ToolStripDropDown.Size = new System.Drawing.Size(18, 18);
-            this.dComboBoxDeleteType.ToolStripDropDown.WhereIsResizeGrid = DSkin.ResizeGridLocation.BottomRight;
-            this.dComboBoxDeleteType.ValueMember = null;
-            // 
-            // dLabelDeleteType
-            // 
-            this.dLabelDeleteType.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.dLabelDeleteType.Location = new System.Drawing.Point(17, 28);
-            this.dLabelDeleteType.Name = "dLabelDeleteType";
-            this.dLabelDeleteType.Size = new System.Drawing.Size(72, 24);
-            this.dLabelDeleteType.TabIndex = 4;
-            this.dLabelDeleteType.Text = "删除类型";
-            // 
-            // dSkinLabel7
-            // 
-            this.dSkinLabel7.AutoSize = false;
-            this.dSkinLabel7.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
-            this.dSkinLabel7.Dock = System.Windows.Forms.DockStyle.Top;
-            this.dSkinLabel7.Font = new System.Drawing.Font("微软雅黑", 14F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-            this.dSkinLabel7.Location = new System.Drawing.Point(1, 381);
-            this.dSkinLabel7.Name = "dSkinLabel7";
-            this.dSkinLabel7.Size = new System.Drawing.Size(636, 40);
-            this.dSkinLabel7.TabIndex = 20;
-            this.dSkinLabel7.Text = "关联解除";
-            this.dSkinLabel7.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.dSkinLabel7.TextInnerPadding = new System.Windows.Forms.Padding(10, 0, 0, 0);
-            // 
-            // dSkinPanel11
-            // 
-            this.dSkinPanel11.BackColor = System.Drawing.Color.Transparent;
-            this.dSkinPanel11.Controls.Add(this.dButtonUpdate);
-            this.dSkinPanel11.Controls.Add(this.dTextBoxUpdateNewCode);
-            this.dSkinPanel11.Controls.Add(this.dLabelUpdateNewCode);
-            this.dSkinPanel11.Controls.Add(this.dTextBoxUpdateOldCode);
-            this.dSkinPanel11.Controls.Add(this.dLabelUpdateOldCode);
-            this.dSkinPanel11.Controls.Add(this.dComboBoxUpdateType);
-            this.dSkinPanel11.Controls.Add(this.dLabelUpdateType);
-            this.dSkinPanel11.Dock = System.Windows.Forms.DockStyle.Top;
-            this.dSkinPanel11.Location = new System.Drawing.Point(1, 181);
-            this.dSkinPanel11.Name = "dSkinPanel11";
-            this.dSkinPanel11.RightBottom = ((System.Drawing.Image)(resources.GetObject("dSkinPanel11.RightBottom")));
-            this.dSkinPanel11.Size = new System.Drawing.Size(636, 200);
-            this.dSkinPanel11.TabIndex = 19;
-            this.dSkinPanel11.Text = "dSkinPanel11";
-            // 
-            // dButtonUpdate
-            // 
-            this.dButtonUpdate.BaseColor = System.Drawing.Color.FromArgb(((int)(((byte)(254)))), ((int)(((byte)(86)))), ((int)(((byte)(35)))));
-            this.dButtonUpdate.ButtonBorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(254)))), ((int)(((byte)(86)))), ((int)(((byte)(35)))));
-            this.dButtonUpdate.ButtonBorderWidth = 1;
-            this.dButtonUpdate.DialogResult = System.Windows.Forms.DialogResult.None;
-            this.dButtonUpdate.ForeColor = System.Drawing.Color.White;
-            this.dButtonUpdate.HoverColor = System.Drawing.Color.Empty;
-            this.dButtonUpdate.HoverImage = null;
-            this.dButtonUpdate.Location = new System.Drawing.Point(508, 140);
-            this.dButtonUpdate.Name = "dButtonUpdate";
-            this.dButtonUpdate.NormalImage = null;
-            this.dButtonUpdate.PressColor = System.Drawing.Color.Empty;
-            this.dButtonUpdate.PressedImage = null;
-            this.dButtonUpdate.Radius = 0;
-            this.dButtonUpdate.ShowButtonBorder = true;
-            this.dButtonUpdate.Size = new System.Drawing.Size(100, 33);
-            this.dButtonUpdate.TabIndex = 21;
-            this.dButtonUpdate.Text = "替换";
-            this.dButtonUpdate.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.dButtonUpdate.TextPadding = 0;
-            this.dButtonUpdate.Click += new System.EventHandler(this.DButtonUpdate_Click);
-            // 
-            // dTextBoxUpdateNewCode
-            // 
-            this.dTextBoxUpdateNewCode.BitmapCache = false;
-            this.dTextBoxUpdateNewCode.Font = new System.Drawing.Font("微软雅黑", 14.25F);
-            this.dTextBoxUpdateNewCode.Location = new System.Drawing.Point(92, 140);
-            this.dTextBoxUpdateNewCode.Name = "dTextBoxUpdateNewCode";
-            this.dTextBoxUpdateNewCode.Size = new System.Drawing.Size(410, 33);
-            this.dTextBoxUpdateNewCode.TabIndex = 15;
-            this.dTextBoxUpdateNewCode.TransparencyKey = System.Drawing.Color.Empty;
-            this.dTextBoxUpdateNewCode.WaterFont = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.dTextBoxUpdateNewCode.WaterText = "";
-            this.dTextBoxUpdateNewCode.WaterTextOffset = new System.Drawing.Point(0, 0);
-            this.dTextBoxUpdateNewCode.MouseClick += new System.Windows.Forms.MouseEventHandler(this.DTextBoxUpdateNewCode_MouseClick);
-            // 
-            // dLabelUpdateNewCode
-            // 
-            this.dLabelUpdateNewCode.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.dLabelUpdateNewCode.Location = new System.Drawing.Point(50, 144);
-            this.dLabelUpdateNewCode.Name = "dLabelUpdateNewCode";
-            this.dLabelUpdateNewCode.Size = new System.Drawing.Size(39, 24);
-            this.dLabelUpdateNewCode.TabIndex = 14;
-            this.dLabelUpdateNewCode.Text = "新码";
-            // 
-            // dTextBoxUpdateOldCode
-            // 
-            this.dTextBoxUpdateOldCode.BitmapCache = false;
-            this.dTextBoxUpdateOldCode.Font = new System.Drawing.Font("微软雅黑", 14.25F);
-            this.dTextBoxUpdateOldCode.Location = new System.Drawing.Point(92, 80);
-            this.dTextBoxUpdateOldCode.Name = "dTextBoxUpdateOldCode";
-            this.dTextBoxUpdateOldCode.Size = new System.Drawing.Size(410, 33);
-            this.dTextBoxUpdateOldCode.TabIndex = 13;
-            this.dTextBoxUpdateOldCode.TransparencyKey = System.Drawing.Color.Empty;
-            this.dTextBoxUpdateOldCode.WaterFont = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.dTextBoxUpdateOldCode.WaterText = "";
-            this.dTextBoxUpdateOldCode.WaterTextOffset = new System.Drawing.Point(0, 0);
-            this.dTextBoxUpdateOldCode.DoubleClick += new System.EventHandler(this.DTextBoxUpdateOldCode_DoubleClick);
-            // 
-            // dLabelUpdateOldCode
-            // 
-            this.dLabelUpdateOldCode.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.dLabelUpdateOldCode.Location = new System.Drawing.Point(50, 85);
-            this.dLabelUpdateOldCode.Name = "dLabelUpdateOldCode";
-            this.dLabelUpdateOldCode.Size = new System.Drawing.Size(39, 24);
-            this.dLabelUpdateOldCode.TabIndex = 12;
-            this.dLabelUpdateOldCode.Text = "旧码";
-            // 
-            // dComboBoxUpdateType
-            // 
-            this.dComboBoxUpdateType.AutoDrawSelecedItem = true;
-            this.dComboBoxUpdateType.ButtonBorderWidth = 1;
-            this.dComboBoxUpdateType.DialogResult = System.Windows.Forms.DialogResult.None;
-            this.dComboBoxUpdateType.DisplayMember = null;
-            this.dComboBoxUpdateType.Font = new System.Drawing.Font("微软雅黑", 14.25F);
-            this.dComboBoxUpdateType.HoverColor = System.Drawing.Color.Empty;
-            this.dComboBoxUpdateType.HoverImage = null;
-            this.dComboBoxUpdateType.InnerListBox.BackColor = System.Drawing.Color.Transparent;
-            this.dComboBoxUpdateType.InnerListBox.Borders.AllColor = System.Drawing.Color.Silver;
-            this.dComboBoxUpdateType.InnerListBox.Borders.BottomColor = System.Drawing.Color.Silver;
-            this.dComboBoxUpdateType.InnerListBox.Borders.LeftColor = System.Drawing.Color.Silver;
-            this.dComboBoxUpdateType.InnerListBox.Borders.RightColor = System.Drawing.Color.Silver;
-            this.dComboBoxUpdateType.InnerListBox.Borders.TopColor = System.Drawing.Color.Silver;
-            this.dComboBoxUpdateType.InnerListBox.Location = new System.Drawing.Point(0, 0);
-            this.dComboBoxUpdateType.InnerListBox.Name = "";
-            this.dComboBoxUpdateType.InnerListBox.ScrollBarWidth = 12;
-            this.dComboBoxUpdateType.InnerListBox.SelectedItemBackColor = System.Drawing.Color.Empty;
-            this.dComboBoxUpdateType.InnerListBox.SelectedItemForeColor = System.Drawing.Color.Empty;
-            this.dComboBoxUpdateType.InnerListBox.TabIndex = 0;
-            this.dComboBoxUpdateType.InnerListBox.Value = 0D;
-            this.dComboBoxUpdateType.IsDrawText = false;
-            this.dComboBoxUpdateType.ItemHoverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(153)))), ((int)(((byte)(255)))));
-            this.dComboBoxUpdateType.Location = new System.Drawing.Point(92, 25);
-            this.dComboBoxUpdateType.Name = "dComboBoxUpdateType";
-            this.dComboBoxUpdateType.NormalImage = null;
-            this.dComboBoxUpdateType.PaddingLeft = 2;
-            this.dComboBoxUpdateType.PressColor = System.Drawing.Color.Empty;
-            this.dComboBoxUpdateType.PressedImage = null;
-            this.dComboBoxUpdateType.Radius = 0;
-            this.dComboBoxUpdateType.SelectedIndex = -1;
-            this.dComboBoxUpdateType.ShowArrow = true;
-            this.dComboBoxUpdateType.ShowButtonBorder = true;
-            this.dComboBoxUpdateType.Size = new System.Drawing.Size(410, 30);
-            this.dComboBoxUpdateType.TabIndex = 11;
-            this.dComboBoxUpdateType.Text = "dSkinComboBox1";
-            this.dComboBoxUpdateType.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.dComboBoxUpdateType.TextPadding = 3;
-            this.dComboBoxUpdateType.ToolStripDropDown.BorderColor = System.Drawing.Color.DarkGray;
-            this.dComboBoxUpdateType.ToolStripDropDown.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
-            this.dComboBoxUpdateType.ToolStripDropDown.MinimumSize = new System.Drawing.Size(18, 18);
-            this.dComboBoxUpdateType.ToolStripDropDown.Name = "";
-            this.dComboBoxUpdateType.ToolStripDropDown.Padding = new System.Windows.Forms.Padding(0);
-            this.dComboBoxUpdateType.ToolStripDropDown.Resizable = false;
-            this.dComboBoxUpdateType.ToolStripDropDown.ResizeGridColor = System.Drawing.Color.FromArgb(((int)(((byte)(125)))), ((int)(((byte)(125)))), ((int)(((byte)(125)))));
-            this.dComboBoxUpdateType.ToolStripDropDown.ResizeGridSize = new System.Drawing.Size(16, 16);
-            this.dComboBoxUpdateType.ToolStripDropDown.Size = new System.Drawing.Size(18, 18);
-            this.dComboBoxUpdateType.ToolStripDropDown.WhereIsResizeGrid = DSkin.ResizeGridLocation.BottomRight;
-            this.dComboBoxUpdateType.ValueMember = null;
-            // 
-            // dLabelUpdateType
-            // 
-            this.dLabelUpdateType.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.dLabelUpdateType.Location = new System.Drawing.Point(17, 29);
-            this.dLabelUpdateType.Name = "dLabelUpdateType";
-            this.dLabelUpdateType.Size = new System.Drawing.Size(72, 24);
-            this.dLabelUpdateType.TabIndex = 10;
-            this.dLabelUpdateType.Text = "替换类型";
-            // 
-            // dSkinLabel6
-            // 
-            this.dSkinLabel6.AutoSize = false;
-            this.dSkinLabel6.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
-            this.dSkinLabel6.Dock = System.Windows.Forms.DockStyle.Top;
-            this.dSkinLabel6.Font = new System.Drawing.Font("微软雅黑", 14F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-            this.dSkinLabel6.Location = new System.Drawing.Point(1, 141);
-            this.dSkinLabel6.Name = "dSkinLabel6";
-            this.dSkinLabel6.Size = new System.Drawing.Size(636, 40);
-            this.dSkinLabel6.TabIndex = 18;
-            this.dSkinLabel6.Text = "关联替换";
-            this.dSkinLabel6.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.dSkinLabel6.TextInnerPadding = new System.Windows.Forms.Padding(10, 0, 0, 0);
-            // 
-            // dSkinPanel10
-            // 
-            this.dSkinPanel10.BackColor = System.Drawing.Color.Transparent;
-            this.dSkinPanel10.Controls.Add(this.dButtonReprint);
-            this.dSkinPanel10.Controls.Add(this.dTextBoxReprint);
-            this.dSkinPanel10.Controls.Add(this.dLabelReprintTitle);
-            this.dSkinPanel10.Dock = System.Windows.Forms.DockStyle.Top;
-            this.dSkinPanel10.Location = new System.Drawing.Point(1, 41);
-            this.dSkinPanel10.Name = "dSkinPanel10";
-            this.dSkinPanel10.RightBottom = ((System.Drawing.Image)(resources.GetObject("dSkinPanel10.RightBottom")));
-            this.dSkinPanel10.Size = new System.Drawing.Size(636, 100);
-            this.dSkinPanel10.TabIndex = 17;
-            this.dSkinPanel10.Text = "dSkinPanel10";
-            // 
-            // dButtonReprint
-            // 
-            this.dButtonReprint.BaseColor = System.Drawing.Color.FromArgb(((int)(((byte)(35)))), ((int)(((byte)(159)))), ((int)(((byte)(253)))));
-            this.dButtonReprint.ButtonBorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(35)))), ((int)(((byte)(159)))), ((int)(((byte)(253)))));
-            this.dButtonReprint.ButtonBorderWidth = 1;
-            this.dButtonReprint.DialogResult = System.Windows.Forms.DialogResult.None;
-            this.dButtonReprint.ForeColor = System.Drawing.Color.White;
-            this.dButtonReprint.HoverColor = System.Drawing.Color.Empty;
-            this.dButtonReprint.HoverImage = null;
-            this.dButtonReprint.Location = new System.Drawing.Point(508, 33);
-            this.dButtonReprint.Name = "dButtonReprint";
-            this.dButtonReprint.NormalImage = null;
-            this.dButtonReprint.PressColor = System.Drawing.Color.Empty;
-            this.dButtonReprint.PressedImage = null;
-            this.dButtonReprint.Radius = 0;
-            this.dButtonReprint.ShowButtonBorder = true;
-            this.dButtonReprint.Size = new System.Drawing.Size(100, 33);
-            this.dButtonReprint.TabIndex = 20;
-            this.dButtonReprint.Text = "补印";
-            this.dButtonReprint.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.dButtonReprint.TextPadding = 0;
-            this.dButtonReprint.Click += new System.EventHandler(this.DButtonReprint_Click);
-            // 
-            // dTextBoxReprint
-            // 
-            this.dTextBoxReprint.BitmapCache = false;
-            this.dTextBoxReprint.Font = new System.Drawing.Font("微软雅黑", 14.25F);
-            this.dTextBoxReprint.Location = new System.Drawing.Point(92, 33);
-            this.dTextBoxReprint.Name = "dTextBoxReprint";
-            this.dTextBoxReprint.Size = new System.Drawing.Size(410, 33);
-            this.dTextBoxReprint.TabIndex = 16;
-            this.dTextBoxReprint.TransparencyKey = System.Drawing.Color.Empty;
-            this.dTextBoxReprint.WaterFont = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.dTextBoxReprint.WaterText = "";
-            this.dTextBoxReprint.WaterTextOffset = new System.Drawing.Point(0, 0);
-            this.dTextBoxReprint.MouseClick += new System.Windows.Forms.MouseEventHandler(this.DTextBoxReprint_MouseClick);
-            // 
-            // dLabelReprintTitle
-            // 
-            this.dLabelReprintTitle.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.dLabelReprintTitle.Location = new System.Drawing.Point(17, 37);
-            this.dLabelReprintTitle.Name = "dLabelReprintTitle";
-            this.dLabelReprintTitle.Size = new System.Drawing.Size(72, 24);
-            this.dLabelReprintTitle.TabIndex = 15;
-            this.dLabelReprintTitle.Text = "箱码内容";
-            // 
-            // dSkinLabel5
-            // 
-            this.dSkinLabel5.AutoSize = false;
-            this.dSkinLabel5.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
-            this.dSkinLabel5.Dock = System.Windows.Forms.DockStyle.Top;
-            this.dSkinLabel5.Font = new System.Drawing.Font("微软雅黑", 14F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-            this.dSkinLabel5.Location = new System.Drawing.Point(1, 1);
-            this.dSkinLabel5.Name = "dSkinLabel5";
-            this.dSkinLabel5.Size = new System.Drawing.Size(636, 40);
-            this.dSkinLabel5.TabIndex = 2;
-            this.dSkinLabel5.Text = "箱码补印";
-            this.dSkinLabel5.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.dSkinLabel5.TextInnerPadding = new System.Windows.Forms.Padding(10, 0, 0, 0);
-            // 
-            // dSkinTabPage3
-            // 
-            this.dSkinTabPage3.BackColor = System.Drawing.Color.Transparent;
-            this.dSkinTabPage3.Controls.Add(this.dSkinPanel5);
-            this.dSkinTabPage3.Controls.Add(this.dSkinPanel3);
-            this.dSkinTabPage3.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dSkinTabPage3.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.dSkinTabPage3.Location = new System.Drawing.Point(0, 40);
-            this.dSkinTabPage3.Name = "dSkinTabPage3";
-            this.dSkinTabPage3.Size = new System.Drawing.Size(1284, 696);
-            this.dSkinTabPage3.TabIndex = 0;
-            this.dSkinTabPage3.TabItemImage = null;
-            this.dSkinTabPage3.Text = "关联校验";
-            // 
-            // dSkinPanel5
-            // 
-            this.dSkinPanel5.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
-                | System.Windows.Forms.AnchorStyles.Right)));
-            this.dSkinPanel5.BackColor = System.Drawing.Color.Transparent;
-            this.dSkinPanel5.Borders.AllColor = System.Drawing.Color.Gray;
-            this.dSkinPanel5.Borders.BottomColor = System.Drawing.Color.Gray;
-            this.dSkinPanel5.Borders.LeftColor = System.Drawing.Color.Gray;
-            this.dSkinPanel5.Borders.RightColor = System.Drawing.Color.Gray;
-            this.dSkinPanel5.Borders.TopColor = System.Drawing.Color.Gray;
-            this.dSkinPanel5.Controls.Add(this.dListBoxCheck);
-            this.dSkinPanel5.Controls.Add(this.dSkinPanel8);
-            this.dSkinPanel5.Controls.Add(this.dSkinLabel4);
-            this.dSkinPanel5.DuiBackgroundRender.BorderColor = System.Drawing.Color.LightGray;
-            this.dSkinPanel5.DuiBackgroundRender.Radius = 4;
-            this.dSkinPanel5.DuiBackgroundRender.RenderBorders = true;
-            this.dSkinPanel5.Location = new System.Drawing.Point(643, 3);
-            this.dSkinPanel5.Name = "dSkinPanel5";
-            this.dSkinPanel5.Padding = new System.Windows.Forms.Padding(1);
-            this.dSkinPanel5.RightBottom = ((System.Drawing.Image)(resources.GetObject("dSkinPanel5.RightBottom")));
-            this.dSkinPanel5.Size = new System.Drawing.Size(638, 690);
-            this.dSkinPanel5.TabIndex = 27;
-            this.dSkinPanel5.Text = "dSkinPanel5";
-            // 
-            // dListBoxCheck
-            // 
-            this.dListBoxCheck.BackColor = System.Drawing.Color.Transparent;
-            this.dListBoxCheck.Borders.AllColor = System.Drawing.Color.Gray;
-            this.dListBoxCheck.Borders.BottomColor = System.Drawing.Color.Gray;
-            this.dListBoxCheck.Borders.LeftColor = System.Drawing.Color.Gray;
-            this.dListBoxCheck.Borders.RightColor = System.Drawing.Color.Gray;
-            this.dListBoxCheck.Borders.TopColor = System.Drawing.Color.Gray;
-            this.dListBoxCheck.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dListBoxCheck.Location = new System.Drawing.Point(1, 104);
-            this.dListBoxCheck.Name = "dListBoxCheck";
-            this.dListBoxCheck.ScrollBarWidth = 12;
-            this.dListBoxCheck.SelectedItemBackColor = System.Drawing.Color.Empty;
-            this.dListBoxCheck.SelectedItemForeColor = System.Drawing.Color.Empty;
-            this.dListBoxCheck.Size = new System.Drawing.Size(636, 585);
-            this.dListBoxCheck.TabIndex = 25;
-            this.dListBoxCheck.Text = "dSkinListBox1";
-            this.dListBoxCheck.Value = 0D;
-            // 
-            // dSkinPanel8
-            // 
-            this.dSkinPanel8.BackColor = System.Drawing.Color.Transparent;
-            this.dSkinPanel8.Controls.Add(this.dButtonChecking);
-            this.dSkinPanel8.Controls.Add(this.dTextBoxResultData);
-            this.dSkinPanel8.Dock = System.Windows.Forms.DockStyle.Top;
-            this.dSkinPanel8.Location = new System.Drawing.Point(1, 41);
-            this.dSkinPanel8.Name = "dSkinPanel8";
-            this.dSkinPanel8.RightBottom = ((System.Drawing.Image)(resources.GetObject("dSkinPanel8.RightBottom")));
-            this.dSkinPanel8.Size = new System.Drawing.Size(636, 63);
-            this.dSkinPanel8.TabIndex = 24;
-            this.dSkinPanel8.Text = "dSkinPanel8";
-            // 
-            // dButtonChecking
-            // 
-            this.dButtonChecking.Anchor = AnchorStyles.Right;
-            this.dButtonChecking.BaseColor = System.Drawing.Color.FromArgb(((int)(((byte)(254)))), ((int)(((byte)(156)))), ((int)(((byte)(35)))));
-            this.dButtonChecking.ButtonBorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(254)))), ((int)(((byte)(156)))), ((int)(((byte)(35)))));
-            this.dButtonChecking.ButtonBorderWidth = 1;
-            this.dButtonChecking.DialogResult = System.Windows.Forms.DialogResult.None;
-            this.dButtonChecking.ForeColor = System.Drawing.Color.White;
-            this.dButtonChecking.HoverColor = System.Drawing.Color.Empty;
-            this.dButtonChecking.HoverImage = null;
-            this.dButtonChecking.Location = new System.Drawing.Point(518, 15);
-            this.dButtonChecking.Name = "dButtonChecking";
-            this.dButtonChecking.NormalImage = null;
-            this.dButtonChecking.PressColor = System.Drawing.Color.Empty;
-            this.dButtonChecking.PressedImage = null;
-            this.dButtonChecking.Radius = 0;
-            this.dButtonChecking.ShowButtonBorder = true;
-            this.dButtonChecking.Size = new System.Drawing.Size(100, 33);
-            this.dButtonChecking.TabIndex = 19;
-            this.dButtonChecking.Text = "校验";
-            this.dButtonChecking.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.dButtonChecking.TextPadding = 0;
-            this.dButtonChecking.Click += new System.EventHandler(this.DButtonChecking_Click);
-            // 
-            // dTextBoxResultData
-            // 
-            this.dTextBoxResultData.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
-            this.dTextBoxResultData.BitmapCache = false;
+            this.components = new System.ComponentModel.Container();
+            this.dPanelMainPage = new DSkin.Controls.DSkinPanel();
+            this.dTabControlMain = new DSkin.Controls.DSkinTabControl();
+            this.dTabPageHome = new DSkin.Controls.DSkinTabPage();
+            this.dPanelDisplay = new DSkin.Controls.DSkinPanel();
+            this.dTabControlHome = new DSkin.Controls.DSkinTabControl();
+            this.dTabPageLiveDisplay = new DSkin.Controls.DSkinTabPage();
+            this.dSkinPanel2 = new DSkin.Controls.DSkinPanel();
+            this.dGridListScannerData = new DSkin.Controls.DSkinGridList();
+            this.dListBoxCounter = new DSkin.Controls.DSkinListBox();
+            this.dTabPagePrinterData = new DSkin.Controls.DSkinTabPage();
+            this.dGridListPrinterData = new DSkin.Controls.DSkinGridList();
+            this.dSkinPanel4 = new DSkin.Controls.DSkinPanel();
+            this.dListBoxLogs = new DSkin.Controls.DSkinListBox();
+            this.dSkinPanel1 = new DSkin.Controls.DSkinPanel();
+            this.dButtonCheck = new DSkin.Controls.DSkinButton();
+            this.dButtonSwitch = new DSkin.Controls.DSkinButton();
+            this.dListBoxTask = new DSkin.Controls.DSkinListBox();
+            this.dSkinLabel1 = new DSkin.Controls.DSkinLabel();
+            this.dTabPageCensus = new DSkin.Controls.DSkinTabPage();
+            this.dPanelCensus = new DSkin.Controls.DSkinPanel();
+            this.dTabControlCensus = new DSkin.Controls.DSkinTabControl();
+            this.dSkinTabPage2 = new DSkin.Controls.DSkinTabPage();
+            this.dTabPageoperation = new DSkin.Controls.DSkinTabPage();
+            this.dPanelOperation = new DSkin.Controls.DSkinPanel();
+            this.dTabControlOperation = new DSkin.Controls.DSkinTabControl();
+            this.dSkinTabPage4 = new DSkin.Controls.DSkinTabPage();
+            this.dSkinPanel12 = new DSkin.Controls.DSkinPanel();
+            this.dListBoxRecord = new DSkin.Controls.DSkinListBox();
+            this.dSkinLabel8 = new DSkin.Controls.DSkinLabel();
+            this.dSkinPanel9 = new DSkin.Controls.DSkinPanel();
+            this.dSkinPanel13 = new DSkin.Controls.DSkinPanel();
+            this.dButtonDelete = new DSkin.Controls.DSkinButton();
+            this.dTextBoxDeleteCode = new DSkin.Controls.DSkinTextBox();
+            this.dLabelDeleteCode = new DSkin.Controls.DSkinLabel();
+            this.dComboBoxDeleteType = new DSkin.Controls.DSkinComboBox();
+            this.dLabelDeleteType = new DSkin.Controls.DSkinLabel();
+            this.dSkinLabel7 = new DSkin.Controls.DSkinLabel();
+            this.dSkinPanel11 = new DSkin.Controls.DSkinPanel();
+            this.dButtonUpdate = new DSkin.Controls.DSkinButton();
+            this.dTextBoxUpdateNewCode = new DSkin.Controls.DSkinTextBox();
+            this.dLabelUpdateNewCode = new DSkin.Controls.DSkinLabel();
+            this.dTextBoxUpdateOldCode = new DSkin.Controls.DSkinTextBox();
+            this.dLabelUpdateOldCode = new DSkin.Controls.DSkinLabel();
+            this.dComboBoxUpdateType = new DSkin.Controls.DSkinComboBox();
+            this.dLabelUpdateType = new DSkin.Controls.DSkinLabel();
+            this.dSkinLabel6 = new DSkin.Controls.DSkinLabel();
+            this.dSkinPanel10 = new DSkin.Controls.DSkinPanel();
+            this.dButtonReprint = new DSkin.Controls.DSkinButton();
+            this.dTextBoxReprint = new DSkin.Controls.DSkinTextBox();
+            this.dLabelReprintTitle = new DSkin.Controls.DSkinLabel();
+            this.dSkinLabel5 = new DSkin.Controls.DSkinLabel();
+            this.dSkinTabPage3 = new DSkin.Controls.DSkinTabPage();
+            this.dSkinPanel5 = new DSkin.Controls.DSkinPanel();
+            this.dListBoxCheck = new DSkin.Controls.DSkinListBox();
+            this.dSkinPanel8 = new DSkin.Controls.DSkinPanel();
+            this.dButtonChecking = new DSkin.Controls.DSkinButton();
+            this.dTextBoxResultData = new DSkin.Controls.DSkinTextBox();
+            this.dSkinLabel4 = new DSkin.Controls.DSkinLabel();
+            this.dSkinPanel3 = new DSkin.Controls.DSkinPanel();
+            this.dSkinPanel7 = new DSkin.Controls.DSkinPanel();
+            this.dGridListCheckData = new DSkin.Controls.DSkinGridList();
+            this.dSkinPanel6 = new DSkin.Controls.DSkinPanel();
+            this.dButtonSelect = new DSkin.Controls.DSkinButton();
+            this.dTextBoxCheckData = new DSkin.Controls.DSkinTextBox();
+            this.dComboBoxCheckType = new DSkin.Controls.DSkinComboBox();
+            this.dTabPageQuery = new DSkin.Controls.DSkinTabPage();
+            this.dPanelQuery = new DSkin.Controls.DSkinPanel();
+            this.dPanelQueryList = new DSkin.Controls.DSkinPanel();
+            this.dGridListQuery = new DSkin.Controls.DSkinGridList();
+            this.dPanelQueryOptions = new DSkin.Controls.DSkinPanel();
+            this.dButtonQuery = new DSkin.Controls.DSkinButton();
+            this.dTextBoxQueryData = new DSkin.Controls.DSkinTextBox();
+            this.dComboBoxQueryType = new DSkin.Controls.DSkinComboBox();
+            this.dTabPageManage = new DSkin.Controls.DSkinTabPage();
+            this.dPanelSetting = new DSkin.Controls.DSkinPanel();
+            this.dTabControlManage = new DSkin.Controls.DSkinTabControl();
+            this.dTabPagePackage = new DSkin.Controls.DSkinTabPage();
+            this.dGridListWorkOrder = new DSkin.Controls.DSkinGridList();
+            this.dPanelTaskList = new DSkin.Controls.DSkinPanel();
+            this.dTextBoxQueryWork = new DSkin.Controls.DSkinTextBox();
+            this.dButtonQueryOrder = new DSkin.Controls.DSkinButton();
+            this.dComboBoxSelectWork = new DSkin.Controls.DSkinComboBox();
+            this.dButtonResetQuery = new DSkin.Controls.DSkinButton();
+            this.dButtonWorkOrder = new DSkin.Controls.DSkinButton();
+            this.dButtonSyncData = new DSkin.Controls.DSkinButton();
+            this.dTabBarMainPage = new DSkin.Controls.DSkinTabBar();
+            this.dTabItemHome = new DSkin.Controls.DSkinTabItem();
+            this.dTabItemCensus = new DSkin.Controls.DSkinTabItem();
+            this.dTabItemOperation = new DSkin.Controls.DSkinTabItem();
+            this.dTabItemQuery = new DSkin.Controls.DSkinTabItem();
+            this.dTabItemManage = new DSkin.Controls.DSkinTabItem();
+            this.niTray = new System.Windows.Forms.NotifyIcon(this.components);
+            this.cmsTray = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.tsmiTraySettings = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiTrayDebug = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiTrayShowDebugLog = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiTrayAbout = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmi = new System.Windows.Forms.ToolStripSeparator();
+            this.tsmiTrayShow = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiTrayExit = new System.Windows.Forms.ToolStripMenuItem();
+            this.timer = new System.Windows.Forms.Timer(this.components);
+            this.cmsMore = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.tsmiMoreSettings = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiMoreParameter = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiMoreMasterData = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiMoreCamera = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiMoreUpdates = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiMoreDebug = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiMoreShowDebugLog = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiMoreAbout = new System.Windows.Forms.ToolStripMenuItem();
+            this.dPanelColorOptions = new DSkin.Controls.DSkinPanel();
+            this.dListBoxColorOptions = new DSkin.Controls.DSkinListBox();
+            this.dPanelMainPage.SuspendLayout();
+            this.dTabControlMain.SuspendLayout();
+            this.dTabPageHome.SuspendLayout();
+            this.dPanelDisplay.SuspendLayout();
+            this.dTabControlHome.SuspendLayout();
+            this.dTabPageLiveDisplay.SuspendLayout();
+            this.dSkinPanel2.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dGridListScannerData)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dListBoxCounter)).BeginInit();
+            this.dTabPagePrinterData.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dGridListPrinterData)).BeginInit();
+            this.dSkinPanel4.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dListBoxLogs)).BeginInit();
+            this.dSkinPanel1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dListBoxTask)).BeginInit();
+            this.dTabPageCensus.SuspendLayout();
+            this.dPanelCensus.SuspendLayout();
+            this.dTabControlCensus.SuspendLayout();
+            this.dTabPageoperation.SuspendLayout();
+            this.dPanelOperation.SuspendLayout();
+            this.dTabControlOperation.SuspendLayout();
+            this.dSkinTabPage4.SuspendLayout();
+            this.dSkinPanel12.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dListBoxRecord)).BeginInit();
+            this.dSkinPanel9.SuspendLayout();
+            this.dSkinPanel13.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dComboBoxDeleteType.InnerListBox)).BeginInit();
+            this.dSkinPanel11.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dComboBoxUpdateType.InnerListBox)).BeginInit();
+            this.dSkinPanel10.SuspendLayout();
+            this.dSkinTabPage3.SuspendLayout();
+            this.dSkinPanel5.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dListBoxCheck)).BeginInit();
+            this.dSkinPanel8.SuspendLayout();
+            this.dSkinPanel3.SuspendLayout();
+            this.dSkinPanel7.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dGridListCheckData)).BeginInit();
+            this.dSkinPanel6.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dComboBoxCheckType.InnerListBox)).BeginInit();
+            this.dTabPageQuery.SuspendLayout();
+            this.dPanelQuery.SuspendLayout();
+            this.dPanelQueryList.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dGridListQuery)).BeginInit();
+            this.dPanelQueryOptions.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dComboBoxQueryType.InnerListBox)).BeginInit();
+            this.dTabPageManage.SuspendLayout();
+            this.dPanelSetting.SuspendLayout();
+            this.dTabControlManage.SuspendLayout();
+            this.dTabPagePackage.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dGridListWorkOrder)).BeginInit();
+            this.dPanelTaskList.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dComboBoxSelectWork.InnerListBox)).BeginInit();
+            this.cmsTray.SuspendLayout();
+            this.cmsMore.SuspendLayout();
+            this.dPanelColorOptions.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dListBoxColorOptions)).BeginInit();
+            this.SuspendLayout();
+            this.InitializeComponentPart1();
+            this.InitializeComponentPart2();
+            this.InitializeComponentPart3();
+            this.InitializeComponentPart4();
+            this.InitializeComponentPart5();
         }
 
-        #endregion
+        /// <summary>
+        /// The main page: the tab control the tab bar switches, and the home page with the scanner
+        /// data, counters, printer data, logs and the work order panel.
+        /// </summary>
+        private void InitializeComponentPart1()
+        {
+            // 
+            // dPanelMainPage
+            // 
+            this.dPanelMainPage.BackColor = System.Drawing.Color.Transparent;
+            this.dPanelMainPage.Controls.Add(this.dTabControlMain);
+            this.dPanelMainPage.Controls.Add(this.dTabBarMainPage);
+            this.dPanelMainPage.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dPanelMainPage.Location = new System.Drawing.Point(0, 0);
+            this.dPanelMainPage.Name = "dPanelMainPage";
+            this.dPanelMainPage.Size = new System.Drawing.Size(1364, 737);
+            this.dPanelMainPage.TabIndex = 0;
+            this.dPanelMainPage.Text = "dSkinPanel1";
+            // 
+            // dTabControlMain
+            // 
+            this.dTabControlMain.BitmapCache = false;
+            this.dTabControlMain.Controls.Add(this.dTabPageHome);
+            this.dTabControlMain.Controls.Add(this.dTabPageCensus);
+            this.dTabControlMain.Controls.Add(this.dTabPageoperation);
+            this.dTabControlMain.Controls.Add(this.dTabPageQuery);
+            this.dTabControlMain.Controls.Add(this.dTabPageManage);
+            this.dTabControlMain.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dTabControlMain.ItemSize = new System.Drawing.Size(0, 1);
+            this.dTabControlMain.Location = new System.Drawing.Point(80, 0);
+            this.dTabControlMain.Name = "dTabControlMain";
+            this.dTabControlMain.SelectedIndex = 0;
+            this.dTabControlMain.Size = new System.Drawing.Size(1284, 737);
+            this.dTabControlMain.SizeMode = System.Windows.Forms.TabSizeMode.Fixed;
+            this.dTabControlMain.TabIndex = 1;
+            // 
+            // dTabPageHome
+            // 
+            this.dTabPageHome.BackColor = System.Drawing.Color.Transparent;
+            this.dTabPageHome.Controls.Add(this.dPanelDisplay);
+            this.dTabPageHome.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dTabPageHome.Location = new System.Drawing.Point(0, 1);
+            this.dTabPageHome.Name = "dTabPageHome";
+            this.dTabPageHome.Size = new System.Drawing.Size(1284, 736);
+            this.dTabPageHome.TabIndex = 0;
+            this.dTabPageHome.TabItemImage = null;
+            this.dTabPageHome.Text = "主页";
+            // 
+            // dPanelDisplay
+            // 
+            this.dPanelDisplay.BackColor = System.Drawing.Color.Transparent;
+            this.dPanelDisplay.Controls.Add(this.dTabControlHome);
+            this.dPanelDisplay.Controls.Add(this.dSkinPanel4);
+            this.dPanelDisplay.Controls.Add(this.dSkinPanel1);
+            this.dPanelDisplay.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dPanelDisplay.Location = new System.Drawing.Point(0, 0);
+            this.dPanelDisplay.Name = "dPanelDisplay";
+            this.dPanelDisplay.Size = new System.Drawing.Size(1284, 736);
+            this.dPanelDisplay.TabIndex = 0;
+            this.dPanelDisplay.Text = "dSkinPanel1";
+            // 
+            // dTabControlHome
+            // 
+            this.dTabControlHome.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+                | System.Windows.Forms.AnchorStyles.Left) 
+                | System.Windows.Forms.AnchorStyles.Right)));
+            this.dTabControlHome.BitmapCache = false;
+            this.dTabControlHome.Borders.AllColor = System.Drawing.Color.Gray;
+            this.dTabControlHome.Controls.Add(this.dTabPageLiveDisplay);
+            this.dTabControlHome.Controls.Add(this.dTabPagePrinterData);
+            this.dTabControlHome.Font = new System.Drawing.Font("微软雅黑", 12F);
+            this.dTabControlHome.HoverBackColors = new System.Drawing.Color[] { System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(36)))), ((int)(((byte)(50)))), ((int)(((byte)(33))))) };
+            this.dTabControlHome.ItemSize = new System.Drawing.Size(150, 40);
+            this.dTabControlHome.Location = new System.Drawing.Point(3, 3);
+            this.dTabControlHome.Name = "dTabControlHome";
+            this.dTabControlHome.NormalBackColors = new System.Drawing.Color[] { System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(128)))), ((int)(((byte)(128)))), ((int)(((byte)(128))))) };
+            this.dTabControlHome.PageImagePosition = DSkin.Controls.ePageImagePosition.Left;
+            this.dTabControlHome.SelectedBackColors = new System.Drawing.Color[] { System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(122)))), ((int)(((byte)(204))))) };
+            this.dTabControlHome.SelectedBottomLineColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(158)))), ((int)(((byte)(255)))));
+            this.dTabControlHome.SelectedBottomLineHeight = ((uint)(2u));
+            this.dTabControlHome.Size = new System.Drawing.Size(638, 730);
+            this.dTabControlHome.SizeMode = System.Windows.Forms.TabSizeMode.Fixed;
+            this.dTabControlHome.TabIndex = 2;
+            // 
+            // dTabPageLiveDisplay
+            // 
+            this.dTabPageLiveDisplay.BackColor = System.Drawing.Color.Transparent;
+            this.dTabPageLiveDisplay.Controls.Add(this.dSkinPanel2);
+            this.dTabPageLiveDisplay.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dTabPageLiveDisplay.Location = new System.Drawing.Point(0, 40);
+            this.dTabPageLiveDisplay.Name = "dTabPageLiveDisplay";
+            this.dTabPageLiveDisplay.Size = new System.Drawing.Size(638, 690);
+            this.dTabPageLiveDisplay.TabIndex = 0;
+            this.dTabPageLiveDisplay.TabItemImage = null;
+            this.dTabPageLiveDisplay.Text = "扫描数据";
+            // 
+            // dSkinPanel2
+            // 
+            this.dSkinPanel2.BackColor = System.Drawing.Color.Transparent;
+            this.dSkinPanel2.Controls.Add(this.dGridListScannerData);
+            this.dSkinPanel2.Controls.Add(this.dListBoxCounter);
+            this.dSkinPanel2.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dSkinPanel2.Location = new System.Drawing.Point(0, 0);
+            this.dSkinPanel2.Name = "dSkinPanel2";
+            this.dSkinPanel2.Size = new System.Drawing.Size(638, 690);
+            this.dSkinPanel2.TabIndex = 0;
+            this.dSkinPanel2.Text = "dSkinPanel2";
+            // 
+            // dGridListScannerData
+            // 
+            this.dGridListScannerData.ColumnHeight = 30;
+            this.dGridListScannerData.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dGridListScannerData.DoubleItemsBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(245)))), ((int)(((byte)(245)))), ((int)(((byte)(245)))));
+            this.dGridListScannerData.GridLineColor = System.Drawing.Color.Silver;
+            this.dGridListScannerData.HeaderFont = new System.Drawing.Font("微软雅黑", 9F);
+            this.dGridListScannerData.Location = new System.Drawing.Point(0, 0);
+            this.dGridListScannerData.Name = "dGridListScannerData";
+            this.dGridListScannerData.RowHeight = 30;
+            this.dGridListScannerData.Size = new System.Drawing.Size(318, 690);
+            this.dGridListScannerData.TabIndex = 1;
+            // 
+            // dListBoxCounter
+            // 
+            this.dListBoxCounter.BackColor = System.Drawing.Color.Transparent;
+            this.dListBoxCounter.Borders.LeftColor = System.Drawing.Color.Gray;
+            this.dListBoxCounter.Dock = System.Windows.Forms.DockStyle.Right;
+            this.dListBoxCounter.Location = new System.Drawing.Point(318, 0);
+            this.dListBoxCounter.Name = "dListBoxCounter";
+            this.dListBoxCounter.ScrollBarWidth = 12;
+            this.dListBoxCounter.Size = new System.Drawing.Size(320, 690);
+            this.dListBoxCounter.TabIndex = 0;
+            this.dListBoxCounter.Text = "dSkinListBox1";
+            // 
+            // dTabPagePrinterData
+            // 
+            this.dTabPagePrinterData.BackColor = System.Drawing.Color.Transparent;
+            this.dTabPagePrinterData.Controls.Add(this.dGridListPrinterData);
+            this.dTabPagePrinterData.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dTabPagePrinterData.Location = new System.Drawing.Point(0, 40);
+            this.dTabPagePrinterData.Name = "dTabPagePrinterData";
+            this.dTabPagePrinterData.Size = new System.Drawing.Size(638, 690);
+            this.dTabPagePrinterData.TabIndex = 1;
+            this.dTabPagePrinterData.TabItemImage = null;
+            this.dTabPagePrinterData.Text = "打印数据";
+            // 
+            // dGridListPrinterData
+            // 
+            this.dGridListPrinterData.ColumnHeight = 30;
+            this.dGridListPrinterData.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dGridListPrinterData.DoubleItemsBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(245)))), ((int)(((byte)(245)))), ((int)(((byte)(245)))));
+            this.dGridListPrinterData.GridLineColor = System.Drawing.Color.Silver;
+            this.dGridListPrinterData.HeaderFont = new System.Drawing.Font("微软雅黑", 9F);
+            this.dGridListPrinterData.Location = new System.Drawing.Point(0, 0);
+            this.dGridListPrinterData.Name = "dGridListPrinterData";
+            this.dGridListPrinterData.RowHeight = 30;
+            this.dGridListPrinterData.Size = new System.Drawing.Size(638, 690);
+            this.dGridListPrinterData.TabIndex = 0;
+            // 
+            // dSkinPanel4
+            // 
+            this.dSkinPanel4.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+                | System.Windows.Forms.AnchorStyles.Right)));
+            this.dSkinPanel4.BackColor = System.Drawing.Color.Transparent;
+            this.dSkinPanel4.Borders.AllColor = System.Drawing.Color.Gray;
+            this.dSkinPanel4.Controls.Add(this.dListBoxLogs);
+            this.dSkinPanel4.Location = new System.Drawing.Point(643, 291);
+            this.dSkinPanel4.Name = "dSkinPanel4";
+            this.dSkinPanel4.Padding = new System.Windows.Forms.Padding(1);
+            this.dSkinPanel4.Size = new System.Drawing.Size(638, 442);
+            this.dSkinPanel4.TabIndex = 1;
+            this.dSkinPanel4.Text = "dSkinPanel4";
+            // 
+            // dListBoxLogs
+            // 
+            this.dListBoxLogs.BackColor = System.Drawing.Color.Transparent;
+            this.dListBoxLogs.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dListBoxLogs.Location = new System.Drawing.Point(1, 1);
+            this.dListBoxLogs.Name = "dListBoxLogs";
+            this.dListBoxLogs.ScrollBarWidth = 12;
+            this.dListBoxLogs.Size = new System.Drawing.Size(636, 440);
+            this.dListBoxLogs.TabIndex = 0;
+            this.dListBoxLogs.Text = "dSkinListBox1";
+            // 
+            // dSkinPanel1
+            // 
+            this.dSkinPanel1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.dSkinPanel1.BackColor = System.Drawing.Color.Transparent;
+            this.dSkinPanel1.Borders.AllColor = System.Drawing.Color.Gray;
+            this.dSkinPanel1.Controls.Add(this.dButtonCheck);
+            this.dSkinPanel1.Controls.Add(this.dButtonSwitch);
+            this.dSkinPanel1.Controls.Add(this.dListBoxTask);
+            this.dSkinPanel1.Controls.Add(this.dSkinLabel1);
+            this.dSkinPanel1.Location = new System.Drawing.Point(643, 3);
+            this.dSkinPanel1.Name = "dSkinPanel1";
+            this.dSkinPanel1.Padding = new System.Windows.Forms.Padding(1);
+            this.dSkinPanel1.Size = new System.Drawing.Size(638, 285);
+            this.dSkinPanel1.TabIndex = 0;
+            this.dSkinPanel1.Text = "dSkinPanel1";
+            // 
+            // dButtonCheck
+            // 
+            this.dButtonCheck.AdaptImage = true;
+            this.dButtonCheck.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.dButtonCheck.BaseColor = System.Drawing.Color.FromArgb(((int)(((byte)(254)))), ((int)(((byte)(86)))), ((int)(((byte)(35)))));
+            this.dButtonCheck.ButtonBorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(254)))), ((int)(((byte)(86)))), ((int)(((byte)(35)))));
+            this.dButtonCheck.ButtonBorderWidth = 1;
+            this.dButtonCheck.DialogResult = System.Windows.Forms.DialogResult.None;
+            this.dButtonCheck.Font = new System.Drawing.Font("微软雅黑", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.dButtonCheck.ForeColor = System.Drawing.Color.White;
+            this.dButtonCheck.HoverColor = System.Drawing.Color.Empty;
+            this.dButtonCheck.HoverImage = null;
+            this.dButtonCheck.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.dButtonCheck.ImageOffset = new System.Drawing.Point(20, 0);
+            this.dButtonCheck.ImageSize = new System.Drawing.Size(20, 20);
+        }
+
+        /// <summary>
+        /// The rest of the check page (the expected-code query), the query page and the manage page.
+        /// </summary>
+        private void InitializeComponentPart3()
+        {
+            this.dTextBoxResultData.Font = new System.Drawing.Font("微软雅黑", 14.25F);
+            this.dTextBoxResultData.Location = new System.Drawing.Point(17, 15);
+            this.dTextBoxResultData.Name = "dTextBoxResultData";
+            this.dTextBoxResultData.Size = new System.Drawing.Size(495, 33);
+            this.dTextBoxResultData.TabIndex = 18;
+            this.dTextBoxResultData.TransparencyKey = System.Drawing.Color.Empty;
+            this.dTextBoxResultData.WaterFont = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.dTextBoxResultData.WaterText = "";
+            this.dTextBoxResultData.WaterTextOffset = new System.Drawing.Point(0, 0);
+            // 
+            // dSkinLabel4
+            // 
+            this.dSkinLabel4.AutoSize = false;
+            this.dSkinLabel4.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
+            this.dSkinLabel4.Dock = System.Windows.Forms.DockStyle.Top;
+            this.dSkinLabel4.Font = new System.Drawing.Font("微软雅黑", 14F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
+            this.dSkinLabel4.Location = new System.Drawing.Point(1, 1);
+            this.dSkinLabel4.Name = "dSkinLabel4";
+            this.dSkinLabel4.Size = new System.Drawing.Size(636, 40);
+            this.dSkinLabel4.TabIndex = 2;
+            this.dSkinLabel4.Text = "扫码校验";
+            this.dSkinLabel4.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.dSkinLabel4.TextInnerPadding = new System.Windows.Forms.Padding(10, 0, 0, 0);
+            // 
+            // dSkinPanel3
+            // 
+            this.dSkinPanel3.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+                | System.Windows.Forms.AnchorStyles.Left)));
+            this.dSkinPanel3.BackColor = System.Drawing.Color.Transparent;
+            this.dSkinPanel3.Borders.AllColor = System.Drawing.Color.Gray;
+            this.dSkinPanel3.Controls.Add(this.dSkinPanel7);
+            this.dSkinPanel3.Controls.Add(this.dSkinPanel6);
+            this.dSkinPanel3.Location = new System.Drawing.Point(3, 3);
+            this.dSkinPanel3.Name = "dSkinPanel3";
+            this.dSkinPanel3.Padding = new System.Windows.Forms.Padding(1);
+            this.dSkinPanel3.Size = new System.Drawing.Size(638, 690);
+            this.dSkinPanel3.TabIndex = 26;
+            this.dSkinPanel3.Text = "dSkinPanel3";
+            // 
+            // dSkinPanel7
+            // 
+            this.dSkinPanel7.BackColor = System.Drawing.Color.Transparent;
+            this.dSkinPanel7.Controls.Add(this.dGridListCheckData);
+            this.dSkinPanel7.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dSkinPanel7.Location = new System.Drawing.Point(1, 64);
+            this.dSkinPanel7.Name = "dSkinPanel7";
+            this.dSkinPanel7.Size = new System.Drawing.Size(636, 625);
+            this.dSkinPanel7.TabIndex = 1;
+            this.dSkinPanel7.Text = "dSkinPanel7";
+            // 
+            // dGridListCheckData
+            // 
+            this.dGridListCheckData.ColumnHeight = 30;
+            this.dGridListCheckData.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dGridListCheckData.DoubleItemsBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(245)))), ((int)(((byte)(245)))), ((int)(((byte)(245)))));
+            this.dGridListCheckData.GridLineColor = System.Drawing.Color.Silver;
+            this.dGridListCheckData.HeaderFont = new System.Drawing.Font("微软雅黑", 9F);
+            this.dGridListCheckData.Location = new System.Drawing.Point(0, 0);
+            this.dGridListCheckData.Name = "dGridListCheckData";
+            this.dGridListCheckData.RowHeight = 30;
+            this.dGridListCheckData.Size = new System.Drawing.Size(636, 625);
+            this.dGridListCheckData.TabIndex = 0;
+            this.dGridListCheckData.Columns.Add(new DSkin.Controls.DSkinGridListColumn
+            {
+                Name = "序号",
+                DataPropertyName = "Id",
+                Width = 80
+            });
+            this.dGridListCheckData.Columns.Add(new DSkin.Controls.DSkinGridListColumn
+            {
+                Name = "类型",
+                DataPropertyName = "CheckType",
+                Width = 120
+            });
+            this.dGridListCheckData.Columns.Add(new DSkin.Controls.DSkinGridListColumn
+            {
+                Name = "条码",
+                DataPropertyName = "Data",
+                Width = 300
+            });
+            this.dGridListCheckData.Columns.Add(new DSkin.Controls.DSkinGridListColumn
+            {
+                Name = "结果",
+                DataPropertyName = "Result",
+                Width = 120
+            });
+            // 
+            // dSkinPanel6
+            // 
+            this.dSkinPanel6.BackColor = System.Drawing.Color.Transparent;
+            this.dSkinPanel6.Controls.Add(this.dButtonSelect);
+            this.dSkinPanel6.Controls.Add(this.dTextBoxCheckData);
+            this.dSkinPanel6.Controls.Add(this.dComboBoxCheckType);
+            this.dSkinPanel6.Dock = System.Windows.Forms.DockStyle.Top;
+            this.dSkinPanel6.Location = new System.Drawing.Point(1, 1);
+            this.dSkinPanel6.Name = "dSkinPanel6";
+            this.dSkinPanel6.Size = new System.Drawing.Size(636, 63);
+            this.dSkinPanel6.TabIndex = 0;
+            this.dSkinPanel6.Text = "dSkinPanel6";
+            // 
+            // dButtonSelect
+            // 
+            this.dButtonSelect.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.dButtonSelect.BaseColor = System.Drawing.Color.FromArgb(((int)(((byte)(35)))), ((int)(((byte)(159)))), ((int)(((byte)(253)))));
+            this.dButtonSelect.ButtonBorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(35)))), ((int)(((byte)(159)))), ((int)(((byte)(253)))));
+            this.dButtonSelect.ButtonBorderWidth = 1;
+            this.dButtonSelect.DialogResult = System.Windows.Forms.DialogResult.None;
+            this.dButtonSelect.ForeColor = System.Drawing.Color.White;
+            this.dButtonSelect.HoverColor = System.Drawing.Color.Empty;
+            this.dButtonSelect.HoverImage = null;
+            this.dButtonSelect.Location = new System.Drawing.Point(518, 15);
+            this.dButtonSelect.Name = "dButtonSelect";
+            this.dButtonSelect.NormalImage = null;
+            this.dButtonSelect.PressColor = System.Drawing.Color.Empty;
+            this.dButtonSelect.PressedImage = null;
+            this.dButtonSelect.Radius = 0;
+            this.dButtonSelect.ShowButtonBorder = true;
+            this.dButtonSelect.Size = new System.Drawing.Size(100, 33);
+            this.dButtonSelect.TabIndex = 3;
+            this.dButtonSelect.Text = "查询";
+            this.dButtonSelect.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.dButtonSelect.TextPadding = 0;
+            this.dButtonSelect.Click += new System.EventHandler(this.DButtonSelect_Click);
+            // 
+            // dTextBoxCheckData
+            // 
+            this.dTextBoxCheckData.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
+            this.dTextBoxCheckData.BitmapCache = false;
+            this.dTextBoxCheckData.Font = new System.Drawing.Font("微软雅黑", 14.25F);
+            this.dTextBoxCheckData.Location = new System.Drawing.Point(225, 15);
+            this.dTextBoxCheckData.Name = "dTextBoxCheckData";
+            this.dTextBoxCheckData.Size = new System.Drawing.Size(287, 33);
+            this.dTextBoxCheckData.TabIndex = 2;
+            this.dTextBoxCheckData.TransparencyKey = System.Drawing.Color.Empty;
+            this.dTextBoxCheckData.WaterFont = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.dTextBoxCheckData.WaterText = "";
+            this.dTextBoxCheckData.WaterTextOffset = new System.Drawing.Point(0, 0);
+            // 
+            // dComboBoxCheckType
+            // 
+            this.dComboBoxCheckType.AutoDrawSelecedItem = true;
+            this.dComboBoxCheckType.ButtonBorderWidth = 1;
+            this.dComboBoxCheckType.DialogResult = System.Windows.Forms.DialogResult.None;
+            this.dComboBoxCheckType.DisplayMember = null;
+            this.dComboBoxCheckType.Font = new System.Drawing.Font("微软雅黑", 12F);
+            this.dComboBoxCheckType.HoverColor = System.Drawing.Color.Empty;
+            this.dComboBoxCheckType.HoverImage = null;
+            this.dComboBoxCheckType.InnerListBox.BackColor = System.Drawing.Color.Transparent;
+            this.dComboBoxCheckType.InnerListBox.Borders.AllColor = System.Drawing.Color.Silver;
+            this.dComboBoxCheckType.InnerListBox.Location = new System.Drawing.Point(0, 0);
+            this.dComboBoxCheckType.InnerListBox.Name = "";
+            this.dComboBoxCheckType.InnerListBox.ScrollBarWidth = 12;
+            this.dComboBoxCheckType.InnerListBox.TabIndex = 0;
+            this.dComboBoxCheckType.IsDrawText = false;
+            this.dComboBoxCheckType.ItemHoverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(153)))), ((int)(((byte)(255)))));
+            this.dComboBoxCheckType.Location = new System.Drawing.Point(17, 16);
+            this.dComboBoxCheckType.Name = "dComboBoxCheckType";
+            this.dComboBoxCheckType.NormalImage = null;
+            this.dComboBoxCheckType.PaddingLeft = 2;
+            this.dComboBoxCheckType.PressColor = System.Drawing.Color.Empty;
+            this.dComboBoxCheckType.PressedImage = null;
+            this.dComboBoxCheckType.Radius = 0;
+            this.dComboBoxCheckType.SelectedIndex = -1;
+            this.dComboBoxCheckType.ShowArrow = true;
+            this.dComboBoxCheckType.ShowButtonBorder = true;
+            this.dComboBoxCheckType.Size = new System.Drawing.Size(200, 30);
+            this.dComboBoxCheckType.TabIndex = 1;
+            this.dComboBoxCheckType.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.dComboBoxCheckType.TextPadding = 3;
+            this.dComboBoxCheckType.ValueMember = null;
+            // 
+            // dTabPageQuery
+            // 
+            this.dTabPageQuery.BackColor = System.Drawing.Color.Transparent;
+            this.dTabPageQuery.Controls.Add(this.dPanelQuery);
+            this.dTabPageQuery.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dTabPageQuery.Location = new System.Drawing.Point(0, 1);
+            this.dTabPageQuery.Name = "dTabPageQuery";
+            this.dTabPageQuery.Size = new System.Drawing.Size(1284, 736);
+            this.dTabPageQuery.TabIndex = 2;
+            this.dTabPageQuery.TabItemImage = null;
+            this.dTabPageQuery.Text = "查询";
+            // 
+            // dPanelQuery
+            // 
+            this.dPanelQuery.BackColor = System.Drawing.Color.Transparent;
+            this.dPanelQuery.Controls.Add(this.dPanelQueryList);
+            this.dPanelQuery.Controls.Add(this.dPanelQueryOptions);
+            this.dPanelQuery.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dPanelQuery.Location = new System.Drawing.Point(0, 0);
+            this.dPanelQuery.Name = "dPanelQuery";
+            this.dPanelQuery.Size = new System.Drawing.Size(1284, 736);
+            this.dPanelQuery.TabIndex = 0;
+            this.dPanelQuery.Text = "dPanelQuery";
+            // 
+            // dPanelQueryList
+            // 
+            this.dPanelQueryList.BackColor = System.Drawing.Color.Transparent;
+            this.dPanelQueryList.Controls.Add(this.dGridListQuery);
+            this.dPanelQueryList.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dPanelQueryList.Location = new System.Drawing.Point(0, 60);
+            this.dPanelQueryList.Name = "dPanelQueryList";
+            this.dPanelQueryList.Size = new System.Drawing.Size(1284, 676);
+            this.dPanelQueryList.TabIndex = 1;
+            this.dPanelQueryList.Text = "dPanelQueryList";
+            // 
+            // dGridListQuery
+            // 
+            this.dGridListQuery.ColumnHeight = 30;
+            this.dGridListQuery.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dGridListQuery.DoubleItemsBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(245)))), ((int)(((byte)(245)))), ((int)(((byte)(245)))));
+            this.dGridListQuery.GridLineColor = System.Drawing.Color.Silver;
+            this.dGridListQuery.HeaderFont = new System.Drawing.Font("微软雅黑", 9F);
+            this.dGridListQuery.Location = new System.Drawing.Point(0, 0);
+            this.dGridListQuery.Name = "dGridListQuery";
+            this.dGridListQuery.RowHeight = 30;
+            this.dGridListQuery.Size = new System.Drawing.Size(1284, 676);
+            this.dGridListQuery.TabIndex = 0;
+            this.dGridListQuery.AcceptTask += new System.EventHandler<DSkin.DirectUI.AcceptTaskEventArgs>(this.DGridListQuery_AcceptTask);
+            // 
+            // dPanelQueryOptions
+            // 
+            this.dPanelQueryOptions.BackColor = System.Drawing.Color.Transparent;
+            this.dPanelQueryOptions.Borders.AllColor = System.Drawing.Color.Gray;
+            this.dPanelQueryOptions.Controls.Add(this.dButtonQuery);
+            this.dPanelQueryOptions.Controls.Add(this.dTextBoxQueryData);
+            this.dPanelQueryOptions.Controls.Add(this.dComboBoxQueryType);
+            this.dPanelQueryOptions.Dock = System.Windows.Forms.DockStyle.Top;
+            this.dPanelQueryOptions.Location = new System.Drawing.Point(0, 0);
+            this.dPanelQueryOptions.Name = "dPanelQueryOptions";
+            this.dPanelQueryOptions.Size = new System.Drawing.Size(1284, 60);
+            this.dPanelQueryOptions.TabIndex = 0;
+            this.dPanelQueryOptions.Text = "dPanelQueryOptions";
+            // 
+            // dButtonQuery
+            // 
+            this.dButtonQuery.Anchor = System.Windows.Forms.AnchorStyles.Left;
+            this.dButtonQuery.BaseColor = System.Drawing.Color.FromArgb(((int)(((byte)(35)))), ((int)(((byte)(159)))), ((int)(((byte)(253)))));
+            this.dButtonQuery.ButtonBorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(35)))), ((int)(((byte)(159)))), ((int)(((byte)(253)))));
+            this.dButtonQuery.ButtonBorderWidth = 1;
+            this.dButtonQuery.DialogResult = System.Windows.Forms.DialogResult.None;
+            this.dButtonQuery.Font = new System.Drawing.Font("微软雅黑", 12F);
+            this.dButtonQuery.ForeColor = System.Drawing.Color.White;
+            this.dButtonQuery.HoverColor = System.Drawing.Color.Empty;
+            this.dButtonQuery.HoverImage = null;
+            this.dButtonQuery.Location = new System.Drawing.Point(830, 10);
+            this.dButtonQuery.Name = "dButtonQuery";
+            this.dButtonQuery.NormalImage = null;
+            this.dButtonQuery.PressColor = System.Drawing.Color.Empty;
+            this.dButtonQuery.PressedImage = null;
+            this.dButtonQuery.Radius = 5;
+            this.dButtonQuery.ShowButtonBorder = true;
+            this.dButtonQuery.Size = new System.Drawing.Size(100, 40);
+            this.dButtonQuery.TabIndex = 2;
+            this.dButtonQuery.Text = "查询";
+            this.dButtonQuery.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.dButtonQuery.TextPadding = 0;
+            this.dButtonQuery.Click += new System.EventHandler(this.DButtonQuery_Click);
+            // 
+            // dTextBoxQueryData
+            // 
+            this.dTextBoxQueryData.Anchor = System.Windows.Forms.AnchorStyles.Left;
+            this.dTextBoxQueryData.BitmapCache = false;
+            this.dTextBoxQueryData.Font = new System.Drawing.Font("微软雅黑", 12F);
+            this.dTextBoxQueryData.Location = new System.Drawing.Point(320, 10);
+            this.dTextBoxQueryData.Name = "dTextBoxQueryData";
+            this.dTextBoxQueryData.Size = new System.Drawing.Size(500, 40);
+            this.dTextBoxQueryData.TabIndex = 1;
+            this.dTextBoxQueryData.TransparencyKey = System.Drawing.Color.Empty;
+            this.dTextBoxQueryData.WaterFont = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.dTextBoxQueryData.WaterText = "";
+            this.dTextBoxQueryData.WaterTextOffset = new System.Drawing.Point(0, 0);
+            this.dTextBoxQueryData.MouseClick += new System.Windows.Forms.MouseEventHandler(this.DTextBoxQueryData_MouseClick);
+            // 
+            // dComboBoxQueryType
+            // 
+            this.dComboBoxQueryType.Anchor = System.Windows.Forms.AnchorStyles.Left;
+            this.dComboBoxQueryType.AutoDrawSelecedItem = true;
+            this.dComboBoxQueryType.ButtonBorderWidth = 1;
+            this.dComboBoxQueryType.DialogResult = System.Windows.Forms.DialogResult.None;
+            this.dComboBoxQueryType.DisplayMember = null;
+            this.dComboBoxQueryType.Font = new System.Drawing.Font("微软雅黑", 12F);
+            this.dComboBoxQueryType.HoverColor = System.Drawing.Color.Empty;
+            this.dComboBoxQueryType.HoverImage = null;
+            this.dComboBoxQueryType.InnerListBox.BackColor = System.Drawing.Color.Transparent;
+            this.dComboBoxQueryType.InnerListBox.Borders.AllColor = System.Drawing.Color.Silver;
+            this.dComboBoxQueryType.InnerListBox.Location = new System.Drawing.Point(0, 0);
+            this.dComboBoxQueryType.InnerListBox.Name = "";
+            this.dComboBoxQueryType.InnerListBox.ScrollBarWidth = 12;
+            this.dComboBoxQueryType.InnerListBox.TabIndex = 0;
+            this.dComboBoxQueryType.IsDrawText = false;
+            this.dComboBoxQueryType.ItemHoverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(153)))), ((int)(((byte)(255)))));
+            this.dComboBoxQueryType.Location = new System.Drawing.Point(10, 10);
+            this.dComboBoxQueryType.Name = "dComboBoxQueryType";
+            this.dComboBoxQueryType.NormalImage = null;
+            this.dComboBoxQueryType.PaddingLeft = 2;
+            this.dComboBoxQueryType.PressColor = System.Drawing.Color.Empty;
+            this.dComboBoxQueryType.PressedImage = null;
+            this.dComboBoxQueryType.Radius = 0;
+            this.dComboBoxQueryType.SelectedIndex = -1;
+            this.dComboBoxQueryType.ShowArrow = true;
+            this.dComboBoxQueryType.ShowButtonBorder = true;
+            this.dComboBoxQueryType.Size = new System.Drawing.Size(300, 40);
+            this.dComboBoxQueryType.TabIndex = 0;
+            this.dComboBoxQueryType.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.dComboBoxQueryType.TextPadding = 3;
+            this.dComboBoxQueryType.ValueMember = null;
+            // 
+            // dTabPageManage
+            // 
+            this.dTabPageManage.BackColor = System.Drawing.Color.Transparent;
+            this.dTabPageManage.Controls.Add(this.dPanelSetting);
+            this.dTabPageManage.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dTabPageManage.Location = new System.Drawing.Point(0, 1);
+            this.dTabPageManage.Name = "dTabPageManage";
+            this.dTabPageManage.Size = new System.Drawing.Size(1284, 736);
+            this.dTabPageManage.TabIndex = 3;
+            this.dTabPageManage.TabItemImage = null;
+            this.dTabPageManage.Text = "管理";
+            // 
+            // dPanelSetting
+            // 
+            this.dPanelSetting.BackColor = System.Drawing.Color.Transparent;
+            this.dPanelSetting.Controls.Add(this.dTabControlManage);
+            this.dPanelSetting.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dPanelSetting.Location = new System.Drawing.Point(0, 0);
+            this.dPanelSetting.Name = "dPanelSetting";
+            this.dPanelSetting.Size = new System.Drawing.Size(1284, 736);
+            this.dPanelSetting.TabIndex = 0;
+            this.dPanelSetting.Text = "dPanelSetting";
+            // 
+            // dTabControlManage
+            // 
+            this.dTabControlManage.BitmapCache = false;
+            this.dTabControlManage.Borders.AllColor = System.Drawing.Color.Gray;
+            this.dTabControlManage.Controls.Add(this.dTabPagePackage);
+            this.dTabControlManage.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dTabControlManage.Font = new System.Drawing.Font("微软雅黑", 12F);
+            this.dTabControlManage.HoverBackColors = new System.Drawing.Color[] { System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(36)))), ((int)(((byte)(50)))), ((int)(((byte)(33))))) };
+            this.dTabControlManage.ItemSize = new System.Drawing.Size(150, 40);
+            this.dTabControlManage.Location = new System.Drawing.Point(0, 0);
+            this.dTabControlManage.Name = "dTabControlManage";
+            this.dTabControlManage.NormalBackColors = new System.Drawing.Color[] { System.Drawing.Color.FromArgb(((int)(((byte)(100)))), ((int)(((byte)(128)))), ((int)(((byte)(128)))), ((int)(((byte)(128))))) };
+            this.dTabControlManage.PageImagePosition = DSkin.Controls.ePageImagePosition.Left;
+            this.dTabControlManage.SelectedBackColors = new System.Drawing.Color[] { System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(122)))), ((int)(((byte)(204))))) };
+            this.dTabControlManage.SelectedBottomLineColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(158)))), ((int)(((byte)(255)))));
+            this.dTabControlManage.SelectedBottomLineHeight = ((uint)(2u));
+            this.dTabControlManage.Size = new System.Drawing.Size(1284, 736);
+            this.dTabControlManage.SizeMode = System.Windows.Forms.TabSizeMode.Fixed;
+        }
+
+        private HandyProcess.ListBoxRecord listRecord;
+        private HandyProcess.ListBoxRecord listCheck;
+        private DSkin.Controls.DSkinPanel dPanelMainPage;
+        private DSkin.Controls.DSkinTabControl dTabControlMain;
+        private DSkin.Controls.DSkinTabPage dTabPageHome;
+        private DSkin.Controls.DSkinPanel dPanelDisplay;
+        private DSkin.Controls.DSkinTabControl dTabControlHome;
+        private DSkin.Controls.DSkinTabPage dTabPageLiveDisplay;
+        private DSkin.Controls.DSkinPanel dSkinPanel2;
+        private DSkin.Controls.DSkinGridList dGridListScannerData;
+        private DSkin.Controls.DSkinListBox dListBoxCounter;
+        private DSkin.Controls.DSkinTabPage dTabPagePrinterData;
+        private DSkin.Controls.DSkinGridList dGridListPrinterData;
+        private DSkin.Controls.DSkinPanel dSkinPanel4;
+        private DSkin.Controls.DSkinListBox dListBoxLogs;
+        private DSkin.Controls.DSkinPanel dSkinPanel1;
+        private DSkin.Controls.DSkinButton dButtonCheck;
+        private DSkin.Controls.DSkinButton dButtonSwitch;
+        private DSkin.Controls.DSkinListBox dListBoxTask;
+        private DSkin.Controls.DSkinLabel dSkinLabel1;
+        private DSkin.Controls.DSkinTabPage dTabPageCensus;
+        private DSkin.Controls.DSkinPanel dPanelCensus;
+        private DSkin.Controls.DSkinTabControl dTabControlCensus;
+        private DSkin.Controls.DSkinTabPage dSkinTabPage2;
+        private DSkin.Controls.DSkinTabPage dTabPageoperation;
+        private DSkin.Controls.DSkinPanel dPanelOperation;
+        private DSkin.Controls.DSkinTabControl dTabControlOperation;
+        private DSkin.Controls.DSkinTabPage dSkinTabPage4;
+        private DSkin.Controls.DSkinPanel dSkinPanel12;
+        private DSkin.Controls.DSkinListBox dListBoxRecord;
+        private DSkin.Controls.DSkinLabel dSkinLabel8;
+        private DSkin.Controls.DSkinPanel dSkinPanel9;
+        private DSkin.Controls.DSkinPanel dSkinPanel13;
+        private DSkin.Controls.DSkinButton dButtonDelete;
+        private DSkin.Controls.DSkinTextBox dTextBoxDeleteCode;
+        private DSkin.Controls.DSkinLabel dLabelDeleteCode;
+        private DSkin.Controls.DSkinComboBox dComboBoxDeleteType;
+        private DSkin.Controls.DSkinLabel dLabelDeleteType;
+        private DSkin.Controls.DSkinLabel dSkinLabel7;
+        private DSkin.Controls.DSkinPanel dSkinPanel11;
+        private DSkin.Controls.DSkinButton dButtonUpdate;
+        private DSkin.Controls.DSkinTextBox dTextBoxUpdateNewCode;
+        private DSkin.Controls.DSkinLabel dLabelUpdateNewCode;
+        private DSkin.Controls.DSkinTextBox dTextBoxUpdateOldCode;
+        private DSkin.Controls.DSkinLabel dLabelUpdateOldCode;
+        private DSkin.Controls.DSkinComboBox dComboBoxUpdateType;
+        private DSkin.Controls.DSkinLabel dLabelUpdateType;
+        private DSkin.Controls.DSkinLabel dSkinLabel6;
+        private DSkin.Controls.DSkinPanel dSkinPanel10;
+        private DSkin.Controls.DSkinButton dButtonReprint;
+        private DSkin.Controls.DSkinTextBox dTextBoxReprint;
+        private DSkin.Controls.DSkinLabel dLabelReprintTitle;
+        private DSkin.Controls.DSkinLabel dSkinLabel5;
+        private DSkin.Controls.DSkinTabPage dSkinTabPage3;
+        private DSkin.Controls.DSkinPanel dSkinPanel5;
+        private DSkin.Controls.DSkinListBox dListBoxCheck;
+        private DSkin.Controls.DSkinPanel dSkinPanel8;
+        private DSkin.Controls.DSkinButton dButtonChecking;
+        private DSkin.Controls.DSkinTextBox dTextBoxResultData;
+        private DSkin.Controls.DSkinLabel dSkinLabel4;
+        private DSkin.Controls.DSkinPanel dSkinPanel3;
+        private DSkin.Controls.DSkinPanel dSkinPanel7;
+        private DSkin.Controls.DSkinGridList dGridListCheckData;
+        private DSkin.Controls.DSkinPanel dSkinPanel6;
+        private DSkin.Controls.DSkinButton dButtonSelect;
+        private DSkin.Controls.DSkinTextBox dTextBoxCheckData;
+        private DSkin.Controls.DSkinComboBox dComboBoxCheckType;
+        private DSkin.Controls.DSkinTabPage dTabPageQuery;
+        private DSkin.Controls.DSkinPanel dPanelQuery;
+        private DSkin.Controls.DSkinPanel dPanelQueryList;
+        private DSkin.Controls.DSkinGridList dGridListQuery;
+        private DSkin.Controls.DSkinPanel dPanelQueryOptions;
+        private DSkin.Controls.DSkinButton dButtonQuery;
+        private DSkin.Controls.DSkinTextBox dTextBoxQueryData;
+        private DSkin.Controls.DSkinComboBox dComboBoxQueryType;
+        private DSkin.Controls.DSkinTabPage dTabPageManage;
+        private DSkin.Controls.DSkinPanel dPanelSetting;
+        private DSkin.Controls.DSkinTabControl dTabControlManage;
+        private DSkin.Controls.DSkinTabPage dTabPagePackage;
+        private DSkin.Controls.DSkinGridList dGridListWorkOrder;
+        private DSkin.Controls.DSkinPanel dPanelTaskList;
+        private DSkin.Controls.DSkinTextBox dTextBoxQueryWork;
+        private DSkin.Controls.DSkinButton dButtonQueryOrder;
+        private DSkin.Controls.DSkinComboBox dComboBoxSelectWork;
+        private DSkin.Controls.DSkinButton dButtonResetQuery;
+        private DSkin.Controls.DSkinButton dButtonWorkOrder;
+        private DSkin.Controls.DSkinButton dButtonSyncData;
+        private DSkin.Controls.DSkinTabBar dTabBarMainPage;
+        private DSkin.Controls.DSkinTabItem dTabItemHome;
+        private DSkin.Controls.DSkinTabItem dTabItemCensus;
+        private DSkin.Controls.DSkinTabItem dTabItemOperation;
+        private DSkin.Controls.DSkinTabItem dTabItemQuery;
+        private DSkin.Controls.DSkinTabItem dTabItemManage;
+        private System.Windows.Forms.NotifyIcon niTray;
+        private System.Windows.Forms.ContextMenuStrip cmsTray;
+        private System.Windows.Forms.ToolStripMenuItem tsmiTraySettings;
+        private System.Windows.Forms.ToolStripMenuItem tsmiTrayDebug;
+        private System.Windows.Forms.ToolStripMenuItem tsmiTrayShowDebugLog;
+        private System.Windows.Forms.ToolStripMenuItem tsmiTrayAbout;
+        private System.Windows.Forms.ToolStripSeparator tsmi;
+        private System.Windows.Forms.ToolStripMenuItem tsmiTrayShow;
+        private System.Windows.Forms.ToolStripMenuItem tsmiTrayExit;
+        private System.Windows.Forms.Timer timer;
+        private System.Windows.Forms.ContextMenuStrip cmsMore;
+        private System.Windows.Forms.ToolStripMenuItem tsmiMoreSettings;
+        private System.Windows.Forms.ToolStripMenuItem tsmiMoreParameter;
+        private System.Windows.Forms.ToolStripMenuItem tsmiMoreMasterData;
+        private System.Windows.Forms.ToolStripMenuItem tsmiMoreCamera;
+        private System.Windows.Forms.ToolStripMenuItem tsmiMoreUpdates;
+        private System.Windows.Forms.ToolStripMenuItem tsmiMoreDebug;
+        private System.Windows.Forms.ToolStripMenuItem tsmiMoreShowDebugLog;
+        private System.Windows.Forms.ToolStripMenuItem tsmiMoreAbout;
+        private DSkin.Controls.DSkinPanel dPanelColorOptions;
+        private DSkin.Controls.DSkinListBox dListBoxColorOptions;
     }
 }
