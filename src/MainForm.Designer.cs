@@ -183,18 +183,18 @@ namespace ICRSystem
             this.dPanelColorOptions.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dListBoxColorOptions)).BeginInit();
             this.SuspendLayout();
-            this.InitializeComponentPart1();
-            this.InitializeComponentPart2();
-            this.InitializeComponentPart3();
-            this.InitializeComponentPart4();
-            this.InitializeComponentPart5();
+            this.InitializeHomePage();
+            this.InitializeOperationPage();
+            this.InitializeQueryPage();
+            this.InitializePackagePageAndMenus();
+            this.InitializeWindow();
         }
 
         /// <summary>
         /// The main page: the tab control the tab bar switches, and the home page with the scanner
-        /// data, counters, printer data, logs and the work order panel.
+        /// data, counters, printer data, logs and the start of the work order panel.
         /// </summary>
-        private void InitializeComponentPart1()
+        private void InitializeHomePage()
         {
             // 
             // dPanelMainPage
@@ -409,7 +409,7 @@ namespace ICRSystem
         /// <summary>
         /// The rest of the check page (the expected-code query), the query page and the manage page.
         /// </summary>
-        private void InitializeComponentPart3()
+        private void InitializeQueryPage()
         {
             this.dTextBoxResultData.Font = new System.Drawing.Font("微软雅黑", 14.25F);
             this.dTextBoxResultData.Location = new System.Drawing.Point(17, 15);

@@ -10,10 +10,10 @@ namespace ICRSystem
         #region Windows 窗体设计器生成的代码
 
         /// <summary>
-        /// 设计器支持所需的方法 - 不要修改
-        /// 使用代码编辑器修改此方法的内容。
+        /// The rest of the work order panel, the census page, and the operation page with its
+        /// exception handling tab and the start of its check tab.
         /// </summary>
-        private void InitializeComponentPart2()
+        private void InitializeOperationPage()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.dButtonCheck.Location = new System.Drawing.Point(458, 175);

@@ -2,7 +2,7 @@ namespace ICRSystem
 {
     partial class MainForm
     {
-        private void InitializeComponentPart4()
+        private void InitializePackagePageAndMenus()
         {
             global::System.ComponentModel.ComponentResourceManager resources = new global::System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.dTabControlManage.TabIndex = 5;

@@ -15,7 +15,7 @@ namespace ICRSystem
         /// <summary>
         /// Must run last: it resumes layout and ends initialization for all earlier controls.
         /// </summary>
-        private void InitializeComponentPart5()
+        private void InitializeWindow()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(MainForm));
             SystemButton moreButton = new SystemButton();

@@ -18,7 +18,7 @@ namespace ICRSystem.Tests
                 .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + x, cell.Y + y, 0) });
         }
 
-        /// <summary>The package list as MainForm.4.cs builds it: anonymous rows bound by DataPropertyName.</summary>
+        /// <summary>The package list as MainForm.PackagePage.cs builds it: anonymous rows bound by DataPropertyName.</summary>
         [Fact]
         public void PackageRowExportButtonSendsThePackageKey()
         {
