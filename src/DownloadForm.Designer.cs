@@ -177,7 +177,7 @@ namespace ICRSystem
             this.NormalBox.ToolTip = "还原";
             this.ShowInTaskbar = false;
             this.Text = "下载工单信息";
-            this.Load += new System.EventHandler(this.OrderInsertForm_Load);
+            this.Load += new System.EventHandler(this.DownloadForm_Load);
             this.dPanelForm.ResumeLayout(false);
             this.dPanelForm.PerformLayout();
             this.dPanelMain.ResumeLayout(false);

@@ -36,7 +36,7 @@ namespace ICRSystem
 
         public string ProductCode { get; set; }
 
-        private void OrderInsertForm_Load(object sender, EventArgs e)
+        private void DownloadForm_Load(object sender, EventArgs e)
         {
             if (this.Owner != null)
             {
@@ -66,15 +66,15 @@ namespace ICRSystem
             // The product entry is read as space-separated text whose first token is the code. A
             // single word with no space has been typed, not picked from the list, so it is
             // rejected.
-            string[] pi = this.dComboBoxProductInfo.Text.Split(' ');
-            if (pi.Length <= 1)
+            string[] productParts = this.dComboBoxProductInfo.Text.Split(' ');
+            if (productParts.Length <= 1)
             {
                 HandyProcess.MessageBoxTips.Show("请选择正确的产品信息！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
 
             this.OrderNo = this.dComboBoxOrderNo.Text;
-            this.ProductCode = pi[0];
+            this.ProductCode = productParts[0];
 
             // Setting DialogResult closes a modal dialog. OrderNo and ProductCode are filled only
             // on this path.
@@ -99,11 +99,11 @@ namespace ICRSystem
                 // Match is by substring, so typing "12" lists every order number containing "12",
                 // and clearing the text lists every order again. When nothing matches, the previous
                 // list is left unchanged.
-                string[] tmpTable = Program.Manager.Select<HandyProcess.Models.WorkOrder>(a => a.OrderNo.Contains(string.Format("{0}", cmb.Text))).Select(a => a.OrderNo).ToArray();
-                if (tmpTable != null && tmpTable.Length > 0)
+                string[] orderNos = Program.Manager.Select<HandyProcess.Models.WorkOrder>(a => a.OrderNo.Contains(string.Format("{0}", cmb.Text))).Select(a => a.OrderNo).ToArray();
+                if (orderNos != null && orderNos.Length > 0)
                 {
                     cmb.Items.Clear();
-                    foreach (var p in tmpTable)
+                    foreach (var p in orderNos)
                     {
                         this.dComboBoxOrderNo.Items.Add(p);
                     }

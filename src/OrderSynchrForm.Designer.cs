@@ -386,7 +386,7 @@ namespace ICRSystem
             this.NormalBox.ToolTip = "还原";
             this.ShowInTaskbar = false;
             this.Text = "新建工单";
-            this.Load += new System.EventHandler(this.OrderInsertForm_Load);
+            this.Load += new System.EventHandler(this.OrderSynchrForm_Load);
             this.dPanelForm.ResumeLayout(false);
             this.dPanelForm.PerformLayout();
             this.dPanelMain.ResumeLayout(false);

@@ -24,7 +24,7 @@ namespace ICRSystem
             dTextBoxLineCode.Text = Program.Parameter.LineCode;
         }
 
-        private void OrderInsertForm_Load(object sender, EventArgs e)
+        private void OrderSynchrForm_Load(object sender, EventArgs e)
         {
             if (this.Owner != null)
             {
