@@ -53,7 +53,7 @@ namespace ICRSystem
             switch (type)
             {
 
-                case EUpdateDataType.UpdateLv1CodeFormLv1Lv2Table:
+                case EUpdateDataType.UpdateLv1CodeFromLv1Lv2Table:
 
                     // Rule for every update case: the old code must already have links, and the
                     // new code must have none. The update therefore never merges the links of two
@@ -98,7 +98,7 @@ namespace ICRSystem
 
                     break;
 
-                case EUpdateDataType.UpdateLv2CodeFormLv1Lv2Table:
+                case EUpdateDataType.UpdateLv2CodeFromLv1Lv2Table:
 
                     if (Program.Manager.Instance.Select<SC_Lv1Lv2Table>().Where(a => a.Lv2Code == oldCode).Count() <= 0)
                     {
@@ -142,7 +142,7 @@ namespace ICRSystem
 
                 // This case renames the level-2 code on the SC_Lv2Lv3Table side only. Links to the
                 // same code in SC_Lv1Lv2Table keep the old value.
-                case EUpdateDataType.UpdateLv2CodeFormLv2Lv3Table:
+                case EUpdateDataType.UpdateLv2CodeFromLv2Lv3Table:
 
                     if (Program.Manager.Instance.Select<SC_Lv2Lv3Table>().Where(a => a.Lv2Code == oldCode).Count() <= 0)
                     {
@@ -181,7 +181,7 @@ namespace ICRSystem
 
                     break;
 
-                case EUpdateDataType.UpdateLv3CodeFormLv2Lv3Table:
+                case EUpdateDataType.UpdateLv3CodeFromLv2Lv3Table:
 
                     if (Program.Manager.Instance.Select<SC_Lv2Lv3Table>().Where(a => a.Lv3Code == oldCode).Count() <= 0)
                     {

@@ -8,12 +8,12 @@ namespace ICRSystem.Enums
     public enum EUpdateDataType
     {
         [Description("替换一级二级关联的一级码")]
-        UpdateLv1CodeFormLv1Lv2Table,
+        UpdateLv1CodeFromLv1Lv2Table,
         [Description("替换一级二级关联的二级码")]
-        UpdateLv2CodeFormLv1Lv2Table,
+        UpdateLv2CodeFromLv1Lv2Table,
         [Description("替换二级三级关联的二级码")]
-        UpdateLv2CodeFormLv2Lv3Table,
+        UpdateLv2CodeFromLv2Lv3Table,
         [Description("替换二级三级关联的三级码")]
-        UpdateLv3CodeFormLv2Lv3Table
+        UpdateLv3CodeFromLv2Lv3Table
     }
 }
