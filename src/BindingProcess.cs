@@ -36,7 +36,7 @@ namespace ICRSystem
     public class BindingProcess
     {
         //生产计数
-        private BindingCounter countClient;
+        private BindingCounter counter;
         //打印机对象
         private Inkjet_Drucker inkjet;
         //相机对象
@@ -51,7 +51,7 @@ namespace ICRSystem
         private bool scanState = false;
 
         //指令线程
-        private Thread th1;
+        private Thread printThread;
         //防止线程冲突
         private readonly PrinterLockList PrinterList = new PrinterLockList();
 
@@ -62,7 +62,7 @@ namespace ICRSystem
         {
             // All device handlers are attached here, before any connection opens, so no early data
             // or message is lost.
-            countClient = new BindingCounter();
+            counter = new BindingCounter();
             inkjet = new Inkjet_Drucker(true);
             inkjet.OnMessagedEvent += Inkjet_OnMessagedEvent;
             inkjet.OnReceivedEvent += Inkjet_OnReceivedEvent;
@@ -85,7 +85,7 @@ namespace ICRSystem
         {
             get
             {
-                return countClient;
+                return counter;
             }
         }
 
@@ -118,11 +118,11 @@ namespace ICRSystem
             // Only Done counts as a finished print. Other coder signals are ignored.
             if (e.Data == DeviceSignal.Done)
             {
-                countClient.PrinterCounter++;
+                counter.PrinterCounter++;
                 DebugHelper.WriteLine("收到喷码机打印完成信号.");
                 // WorkTask must be set before any print signal arrives, because its package number
                 // goes into every print event.
-                DataPrintEventArgs args = new DataPrintEventArgs(countClient.PrinterCounter, WorkTask.Lv1GradePackageNumbers);
+                DataPrintEventArgs args = new DataPrintEventArgs(counter.PrinterCounter, WorkTask.Lv1GradePackageNumbers);
                 OnDataPrintedEvent?.Invoke(this, args);
             }
         }
@@ -137,12 +137,12 @@ namespace ICRSystem
         /// </summary>
         private void CameraClient_OnReceivedEvent(object sender, ReceivedEventArgs<string> e)
         {
-            countClient.GoodsCounter++;
+            counter.GoodsCounter++;
             DebugHelper.WriteLine("收到相机数据:" + e.Data);
 
             // GoodsCounter is raised first, so the first scanned item is numbered 1. The args are
             // kept in a field and replaced on every scan.
-            dataChecked = new DataCheckEventArgs<string>(countClient.GoodsCounter, e.Data, -1);
+            dataChecked = new DataCheckEventArgs<string>(counter.GoodsCounter, e.Data, -1);
 
             OnDataCheckedEvent?.Invoke(sender, dataChecked);
 
@@ -153,7 +153,7 @@ namespace ICRSystem
             {
                 machineSCM.SetCommand(0xB1);
                 // Lv2Counter counts only items whose check passed. GoodsCounter counts every scan.
-                countClient.Lv2Counter++;
+                counter.Lv2Counter++;
             }
             else
             {
@@ -178,9 +178,9 @@ namespace ICRSystem
             {
                 // PrinterCounter is shared by this board signal, the coder's Done signal and the
                 // print at start-up, so every source moves the same sequence.
-                countClient.PrinterCounter++;
-                DebugHelper.WriteLine("收到打印完成信号." + countClient.PrinterCounter.ToString());
-                DataPrintEventArgs args = new DataPrintEventArgs(countClient.PrinterCounter, WorkTask.Lv1GradePackageNumbers);
+                counter.PrinterCounter++;
+                DebugHelper.WriteLine("收到打印完成信号." + counter.PrinterCounter.ToString());
+                DataPrintEventArgs args = new DataPrintEventArgs(counter.PrinterCounter, WorkTask.Lv1GradePackageNumbers);
                 OnDataPrintedEvent?.Invoke(this, args);
 
             }
@@ -194,7 +194,7 @@ namespace ICRSystem
         }
 
         //打印线程
-        private void Job1()
+        private void PrintLoop()
         {
             // The exit flag is checked after each pass, so the loop runs at least once.
             do
@@ -331,8 +331,8 @@ namespace ICRSystem
 
                 //---------------启动打印线程-----------------
                 ExitState = false;
-                th1 = new Thread(Job1) { IsBackground = true };
-                th1.Start();
+                printThread = new Thread(PrintLoop) { IsBackground = true };
+                printThread.Start();
 
                 return state;
             }
@@ -361,12 +361,12 @@ namespace ICRSystem
             {
                 inkjet.CloseConnect();
             }
-            // The flag is set before the Join so Job1 ends its loop. The wait can last through a
+            // The flag is set before the Join so PrintLoop ends its loop. The wait can last through a
             // job still printing plus one 10 ms sleep.
             ExitState = true;
             //等待线程退出
             Application.DoEvents();
-            th1?.Join();
+            printThread?.Join();
         }
 
         /// <summary>
@@ -441,9 +441,9 @@ namespace ICRSystem
 
             this.WorkingState = true;
             //立即打印一个垃圾码,确保打印机喷头处于工作状态
-            countClient.PrinterCounter++;
-            DebugHelper.WriteLine("启动时自动打印一个码." + countClient.PrinterCounter.ToString());
-            DataPrintEventArgs args = new DataPrintEventArgs(countClient.PrinterCounter, WorkTask.Lv1GradePackageNumbers);
+            counter.PrinterCounter++;
+            DebugHelper.WriteLine("启动时自动打印一个码." + counter.PrinterCounter.ToString());
+            DataPrintEventArgs args = new DataPrintEventArgs(counter.PrinterCounter, WorkTask.Lv1GradePackageNumbers);
             OnDataPrintedEvent?.Invoke(this, args);
 
             return true;
@@ -497,7 +497,7 @@ namespace ICRSystem
                 Count = count,
                 KeyValues = keyValues
             };
-            // The job is only queued here. Job1 sends it on its own thread in first-in, first-out
+            // The job is only queued here. PrintLoop sends it on its own thread in first-in, first-out
             // order.
             PrinterList.Add(param);
         }
