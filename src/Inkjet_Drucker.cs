@@ -23,7 +23,7 @@ namespace ICRSystem
         private bool exitThread;
         private byte station;
         private int counter;
-        private short length;
+        private short variableCount;
 
         private readonly ManualResetEvent requestReset;
 
@@ -140,27 +140,27 @@ namespace ICRSystem
             if (!Connected) { return false; }
             this.station = station;
 
-            var result4counter = client?.ReadInt32(addressCounter, station, 4);
-            if (result4counter.IsSucceed)
+            var counterResult = client?.ReadInt32(addressCounter, station, 4);
+            if (counterResult.IsSucceed)
             {
-                DebugHelper.WriteLine($"[读取 {addressCounter} 成功]：{result4counter.Value}\t\t耗时：{result4counter.TimeConsuming}ms");
-                counter = result4counter.Value;
+                DebugHelper.WriteLine($"[读取 {addressCounter} 成功]：{counterResult.Value}\t\t耗时：{counterResult.TimeConsuming}ms");
+                counter = counterResult.Value;
             }
             else
             {
-                DebugHelper.WriteLine($"[读取 {addressCounter} 失败]：{result4counter.Err}\t\t耗时：{result4counter.TimeConsuming}ms");
+                DebugHelper.WriteLine($"[读取 {addressCounter} 失败]：{counterResult.Err}\t\t耗时：{counterResult.TimeConsuming}ms");
                 return false;
             }
 
-            var result4length = client?.ReadInt16(addressVariables, station, 4);
-            if (result4length.IsSucceed)
+            var variableCountResult = client?.ReadInt16(addressVariables, station, 4);
+            if (variableCountResult.IsSucceed)
             {
-                DebugHelper.WriteLine($"[读取 {addressVariables} 成功]：{result4length.Value}\t\t耗时：{result4length.TimeConsuming}ms");
-                length = result4length.Value;
+                DebugHelper.WriteLine($"[读取 {addressVariables} 成功]：{variableCountResult.Value}\t\t耗时：{variableCountResult.TimeConsuming}ms");
+                variableCount = variableCountResult.Value;
             }
             else
             {
-                DebugHelper.WriteLine($"[读取 {addressVariables} 失败]：{result4length.Err}\t\t耗时：{result4length.TimeConsuming}ms");
+                DebugHelper.WriteLine($"[读取 {addressVariables} 失败]：{variableCountResult.Err}\t\t耗时：{variableCountResult.TimeConsuming}ms");
                 return false;
             }
 
@@ -232,17 +232,17 @@ namespace ICRSystem
             return result.IsSucceed;
         }
         // 更新变量
-        public bool SendPrintData(Dictionary<string, string> dics)
+        public bool SendPrintData(Dictionary<string, string> variables)
         {
             // The map must hold exactly as many fields as the coder reported in StartJob, or
             // nothing is written.
-            if (dics.Count != length)
+            if (variables.Count != variableCount)
             {
-                DebugHelper.WriteLine("变量数量与机器中不一致." + length);
+                DebugHelper.WriteLine("变量数量与机器中不一致." + variableCount);
                 return false;
             }
-            var successCount = length;
-            foreach (var variable in dics)
+            var successCount = variableCount;
+            foreach (var variable in variables)
             {
                 // Each field name must be a numeric register address; a name that is not a number
                 // counts as one failure.
@@ -251,12 +251,10 @@ namespace ICRSystem
                     // Each field is sent as a fixed 120-byte block, with longer text cut off and
                     // shorter text padded with zero bytes.
                     var bufferValue = new byte[120];
-                    var encoding = Encoding.ASCII.GetBytes(variable.Value);
-                    // This local length is the byte count, and the final check below compares
-                    // against it rather than the field count.
-                    var length = encoding.Length;
-                    if (encoding.Length > bufferValue.Length) { length = bufferValue.Length; }
-                    Array.Copy(encoding, bufferValue, length);
+                    var textBytes = Encoding.ASCII.GetBytes(variable.Value);
+                    var byteCount = textBytes.Length;
+                    if (textBytes.Length > bufferValue.Length) { byteCount = bufferValue.Length; }
+                    Array.Copy(textBytes, bufferValue, byteCount);
 
                     //高低位交换
                     for (int index = 0; index < bufferValue.Length; index += 2)
@@ -286,9 +284,8 @@ namespace ICRSystem
                     successCount--;
                 }
             }
-            // Since length here is the last byte count, the final register is written only when
-            // every write succeeded and that count matches the field count.
-            if (successCount == length)
+            // The final register is written only when every field was written.
+            if (successCount == variableCount)
             {
                 // Register 600 signals that the data has changed, and the result arms the counter
                 // poll.

@@ -77,27 +77,27 @@ namespace ICRSystem
                 {
                     // Read failures are only logged; the loop keeps polling every 50 ms until
                     // StopJob sets exitThread.
-                    Result<int> res2 = client?.ReadInt32(addressCounter, station);
+                    Result<int> counterResult = client?.ReadInt32(addressCounter, station);
 
-                    if (res2.IsSucceed)
+                    if (counterResult.IsSucceed)
                     {
                         // A print is signalled only when the counter rises above the last value
                         // seen; an equal or lower reading (such as after a reset on the device)
                         // raises nothing and does not update the stored value.
-                        if (res2.Value > counter)
+                        if (counterResult.Value > counter)
                         {
-                            DebugHelper.WriteLine($"[读取 {addressCounter} 成功]：{res2.Value}\t\t耗时：{res2.TimeConsuming}ms");
+                            DebugHelper.WriteLine($"[读取 {addressCounter} 成功]：{counterResult.Value}\t\t耗时：{counterResult.TimeConsuming}ms");
 
                             // Storing the new value and clearing the flag together means any
                             // further increments before the next send produce no extra signal.
-                            counter = res2.Value;
+                            counter = counterResult.Value;
                             complete = false;
                             OnReceivedEvent?.Invoke(this, new ReceivedEventArgs<DeviceSignal>(DeviceSignal.OK));
                         }
                     }
                     else
                     {
-                        DebugHelper.WriteLine($"[读取 {addressCounter} 失败]：{res2.Err}\t\t耗时：{res2.TimeConsuming}ms");
+                        DebugHelper.WriteLine($"[读取 {addressCounter} 失败]：{counterResult.Err}\t\t耗时：{counterResult.TimeConsuming}ms");
                     }
                 }
                 Thread.Sleep(50);
@@ -184,30 +184,30 @@ namespace ICRSystem
             if (!Connected) return false;
 
             //读取计数器
-            Result<int> res2 = client?.ReadInt32(addressCounter, station);
-            if (res2.IsSucceed)
+            Result<int> counterResult = client?.ReadInt32(addressCounter, station);
+            if (counterResult.IsSucceed)
             {
-                DebugHelper.WriteLine($"[读取 {addressCounter} 成功]：{res2.Value}\t\t耗时：{res2.TimeConsuming}ms");
+                DebugHelper.WriteLine($"[读取 {addressCounter} 成功]：{counterResult.Value}\t\t耗时：{counterResult.TimeConsuming}ms");
                 // Baseline for completion detection: the worker thread counts a print only once
                 // the counter exceeds this value.
-                counter = res2.Value;
+                counter = counterResult.Value;
             }
             else
             {
-                DebugHelper.WriteLine($"[读取 {addressCounter} 失败]：{res2.Err}\t\t耗时：{res2.TimeConsuming}ms");
+                DebugHelper.WriteLine($"[读取 {addressCounter} 失败]：{counterResult.Err}\t\t耗时：{counterResult.TimeConsuming}ms");
                 return false;
             }
 
             //读取变量长度设定
-            Result<Int16> res3 = client?.ReadInt16(addressVariables, station);
-            if (res3.IsSucceed)
+            Result<Int16> variableCountResult = client?.ReadInt16(addressVariables, station);
+            if (variableCountResult.IsSucceed)
             {
-                DebugHelper.WriteLine($"[读取 {addressVariables} 成功]：{res3.Value}\t\t耗时：{res3.TimeConsuming}ms");
-                length = res3.Value;
+                DebugHelper.WriteLine($"[读取 {addressVariables} 成功]：{variableCountResult.Value}\t\t耗时：{variableCountResult.TimeConsuming}ms");
+                length = variableCountResult.Value;
             }
             else
             {
-                DebugHelper.WriteLine($"[读取 {addressVariables} 失败]：{res3.Err}\t\t耗时：{res3.TimeConsuming}ms");
+                DebugHelper.WriteLine($"[读取 {addressVariables} 失败]：{variableCountResult.Err}\t\t耗时：{variableCountResult.TimeConsuming}ms");
                 return false;
             }
 
@@ -282,10 +282,10 @@ namespace ICRSystem
             return result.IsSucceed;
         }
 
-        public bool SendPrintData(Dictionary<string, string> dics)
+        public bool SendPrintData(Dictionary<string, string> variables)
         {
             int success = 0;
-            foreach (var item in dics)
+            foreach (var item in variables)
             {
                 // Dictionary keys are register addresses; a non-numeric key is reported and
                 // skipped, and it counts as a failure in the final result.
@@ -327,7 +327,7 @@ namespace ICRSystem
 
             // True only when every entry was written; an empty dictionary returns true and still
             // sets complete.
-            if (success == dics.Count)
+            if (success == variables.Count)
             {
                 return true;
             }

@@ -23,7 +23,7 @@ namespace HandyModule
         /// Number of bytes held in dataBuffer since the last 0x18. It never exceeds bufferSize,
         /// because bytes past that limit are dropped until the next 0x18.
         /// </summary>
-        private int bufferFlag = 0;
+        private int bufferLength = 0;
 
         //发送指令
         private readonly byte[] sendPrefix = { 0x1B, 0x53 };
@@ -159,18 +159,18 @@ namespace HandyModule
                             if (bt == readPrefix[0])
                             {
                                 Array.Clear(dataBuffer, 0, bufferSize);
-                                bufferFlag = 0;
+                                bufferLength = 0;
                             }
-                            else if (bufferFlag < bufferSize)
+                            else if (bufferLength < bufferSize)
                             {
-                                dataBuffer[bufferFlag] = bt;
-                                bufferFlag++;
+                                dataBuffer[bufferLength] = bt;
+                                bufferLength++;
                             }
                         }
                         // Hands on everything gathered since the last 0x18, even when no 0x18
                         // arrived in this batch.
-                        byte[] bytes = new byte[bufferFlag];
-                        Array.Copy(dataBuffer, bytes, bufferFlag);
+                        byte[] bytes = new byte[bufferLength];
+                        Array.Copy(dataBuffer, bytes, bufferLength);
                         this.RequestHandle(bytes);
                     }
                 }
@@ -206,16 +206,16 @@ namespace HandyModule
                                 if (bt == readPrefix[0])
                                 {
                                     Array.Clear(dataBuffer, 0, bufferSize);
-                                    bufferFlag = 0;
+                                    bufferLength = 0;
                                 }
-                                else if (bufferFlag < bufferSize)
+                                else if (bufferLength < bufferSize)
                                 {
-                                    dataBuffer[bufferFlag] = bt;
-                                    bufferFlag++;
+                                    dataBuffer[bufferLength] = bt;
+                                    bufferLength++;
                                 }
                             }
-                            byte[] bytes = new byte[bufferFlag];
-                            Array.Copy(dataBuffer, bytes, bufferFlag);
+                            byte[] bytes = new byte[bufferLength];
+                            Array.Copy(dataBuffer, bytes, bufferLength);
                             this.RequestHandle(bytes);
                         }
                     }
@@ -252,16 +252,16 @@ namespace HandyModule
                     if (bt == readPrefix[0])
                     {
                         Array.Clear(dataBuffer, 0, bufferSize);
-                        bufferFlag = 0;
+                        bufferLength = 0;
                     }
-                    else if (bufferFlag < bufferSize)
+                    else if (bufferLength < bufferSize)
                     {
-                        dataBuffer[bufferFlag] = bt;
-                        bufferFlag++;
+                        dataBuffer[bufferLength] = bt;
+                        bufferLength++;
                     }
                 }
-                byte[] bytes = new byte[bufferFlag];
-                Array.Copy(dataBuffer, bytes, bufferFlag);
+                byte[] bytes = new byte[bufferLength];
+                Array.Copy(dataBuffer, bytes, bufferLength);
                 this.RequestHandle(bytes);
             }
         }
@@ -271,7 +271,7 @@ namespace HandyModule
         /// Completion callback for BeginConnect. workSocket is assigned before EndConnect, so it
         /// holds the socket even if the connect failed.
         /// </summary>
-        private void AcceptCallback(IAsyncResult ar)
+        private void ConnectCallback(IAsyncResult ar)
         {
             try
             {
@@ -339,16 +339,16 @@ namespace HandyModule
                                 if (bt == readPrefix[0])
                                 {
                                     Array.Clear(dataBuffer, 0, bufferSize);
-                                    bufferFlag = 0;
+                                    bufferLength = 0;
                                 }
-                                else if (bufferFlag < bufferSize)
+                                else if (bufferLength < bufferSize)
                                 {
-                                    dataBuffer[bufferFlag] = bt;
-                                    bufferFlag++;
+                                    dataBuffer[bufferLength] = bt;
+                                    bufferLength++;
                                 }
                             }
-                            byte[] bytes = new byte[bufferFlag];
-                            Array.Copy(dataBuffer, bytes, bufferFlag);
+                            byte[] bytes = new byte[bufferLength];
+                            Array.Copy(dataBuffer, bytes, bufferLength);
                             this.RequestHandle(bytes);
                         }
                     }
@@ -445,7 +445,7 @@ namespace HandyModule
                 // The reset runs before BeginConnect, so a callback that finishes at once still
                 // ends the wait.
                 requestReset.Reset();
-                client.BeginConnect(remote, new AsyncCallback(AcceptCallback), client);
+                client.BeginConnect(remote, new AsyncCallback(ConnectCallback), client);
                 requestReset.WaitOne(ExecuteTimeout);
                 return client.Connected;
             }
@@ -533,7 +533,7 @@ namespace HandyModule
         public bool SendMethod(string data)
         {
             int index = 0;
-            string openDeviceName = "send";
+            string symbol = "send";
             byte[] bytes = new byte[bufferSize];
             
             if (this.SendEnable)
@@ -584,7 +584,7 @@ namespace HandyModule
             Array.Copy(bytes, ebytes1, index);
 
             // 执行指令
-            if (this.SendData(ebytes1, openDeviceName, true, out byte[] rec, out string info) && rec != null && rec.Length == 3) //发送数据
+            if (this.SendData(ebytes1, symbol, true, out byte[] rec, out string info) && rec != null && rec.Length == 3) //发送数据
             {
                 if (rec[0] == 0x4F && rec[1] == 0x4B && rec[2] == 0x32)
                 {
@@ -594,19 +594,19 @@ namespace HandyModule
                 {
                     if (rec[0] == 0x45 && rec[1] == 0x30 && rec[2] == 0x31)
                     {
-                        this.OnMessagedEvent?.Invoke(this, new MessagedEventArgs($"{openDeviceName}数据校验错误;"));
+                        this.OnMessagedEvent?.Invoke(this, new MessagedEventArgs($"{symbol}数据校验错误;"));
                         return false;
                     }
                     else
                     {
-                        this.OnMessagedEvent?.Invoke(this, new MessagedEventArgs($"{openDeviceName}指令接收反馈有误;{rec[0].ToString("X")}"));
+                        this.OnMessagedEvent?.Invoke(this, new MessagedEventArgs($"{symbol}指令接收反馈有误;{rec[0].ToString("X")}"));
                         return false;
                     }
                 }
             }
             else
             {
-                this.OnMessagedEvent?.Invoke(this, new MessagedEventArgs($"{openDeviceName}指令发送失败;{info}"));
+                this.OnMessagedEvent?.Invoke(this, new MessagedEventArgs($"{symbol}指令发送失败;{info}"));
             }
             return false;
         }
