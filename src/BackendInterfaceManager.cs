@@ -52,8 +52,8 @@ namespace ICRSystem
                     var orderid = data.id.ToString();
                     // Orders already stored under this platform id are skipped, so repeated syncs
                     // add only new orders.
-                    var isdesign = Program.Manager.Instance.Select<WorkOrder>().Where(a => a.OrderSN == orderid).Any();
-                    if (isdesign) { continue; }
+                    var exists = Program.Manager.Instance.Select<WorkOrder>().Where(a => a.OrderSN == orderid).Any();
+                    if (exists) { continue; }
 
                     var pm = DataManager.Instance.SelectProduct(data.materialCode);
                     orders.Add(new WorkOrder()
@@ -314,10 +314,10 @@ namespace ICRSystem
                 // Only rows not yet uploaded are read, sorted by parent code so batches go out in
                 // a stable order.
                 var rows = Program.Manager.Select<SC_Lv1Lv2Table>(a => a.OrderSN == orderSN && a.UpLoadState == false).OrderBy(a => a.Lv2Code).ToList();
-                var downRows = Program.Manager.Select<SC_Lv2Lv3Table>(a => a.OrderSN == orderSN && a.UpLoadState == false).OrderBy(a => a.Lv3Code).ToList();
+                var boxPalletRows = Program.Manager.Select<SC_Lv2Lv3Table>(a => a.OrderSN == orderSN && a.UpLoadState == false).OrderBy(a => a.Lv3Code).ToList();
 
                 var bagSummary = UploadBagBox(orderid, od, rows);
-                var palletSummary = UploadBoxPallet(orderid, od, downRows);
+                var palletSummary = UploadBoxPallet(orderid, od, boxPalletRows);
                 return new LoadingResult(bagSummary.Failed == 0 && palletSummary.Failed == 0,
                     $"数据上传完成：袋箱{bagSummary.Succeeded}箱成功/{bagSummary.Failed}箱失败；" +
                     $"箱垛{palletSummary.Succeeded}垛成功/{palletSummary.Failed}垛失败。");

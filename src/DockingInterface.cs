@@ -34,7 +34,7 @@ namespace ICRSystem
 
                 DebugHelper.WriteLine(jsonResponse);
                 // 反序列化JSON响应为响应对象
-                var response = JsonConvert.DeserializeObject<RsultResponse>(jsonResponse);
+                var response = JsonConvert.DeserializeObject<TokenResponse>(jsonResponse);
                 if (response != null)
                 {
                     if (response.code == 200)
@@ -82,7 +82,7 @@ namespace ICRSystem
 
                 DebugHelper.WriteLine(jsonResponse);
                 // 反序列化JSON响应为响应对象
-                var response = JsonConvert.DeserializeObject<RsultResponse>(jsonResponse);
+                var response = JsonConvert.DeserializeObject<TokenResponse>(jsonResponse);
                 if (response != null)
                 {
                     if (response.code == 200)
@@ -134,7 +134,7 @@ namespace ICRSystem
 
                 DebugHelper.WriteLine(jsonResponse);
                 // 反序列化JSON响应为响应对象
-                U8RsultResponse response = JsonConvert.DeserializeObject<U8RsultResponse>(jsonResponse);
+                U8ResultResponse response = JsonConvert.DeserializeObject<U8ResultResponse>(jsonResponse);
                 if (response != null)
                 {
                     if (response.Success)
@@ -186,7 +186,7 @@ namespace ICRSystem
 
                 DebugHelper.WriteLine(jsonResponse);
                 // 反序列化JSON响应为响应对象
-                var response = JsonConvert.DeserializeObject<U8RsultResponse>(jsonResponse);
+                var response = JsonConvert.DeserializeObject<U8ResultResponse>(jsonResponse);
                 if (response != null)
                 {
                     if (response.Success)
@@ -218,7 +218,7 @@ namespace ICRSystem
     /// Field names must match the JSON keys the service returns; Newtonsoft matches them without
     /// regard to case by default.
     /// </summary>
-    public class U8RsultResponse
+    public class U8ResultResponse
     {
         public string Msg { get; set; }
         public bool Success { get; set; }
@@ -227,7 +227,7 @@ namespace ICRSystem
 
         public object Data { get; set;}
     }
-    public class RsultResponse
+    public class TokenResponse
     { 
         public string msg {  get; set; }
 

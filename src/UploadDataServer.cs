@@ -77,8 +77,6 @@ namespace ICRSystem
                 ReceiveFlag = true;
                 string[] datas = Encoding.UTF8.GetString(e.Data).Split('^');
                 List<SC_Lv1Lv2Table> list = new List<SC_Lv1Lv2Table>();
-                List<string> cmds = new List<string>();
-                List<string> datas1 = new List<string>();
                 for (int i = 0; i < datas.Length; i++)
                 {
                     HandyToolkit.DebugHelper.WriteLine("处理下位机数据：" + datas[i], true);
@@ -89,25 +87,25 @@ namespace ICRSystem
                     // the empty piece left by a trailing '^'.
                     if (arr.Length >= 9)
                     {
-                        var stockItem = new SC_Lv1Lv2Table();
-                        stockItem.OrderSN = arr[0];
-                        stockItem.Lv1Code = arr[2];
-                        stockItem.Lv2Code = arr[3];
-                        stockItem.OtherAttribute = arr[4];
-                        stockItem.HandleState = false;
-                        stockItem.UpLoadState = false;
+                        var link = new SC_Lv1Lv2Table();
+                        link.OrderSN = arr[0];
+                        link.Lv1Code = arr[2];
+                        link.Lv2Code = arr[3];
+                        link.OtherAttribute = arr[4];
+                        link.HandleState = false;
+                        link.UpLoadState = false;
                         try
                         {
                             // An unparsable coding time falls back to the local receive time
                             // rather than rejecting the record, so stored times may differ from
                             // when the code was actually made.
-                            stockItem.CodeDate = Convert.ToDateTime(arr[6]);
+                            link.CodeDate = Convert.ToDateTime(arr[6]);
                         }
                         catch (Exception)
                         {
-                            stockItem.CodeDate = DateTime.Now;
+                            link.CodeDate = DateTime.Now;
                         }
-                        list.Add(stockItem);
+                        list.Add(link);
                     }
                     // This adds one millisecond per record, so a 500-record batch costs at least
                     // half a second on the receive thread.

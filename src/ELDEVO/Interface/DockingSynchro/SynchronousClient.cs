@@ -142,7 +142,7 @@ namespace ELDEVO.Interface.DockingSynchro
             // each other's reply.
             lock (_locker)
             {
-                if (!SendData($"SynchroBatchData&1"))
+                if (!SendData(SynchroBatchDataCMD + "&1"))
                 {
                     info = "发送数据失败," + errDes;
                     return false;
@@ -186,7 +186,7 @@ namespace ELDEVO.Interface.DockingSynchro
         /// <summary>
         /// Same shared reply format as above, but sends box data and ignores field [3].
         /// </summary>
-        public static bool SynchroBatchData(string data,out string info)
+        public static bool TransmissionBoxData(string data,out string info)
         {
             string replyStr = "";
             info = "";
@@ -194,7 +194,7 @@ namespace ELDEVO.Interface.DockingSynchro
             {
                 // The payload is appended raw, so an '&' or CRLF inside data changes how the
                 // server splits the command.
-                if (!SendData($"TransmissionBoxData&"+data))
+                if (!SendData(TransmissionBoxCMD + "&" + data))
                 {
                     info = "发送数据失败," + errDes;
                     return false;

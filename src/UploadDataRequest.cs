@@ -5,7 +5,7 @@ namespace ICRSystem
     /// <summary>
     /// 上传数据请求实体类
     /// </summary>
-        public class UploaDataRequest
+        public class UploadDataRequest
     {
         /// <summary>
         /// 批次号
