@@ -14,7 +14,7 @@ namespace ICRSystem.Translate
         /// </summary>
         public class info
         {
-            public string file;
+            public string subDir;
             /// <summary>
             /// 对应sql表中，需要先后顺序对应
             /// </summary>
@@ -22,7 +22,7 @@ namespace ICRSystem.Translate
 
             public info()
             {
-                file = null;
+                subDir = null;
             }
         }
         public delegate void ErrEventHandler(string Des);
@@ -31,7 +31,7 @@ namespace ICRSystem.Translate
         private string _currentCodeFile;//当前写码文件
         private string _cacheDir;
         private string _cacheSubDirName;
-        private int _MaxLinesNum;
+        private int _fileNumber;
         private int _currentCodeFileLines = 0;
         private IniPara _inipara;
 
@@ -42,11 +42,11 @@ namespace ICRSystem.Translate
             /// <summary>
             /// 表中需要存储的字段数量
             /// </summary>
-            public int Fileds;
+            public int Fields;
             /// <summary>
             /// 条码表头字段定义，只有SQL 存储方式有效
             /// </summary>
-            public string[] FiledName;
+            public string[] FieldNames;
             /// <summary>
             /// 文件存储根路径
             /// </summary>
@@ -66,7 +66,7 @@ namespace ICRSystem.Translate
             /// <summary>
             /// 分隔符
             /// </summary>
-            public string SeparaterChar = ";";
+            public string SeparatorChar = ";";
             /// <summary>
             /// 存储行数
             /// </summary>
@@ -74,7 +74,7 @@ namespace ICRSystem.Translate
 
             public string TableName = "T_BottleCode";
             /// <summary>
-            /// Only used by the SQLite format; the column list must match the Fileds values written
+            /// Only used by the SQLite format; the column list must match the Fields values written
             /// per row.
             /// </summary>
             public string TableCreateSql = "CREATE TABLE T_BottleCode(BottleCode varchar(256),TempCode varchar(50),Day varchar(50),BatchId varchar(50),sku char(50),IsValid int)";
@@ -184,21 +184,21 @@ namespace ICRSystem.Translate
         /// <param name="_info"></param>
         public void Add(info _info)
         {
-            if (_info.file != null && _info.file != _cacheSubDirName)
+            if (_info.subDir != null && _info.subDir != _cacheSubDirName)
             {
                 if (!Directory.Exists((_cacheDir + "\\" + _cacheSubDirName)))
                 {
                     Directory.CreateDirectory(_cacheDir + "\\" + _cacheSubDirName);
                 }
                 // A new subfolder restarts the file numbering at 000000.
-                _MaxLinesNum = 0;
+                _fileNumber = 0;
                 Finished_A_File();
                 _currentCodeFile = null;
             }
 
             if (_currentCodeFile == null)
             {
-                _cacheSubDirName = _info.file;
+                _cacheSubDirName = _info.subDir;
                 if (!Directory.Exists((_cacheDir + "\\" + _cacheSubDirName)))
                 {
                     Directory.CreateDirectory(_cacheDir + "\\" + _cacheSubDirName);
@@ -209,17 +209,17 @@ namespace ICRSystem.Translate
 
                 // Six-digit sequence plus a GUID, e.g. "000003_<guid>", so files sort by batch and
                 // names never clash.
-                ss = _MaxLinesNum.ToString().PadLeft(6, '0') + "_" + Guid.NewGuid().ToString();
-                _MaxLinesNum++;
+                ss = _fileNumber.ToString().PadLeft(6, '0') + "_" + Guid.NewGuid().ToString();
+                _fileNumber++;
 
                 //设置专用文件句柄
                 if (_cacheSubDirName != null)
                 {
-                    _currentCodeFile = _cacheDir + _cacheSubDirName + "\\" + ss.ToString() + _inipara.TempFileExtension;
+                    _currentCodeFile = _cacheDir + _cacheSubDirName + "\\" + ss + _inipara.TempFileExtension;
                 }
                 else
                 {
-                    _currentCodeFile = _cacheDir + ss.ToString() + _inipara.TempFileExtension;
+                    _currentCodeFile = _cacheDir + ss + _inipara.TempFileExtension;
                 }
                 Write_A_Line(_info, true);
             }
@@ -252,25 +252,25 @@ namespace ICRSystem.Translate
                         //生成 每行数据
                         ss = "";
                         // Extra values are dropped and missing ones become empty fields, so every
-                        // line has Fileds fields.
-                        if (_info.value.Length > _inipara.Fileds)
+                        // line has Fields fields.
+                        if (_info.value.Length > _inipara.Fields)
                         {
-                            ss = string.Join(_inipara.SeparaterChar, _info.value, 0, _inipara.Fileds);
+                            ss = string.Join(_inipara.SeparatorChar, _info.value, 0, _inipara.Fields);
                         }
-                        else if (_info.value.Length < _inipara.Fileds)
+                        else if (_info.value.Length < _inipara.Fields)
                         {
-                            ss = string.Join(_inipara.SeparaterChar, _info.value);
+                            ss = string.Join(_inipara.SeparatorChar, _info.value);
 
-                            for (int i = 0; i < _inipara.Fileds - _info.value.Length; i++)
+                            for (int i = 0; i < _inipara.Fields - _info.value.Length; i++)
                             {
-                                // Adds one separator per missing value, e.g. 2 values with Fileds
+                                // Adds one separator per missing value, e.g. 2 values with Fields
                                 // 4 gives "a;b;;".
-                                ss = ss.Insert(ss.Length, _inipara.SeparaterChar);
+                                ss = ss.Insert(ss.Length, _inipara.SeparatorChar);
                             }
                         }
                         else
                         {
-                            ss = string.Join(_inipara.SeparaterChar, _info.value);
+                            ss = string.Join(_inipara.SeparatorChar, _info.value);
                         }
                         string res = _FileTxt.Write_A_Line(_currentCodeFile, ss, CreateFile);
                         if (res != null) { if (ErrEvent != null) ErrEvent(res); }
@@ -278,12 +278,12 @@ namespace ICRSystem.Translate
                     case EnumFileFormat.SqliteDB:
                         {
                             ss = "";
-                            for (int i = 0; i < _inipara.Fileds; i++)
+                            for (int i = 0; i < _inipara.Fields; i++)
                             {
                                 if (i >= _info.value.Length)
                                 {
                                     // Missing values are written as empty strings, so every row
-                                    // has Fileds columns.
+                                    // has Fields columns.
                                     ss = ss + ",''";
                                 }
                                 else if (i == 0)

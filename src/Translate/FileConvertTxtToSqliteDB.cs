@@ -88,7 +88,7 @@ namespace ICRSystem.Translate
 
 			DirectoryInfo dir = new DirectoryInfo(_ConvertDirectory); //dir 是一个要搜索的存放文件夹
 			FileInfo[] files=dir.GetFiles();
-			Array.Sort(files, new FileHelper.MyDateSorter());
+			Array.Sort(files, new FileHelper.LastWriteTimeComparer());
 			this.WaitForUploadFilesCount = 0;
 			if(files.Length==0)
 				return;

@@ -133,7 +133,7 @@ namespace ICRSystem.Translate
 				return false;
 			}
 		}
-		public class MyDateSorter : System.Collections.IComparer
+		public class LastWriteTimeComparer : System.Collections.IComparer
 		{
 			public int Compare(object x, object y)
 			{

@@ -21,21 +21,21 @@ namespace ICRSystem.Translate
 		public event HostErrEventHandler HostErr;
 
 		private const int	BUFFERSIZE = 1024;
-		private  List<int>		RS232_BUFFER  = new List<int>();
+		private  List<int>		receiveBuffer  = new List<int>();
 		private Socket clientSocket ;
 		private string serverAddr;
 		private int serverPort;
-		private Thread  thMonitor2;
+		private Thread  receiveThread;
 		private bool ExitMonitorJob;
 		private bool IsTCP_OpenOk=false;
-		public bool _open(string Addr,int ip)
+		public bool _open(string Addr,int port)
 		{
 			try
 			{
 				IsTCP_OpenOk=false;
 				clientSocket = new Socket(AddressFamily.InterNetwork,SocketType.Stream,ProtocolType.Tcp);
 				serverAddr=Addr;
-				serverPort=ip;
+				serverPort=port;
 				IPEndPoint serverEndpoint = new IPEndPoint(IPAddress.Parse(serverAddr),serverPort);
 				clientSocket.Connect(serverAddr,serverPort);
 				if(clientSocket.Connected)
@@ -49,9 +49,9 @@ namespace ICRSystem.Translate
 						Err(ErrDES);
 				}
 				ExitMonitorJob = false;
-				thMonitor2 = new Thread(new ThreadStart(MonitorJob2));  
-				thMonitor2.IsBackground = true;
-				thMonitor2.Start();
+				receiveThread = new Thread(new ThreadStart(ReceiveLoop));  
+				receiveThread.IsBackground = true;
+				receiveThread.Start();
 				return IsTCP_OpenOk;
 			}
 			catch(Exception e)
@@ -91,8 +91,8 @@ namespace ICRSystem.Translate
 		public void _Close()
 		{
 			ExitMonitorJob=true;
-			if(thMonitor2!=null)
-				thMonitor2.Join();
+			if(receiveThread!=null)
+				receiveThread.Join();
 
 			clientSocket.Close();
 		}
@@ -136,9 +136,9 @@ namespace ICRSystem.Translate
 
 		public void ClearBuffer()
 		{
-			lock(RS232_BUFFER)
+			lock(receiveBuffer)
 			{
-				RS232_BUFFER.Clear();
+				receiveBuffer.Clear();
 			}
 		}
 		/// <summary>
@@ -154,16 +154,16 @@ namespace ICRSystem.Translate
 
 			while(true)
 			{
-				lock(RS232_BUFFER)
+				lock(receiveBuffer)
 				{
-					int m = this.RS232_BUFFER.IndexOf('\r');
+					int m = this.receiveBuffer.IndexOf('\r');
 
 					if(m>=0)
 					{
 						byte[] data=new byte[m];
 						for(int i=0;i<m;i++)
-							data[i]=(byte)this.RS232_BUFFER[i];
-						RS232_BUFFER.RemoveRange(0,m+1);
+							data[i]=(byte)this.receiveBuffer[i];
+						receiveBuffer.RemoveRange(0,m+1);
 						return data;
 					}
 				}
@@ -190,9 +190,9 @@ namespace ICRSystem.Translate
 					if(ret > 0)
 					{	
 						for(int i=0;i<ret;i++)
-							lock(RS232_BUFFER)
+							lock(receiveBuffer)
 							{
-								RS232_BUFFER.Add(data[i]);
+								receiveBuffer.Add(data[i]);
 							}
 					}
 				}
@@ -217,7 +217,7 @@ namespace ICRSystem.Translate
 			}
 		}
 
-		private void MonitorJob2()
+		private void ReceiveLoop()
 		{ 
 			do
 			{

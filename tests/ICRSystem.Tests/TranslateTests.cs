@@ -30,11 +30,11 @@ namespace ICRSystem.Tests
         public void CacheKeepsEachSubfolderApartAndEmptyFilesDoNotStallUploadOrConversion()
         {
             var cache = new CodeCache();
-            cache._Open(new CodeCache.IniPara { Fileds = 1, RootDir = folder, SubRootDir = "a" });
-            cache.Add(new CodeCache.info { file = "a", value = new[] { "A1" } });
-            cache.Add(new CodeCache.info { file = "b", value = new[] { "B1" } });
+            cache._Open(new CodeCache.IniPara { Fields = 1, RootDir = folder, SubRootDir = "a" });
+            cache.Add(new CodeCache.info { subDir = "a", value = new[] { "A1" } });
+            cache.Add(new CodeCache.info { subDir = "b", value = new[] { "B1" } });
             cache.StopCache();
-            cache.Add(new CodeCache.info { file = "b", value = new[] { "B2" } });
+            cache.Add(new CodeCache.info { subDir = "b", value = new[] { "B2" } });
             cache._ManualFinished();
             Assert.Equal(new[] { "A1" }, File.ReadAllLines(Directory.GetFiles(folder + "a").Single()));
             Assert.Equal(new[] { "B1", "B2" }, Directory.GetFiles(folder + "b", "*.txt").OrderBy(f => f).Select(f => File.ReadAllText(f).Trim()));
@@ -48,7 +48,7 @@ namespace ICRSystem.Tests
             File.WriteAllText(conv + "2.txt", "C1\r\n");
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            var upload = new CodeCacheUploadToXX { _MonitorDirectory = up };
+            var upload = new CodeCacheUploader { _MonitorDirectory = up };
             var converter = new FileConvertTxtToSqliteDB { _ConvertDirectory = conv };
             var rows = new List<string>();
             converter.SQliteExeEvent += data => { rows.AddRange(data); return true; };

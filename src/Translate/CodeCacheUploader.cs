@@ -5,7 +5,7 @@ using System.Threading;
 
 namespace ICRSystem.Translate
 {
-	public class CodeCacheUploadToXX
+	public class CodeCacheUploader
 	{
 		public delegate void UploadFinishedEventHandler();
 		public delegate void ErrEventHandler(string Des);
@@ -138,15 +138,13 @@ namespace ICRSystem.Translate
 			ErrEvent?.Invoke("{Upload_A_File}:"+des);
 		}
 
-		private byte[] get()
+		private byte[] ReceiveReply()
 		{
-			byte[] s;
-			s = _Client.Get_A_Data(5000);
-			return s;
+			return _Client.Get_A_Data(5000);
 		}
 		int step=0;
 		int Upload_A_File_Step=0;
-		uint _frame_C=0;
+		uint _frameCounter=0;
 		private bool Upload_A_Data(string cmd,string data)
 		{
 
@@ -156,8 +154,8 @@ namespace ICRSystem.Translate
 			{
 				case 0:
 					_Client.ClearBuffer();
-					_Client.SendFrame(((char)5).ToString()+this._frame_C.ToString()+"\r\n");
-					buf = get();
+					_Client.SendFrame(((char)5).ToString()+this._frameCounter.ToString()+"\r\n");
+					buf = ReceiveReply();
 					if(buf!=null&&buf.Length>0)
 					{
 						if(buf[0]!=6)
@@ -200,13 +198,13 @@ namespace ICRSystem.Translate
 						break;
 					}
 
-					buf = get();
+					buf = ReceiveReply();
 					if(buf!=null&&buf.Length>0)
 					{
 						if(buf.Length>1)
 						{
 							string k = System.Text.Encoding.ASCII.GetString(buf,1,1);
-							if(buf[0]==6&&k==this._frame_C.ToString())
+							if(buf[0]==6&&k==this._frameCounter.ToString())
 							{
 								if(cmd=="8")
 									step=2;
@@ -245,9 +243,9 @@ namespace ICRSystem.Translate
 					break;
 				case 2:
 
-					this._frame_C++;
-					if(this._frame_C>9)
-						this._frame_C=0;
+					this._frameCounter++;
+					if(this._frameCounter>9)
+						this._frameCounter=0;
 					step=0;
 					IsOk = true;
 					break;
