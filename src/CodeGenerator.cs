@@ -181,16 +181,16 @@ namespace ICRSystem
 
             // Trim removes stray whitespace or a newline before the split. A missing separator or
             // an extra one makes the length differ from 2 and rejects the file.
-            string[] lines = File.ReadAllText(filePath, Utf8NoBom).Trim().Split('|');
-            if (lines.Length != 2 ||
-                !int.TryParse(lines[0], NumberStyles.None, CultureInfo.InvariantCulture, out sequence) ||
+            string[] parts = File.ReadAllText(filePath, Utf8NoBom).Trim().Split('|');
+            if (parts.Length != 2 ||
+                !int.TryParse(parts[0], NumberStyles.None, CultureInfo.InvariantCulture, out sequence) ||
                 sequence < 0 || sequence > MaxSequence)
             {
                 return false;
             }
 
             string expectedHash = ComputeSha256(storageKey + "|" + sequence.ToString(CultureInfo.InvariantCulture));
-            return string.Equals(lines[1], expectedHash, StringComparison.OrdinalIgnoreCase);
+            return string.Equals(parts[1], expectedHash, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>

@@ -236,15 +236,15 @@ internal static class SettingManager
     /// <summary>
     /// 备份数据库文件
     /// </summary>
-    public static void Backup(string guid = "ICRData")
+    public static void Backup(string name = "ICRData")
     {
         try
         {
-            DebugHelper.WriteLine("开始备份本地数据库文件." + guid);
+            DebugHelper.WriteLine("开始备份本地数据库文件." + name);
 
-            // The name is guid plus a local timestamp at second resolution, so two backups in the
+            // The backup name is the given name plus a local timestamp at second resolution, so two backups in the
             // same second share one name.
-            string backupName = string.Format("{0}-{1:yyyyMMddHHmmss}", guid, DateTime.Now);
+            string backupName = string.Format("{0}-{1:yyyyMMddHHmmss}", name, DateTime.Now);
             string tempFilePath = Path.Combine(Path.GetTempPath(), backupName + ".db");
             // The zip is built from a temp copy rather than from the database file itself. An
             // earlier copy with the same name is overwritten.

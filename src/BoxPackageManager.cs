@@ -60,7 +60,7 @@ namespace ICRSystem
         /// <param name="path"></param>
         /// <param name="packages"></param>
         /// <returns></returns>
-        public static async Task<LoadingResult> ImportDataAsync(string path, string packages, char interval = ',')
+        public static async Task<LoadingResult> ImportDataAsync(string path, string packages, char separator = ',')
         {
             string[] values;
             try
@@ -74,7 +74,7 @@ namespace ICRSystem
                 //检测码包是否已经导入
                 if (File.Exists(FilePath) && values.Length > 1)
                 {
-                    var code = values[1].Split(interval)[0];
+                    var code = values[1].Split(separator)[0];
                     if (QueryCodeExists(packages))
                     {
                         return new LoadingResult(false, "导入失败,该批数据已经导入！");
@@ -98,7 +98,7 @@ namespace ICRSystem
                     // "" so that datas[4] always exists.
                     for (int i = 0; i < values.Length; i++)
                     {
-                        List<string> datas = values[i].Split(interval).ToList();
+                        List<string> datas = values[i].Split(separator).ToList();
                         for (int j = datas.Count; j < 5; j++)
                         {
                             datas.Add("");
