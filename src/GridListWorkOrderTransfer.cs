@@ -11,7 +11,7 @@ namespace ICRSystem
         {
             // Buttons are 75 px wide at x = 5, 85, 165 and 245, leaving 5 px gaps. The last one
             // ends at 320, inside the 325 px cell width set below.
-            DuiButton btnTransfer = this.CreateButton("传中端", Color.FromArgb(35, 159, 253), 0x05);
+            DuiButton btnTransfer = this.CreateButton("传中端", Color.FromArgb(35, 159, 253), 5);
             btnTransfer.MouseClick += (object sender, DuiMouseEventArgs args) =>
             {
                 // The task name strings are what the grid's task handler gets, so renaming one
@@ -19,20 +19,20 @@ namespace ICRSystem
                 this.SendTask("Transfer", GetOrderSN());
             };
 
-            DuiButton btnUpload = this.CreateButton("上传后台", Color.FromArgb(138, 92, 246), 0x55);
+            DuiButton btnUpload = this.CreateButton("上传后台", Color.FromArgb(138, 92, 246), 85);
             btnUpload.MouseClick += (object sender, DuiMouseEventArgs args) =>
             {
                 this.SendTask("Upload", GetOrderSN());
             };
 
-            DuiButton btnEdit = this.CreateButton("编辑", Color.FromArgb(0, 159, 105), 0xa5);
+            DuiButton btnEdit = this.CreateButton("编辑", Color.FromArgb(0, 159, 105), 165);
             btnEdit.MouseClick += (object sender, DuiMouseEventArgs args) =>
             {
                 this.SendTask("Edit", GetOrderSN());
             };
 
-            DuiButton btnOut = this.CreateButton("删除", Color.FromArgb(254, 86, 35), 245);
-            btnOut.MouseClick += (object sender, DuiMouseEventArgs args) =>
+            DuiButton btnDelete = this.CreateButton("删除", Color.FromArgb(254, 86, 35), 245);
+            btnDelete.MouseClick += (object sender, DuiMouseEventArgs args) =>
             {
                 this.SendTask("Delete", GetOrderSN());
             };
@@ -40,7 +40,7 @@ namespace ICRSystem
             Controls.Add(btnTransfer);
             Controls.Add(btnUpload);
             Controls.Add(btnEdit);
-            Controls.Add(btnOut);
+            Controls.Add(btnDelete);
             // The width must cover the right edge of the last button (245 + 75 = 320), or that
             // button is clipped.
             Size = new Size(325, 40);

@@ -45,7 +45,7 @@ namespace ICRSystem
             // through the switch and leaves the grid empty.
             switch ((ECheckDataType)Enum.Parse(typeof(ECheckDataType), dComboBoxCheckType.SelectedIndex.ToString()))
             {
-                case ECheckDataType.SelectLv2CodeDataByLv1Code: //查询：箱码-盒码 ok
+                case ECheckDataType.SelectLv2CodeDataByLv1Code: //查询：箱码-盒码
                     arrSelData = Program.Manager.Select<SC_Lv1Lv2Table>(a => a.Lv1Code == queryData).Select(a => a.Lv2Code).ToArray();
                     if (arrSelData != null && arrSelData.Length>0)
                     {
@@ -61,7 +61,7 @@ namespace ICRSystem
                         MessageBoxTips.Show("未查询到数据！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     break;
-                case ECheckDataType.SelectLv1CodeDataByLv2Code: //查询：盒码-箱码 ok
+                case ECheckDataType.SelectLv1CodeDataByLv2Code: //查询：盒码-箱码
                     arrSelData = Program.Manager.Select<SC_Lv1Lv2Table>(a => a.Lv2Code == queryData).Select(a => a.Lv1Code).ToArray();
                     if (arrSelData != null && arrSelData.Length > 0)
                     {
@@ -75,7 +75,7 @@ namespace ICRSystem
                         MessageBoxTips.Show("未查询到数据！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     break;
-                case ECheckDataType.SelectLv3CodeDataByLv2Code: //查询：箱码-瓶码 ok
+                case ECheckDataType.SelectLv3CodeDataByLv2Code: //查询：箱码-瓶码
                     arrSelData = Program.Manager.Select<SC_Lv2Lv3Table>(a => a.Lv2Code == queryData).Select(a => a.Lv3Code).ToArray();
                     if (arrSelData != null && arrSelData.Length > 0)
                     {
@@ -89,7 +89,7 @@ namespace ICRSystem
                         MessageBoxTips.Show("未查询到数据！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     break;
-                case ECheckDataType.SelectLv2CodeDataByLv3Code: //查询：瓶码-箱码 ok
+                case ECheckDataType.SelectLv2CodeDataByLv3Code: //查询：瓶码-箱码
                     arrSelData = Program.Manager.Select<SC_Lv2Lv3Table>(a => a.Lv3Code == queryData).Select(a => a.Lv2Code).ToArray();
                     if (arrSelData != null && arrSelData.Length > 0)
                     {

@@ -35,7 +35,7 @@ namespace ICRSystem
             // the combo items must match the declared order of ESelectDataType; reordering either
             // one silently runs a different query. An index with no named member still parses and
             // falls through to the default branch, leaving the grid with only the shared columns.
-            ESelectDataType eSelectDataType = (ESelectDataType)Enum.Parse(ESelectDataType.SelectLv1Lv2DataByLv1Code.GetType(), this.dComboBoxQueryType.SelectedIndex.ToString());
+            ESelectDataType eSelectDataType = (ESelectDataType)Enum.Parse(typeof(ESelectDataType), this.dComboBoxQueryType.SelectedIndex.ToString());
             // Columns are cleared and rebuilt on every query because each lookup type puts a
             // different pair or triple of code columns in front of the shared columns.
             this.dGridListQuery.Columns.Clear();
