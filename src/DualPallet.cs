@@ -254,10 +254,10 @@ namespace ICRSystem
         }
         void MaintainPallet(ProcessingArgs args, WorkOrderModel order, Action<ProcessingArgs, string[]> validate, Action<ProcessingArgs, string[]> updated)
         {
-            var data = args.Data; string[] devices;
+            var data = args.Data; string[] palletCodes;
             if (args.Type == ProcessingType.Maintenance)
             {
-                devices = new[] { data.Value };
+                palletCodes = new[] { data.Value };
                 var existing = db.Instance.Select<SC_Lv2Lv3Table>().Where(x => x.Lv3Code == data.Value).ToList();
                 // Boxes can only be added to a pallet that already has rows in the current order,
                 // product and batch, none of them uploaded. A new pallet cannot be created this
@@ -272,7 +272,7 @@ namespace ICRSystem
                 if (db.Instance.Select<SC_Lv2Lv3Table>().Where(x => data.Codes.Contains(x.Lv2Code)).Any()) throw new InvalidOperationException("箱码已存在关联数据，未执行补录。");
                 // The validate callback runs after every local check and before any write. If it
                 // throws, the surrounding transaction leaves the tables untouched.
-                validate?.Invoke(args, devices);
+                validate?.Invoke(args, palletCodes);
                 // Any OtherAttribute that does not parse as an integer counts as 0.
                 int lastIndex = existing.Select(x => int.TryParse(x.OtherAttribute, out var n) ? n : 0).DefaultIfEmpty(0).Max();
                 // existing is known to be non-empty here, so Max does not throw on an empty
@@ -292,15 +292,15 @@ namespace ICRSystem
                 var source = db.Instance.Select<SC_Lv2Lv3Table>().Where(x => x.Lv2Code == old).ToList(); if (source.Count == 0) throw new InvalidOperationException("箱码不存在关联数据。"); if (source.Any(x => x.UpLoadState)) throw new InvalidOperationException("关联已上传，请使用平台数据维护功能。");
                 // A box code may be linked to more than one pallet. Every distinct pallet it
                 // touches is passed to the callbacks.
-                devices = source.Select(x => x.Lv3Code).Distinct().ToArray();
+                palletCodes = source.Select(x => x.Lv3Code).Distinct().ToArray();
                 if (args.Type == ProcessingType.Revision && db.Instance.Select<SC_Lv2Lv3Table>().Where(x => x.Lv2Code == data.NewData).Any()) throw new InvalidOperationException("新箱码已存在关联数据。");
-                validate?.Invoke(args, devices);
+                validate?.Invoke(args, palletCodes);
                 if (args.Type == ProcessingType.Revision) db.Instance.Update<SC_Lv2Lv3Table>().Set(x => x.Lv2Code, data.NewData).Where(x => x.Lv2Code == data.OldData).ExecuteAffrows();
                 else db.Instance.Delete<SC_Lv2Lv3Table>().Where(x => x.Lv2Code == data.Value).ExecuteAffrows();
             }
             // updated runs inside the transaction. If it throws, the writes above roll back and
             // the caller reports a failure.
-            updated?.Invoke(args, devices);
+            updated?.Invoke(args, palletCodes);
         }
     }
     public static class BoxWorkOrderProtocol
