@@ -123,7 +123,7 @@ namespace ICRSystem
                 {
                     // Product and team sync run independently; one failure does not skip the
                     // other, but the overall result becomes false.
-                    success &= false;
+                    success = false;
                     response.AppendLine("产品信息同步失败," + minfo);
                 }
 
@@ -157,7 +157,7 @@ namespace ICRSystem
                 }
                 else
                 {
-                    success &= false;
+                    success = false;
                     response.AppendLine("班组信息同步失败," + finfo);
                 }
 
